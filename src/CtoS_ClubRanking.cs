@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Ranking request that adds no fields beyond the base.
+/// </summary>
+public class CtoS_ClubRanking : CtoS_Base {
+	
+	public CtoS_ClubRanking () {}
+}

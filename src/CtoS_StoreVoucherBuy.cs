@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Purchase request identified only by item_code.
+/// </summary>
+public class CtoS_StoreVoucherBuy : CtoS_Base {
+	public int item_code;
+	
+	public CtoS_StoreVoucherBuy () {}
+}

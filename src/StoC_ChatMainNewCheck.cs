@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The new-chat state is a single int.
+/// </summary>
+public class StoC_ChatMainNewCheck : StoC_Base {
+	public int newChatMessage;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Returns totalcount for paging.
+/// </summary>
+public class StoC_ClubMemberList : StoC_Base {
+	public long totalcount;
+	public string[] UserListData;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Reply that adds nothing beyond StoC_Base.
+/// </summary>
+public class StoC_ClubPhotoEdit : StoC_Base {
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Users arrive as a plain string array.
+/// </summary>
+public class StoC_FriendRecommendation : StoC_Base {
+	public string[] UserListData;
+}

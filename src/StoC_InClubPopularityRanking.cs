@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// myRankDataInfo is returned separately from the list.
+/// </summary>
+public class StoC_InClubPopularityRanking : StoC_Base {
+	public string[] myRankDataInfo;
+	public string[] UserListData;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// result_cnt accompanies UserListData.
+/// </summary>
+public class StoC_MusicTopRanker : StoC_Base {
+	public int song_idx;
+	public string[] UserListData;
+	public int result_cnt;
+}
