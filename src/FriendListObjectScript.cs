@@ -218,7 +218,7 @@ public class FriendListObjectScript : cUIScrollListBase
 		if(res == 0)
 		{
 			// Only result 0 sends the heart.
-			NetworkManager.instance.GetProfileHeartSend(user_uid, (int)type.TYPE_FRIEND);
+			NetworkManager.instance.GetProfileHeartSend(user_uid, 1);
 		}
 	}
 

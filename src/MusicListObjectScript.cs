@@ -83,7 +83,7 @@ public class MusicListObjectScript : cUIScrollListBase
 		texThumbnail.mainTexture = PhotoManager.instance.GetDefaultMusicThumbnail();
 		if( !string.IsNullOrEmpty(item.Thumbnail) && item.Thumbnail != "0")
 		{
-			PhotoManager.instance.GetPhoto(sb.ToString(), texThumbnail, PhotoUploadAttribute.MUSIC_THUMB);
+			PhotoManager.instance.GetPhoto(sb.ToString(), texThumbnail, (int)PhotoManager.TYPE.MUSIC_THUMBNAIL);
 		}
 		
 		

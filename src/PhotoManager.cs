@@ -40,6 +40,16 @@ public class PhotoManager : MonoBehaviour
 		private int nativeType;
 	
 		private bool isProcessing;
+
+		/// <summary>
+		/// The photo kind GetPhoto takes as _type (3 is a vote singer, 5 a daily reward).
+		/// </summary>
+		public enum TYPE {
+				PROFILE = 0,
+				CLUB = 1,
+				MUSIC_THUMBNAIL = 2,
+				IMAGE = 4,
+		}
 	
 		/// <summary>
 		/// PhotoManager instance variable
@@ -365,7 +375,7 @@ public class PhotoManager : MonoBehaviour
 								NetworkManager.instance.GetProfilePhotoEdit (savingName, savingSlot);
 						}
 				} else if (up.type == 1 && SceneManager.instance.GetCurSceneID () == SceneManager.SceneID.CLUB) {
-						if (ClubUIManager.instance.GetCurPageID () == ClubUIManager.PageID.MAIN) {
+						if (ClubUIManager.instance.GetCurPageID () == ClubUIManager.PageID.HOME) {
 								savingImg = up.photo;
 								savingSlot = int.Parse (up.photo_no);
 								savingName = photoPath;

@@ -285,3 +285,28 @@ public class PopupManager : MonoBehaviour
 		sldProgressBar.value = value;
 	}
 }
+
+/// <summary>
+/// Plain data carrier for one popup request; the callback receives the select value, 0 for OK and
+/// 1 for Cancel.
+/// </summary>
+public class PopupObject
+{
+	public string text = string.Empty;
+	public PopupManager.PopupType type;
+	public PopupManager.PopupStyle style;
+    public int price_type;
+	public int price;
+	public CallbackPopupObject onCallbakPopupObject;
+
+	// Construct
+    public PopupObject(string _text, PopupManager.PopupType _type, PopupManager.PopupStyle _style, int _price_type, int _price, CallbackPopupObject onCallback)
+	{
+		text = _text;
+		type = _type;
+		style = _style;
+        price_type = _price_type;
+		price = _price;
+		onCallbakPopupObject = onCallback;
+	}
+}

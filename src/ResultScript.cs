@@ -371,7 +371,7 @@ public class ResultScript : MonoBehaviour {
 		// 기본 이미지 추가
 		texMusicThumbnail.mainTexture = PhotoManager.instance.GetDefaultMusicThumbnail();
 
-		PhotoManager.instance.GetPhoto(builder.ToString(), texMusicThumbnail, PhotoManager.PhotoType.MUSIC_THUMBNAIL);
+		PhotoManager.instance.GetPhoto(builder.ToString(), texMusicThumbnail, (int)PhotoManager.TYPE.MUSIC_THUMBNAIL);
 
 		builder.Remove(0, builder.Length);
 

@@ -188,7 +188,7 @@ public class SideMenuManager : MonoBehaviour
 		}
 		//3. play page면서 play 페이지 일때는 바로 이동해서 시작
 		else {
-			SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.PLAY);
+			SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.MUSICLIST);
 		}
 	}
 

@@ -228,7 +228,7 @@ public class SubMenuScript : MonoBehaviour {
 		}
 		else if(SceneManager.instance.GetCurSceneID()==SceneManager.SceneID.CLUB)
 		{
-			if(ClubUIManager.instance.GetCurPageID()==ClubUIManager.PageID.CLUB_HOME)
+			if(ClubUIManager.instance.GetCurPageID()==ClubUIManager.PageID.HOME)
 			{
 				UISprite subtitle = objSubtitle.GetComponent<UISprite>();
 				subtitle.spriteName = "club_subtitle";
@@ -281,7 +281,7 @@ public class SubMenuScript : MonoBehaviour {
 		}
 		else if(SceneManager.instance.GetCurSceneID()==SceneManager.SceneID.RANK)
 		{
-			if(RankUIManager.instance.GetCurPageID()==RankUIManager.PageID.RANK_HOME)
+			if(RankUIManager.instance.GetCurPageID()==RankUIManager.PageID.TOTAL)
 			{
 				UISprite subtitle = objSubtitle.GetComponent<UISprite>();
 				subtitle.spriteName = "rank_subtitle";
@@ -291,7 +291,7 @@ public class SubMenuScript : MonoBehaviour {
 		}
 		else if(SceneManager.instance.GetCurSceneID()==SceneManager.SceneID.SPIRIT)
 		{
-			if(SpiritUIManager.instance.GetCurPageID()==SpiritUIManager.PageID.SPIRIT_HOME)
+			if(SpiritUIManager.instance.GetCurPageID()==SpiritUIManager.PageID.HOME)
 			{
 				UISprite subtitle = objSubtitle.GetComponent<UISprite>();
 				subtitle.spriteName = "character_subtitle";

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Raldavik {
@@ -444,4 +445,345 @@ namespace Raldavik {
 		public string			name_cn; 		//채널이름(한)
 		public string			id; 			//아이디
 	};
+
+	/// <summary>
+	/// The player's game state, filled from the server replies and the data tables. Lists and
+	/// dictionaries start empty; the shop caches hold one slot per shop category (0 to 6), each
+	/// null until its list arrives.
+	/// </summary>
+	public static class GAME_DATA {
+		//계정 상태
+		public static bool			isAuthProcess;		//타이틀에서 로그인 진행
+		public static bool			isFirstStep;		//로그인 후 첫 로비
+		public static string		version_display = "1.0.0";
+		public static long			utc_date;			//서버 시간
+		public static int			weekno;
+
+		//재화
+		public static int			point;
+		public static int			diamond;
+		public static int			medal;
+		public static int			heart;
+		public static int			dailyHeart;
+		public static long			dailyheart_utc;
+		public static int			notesymbols;
+		public static long			notesymbols_utc;
+		public static long			song_voucher_utc;
+		public static int			first_payment_check;
+		public static int			daily_loginreward_check;
+
+		//프로필
+		public static string		nickname;
+		public static string		photo;
+		public static string		photo2;
+		public static string		photo3;
+		public static string		photo4;
+		public static int			photo_slot_count;
+		public static int			birth;
+		public static int			gender;
+		public static int			areano;
+		public static string		blood_type;
+		public static int			constellation;
+		public static float			latitude;
+		public static float			longitude;
+		public static long			exp;
+		public static int			cash_exp;
+		public static int			popularity;
+		public static long			gamescore;
+		public static int			gamerank;
+		public static int			popularityrank;
+		public static int			gamerank_friend;
+		public static int			popularityrank_friend;
+		public static int			gamerank_inclub;
+		public static int			popularityrank_inclub;
+		public static int			medalrank_inclub;
+		public static int			medaldonation;		//클럽에 기부한 메달
+
+		//바우처(변경권, 카드권)
+		public static int			edit_nickname_voucher;
+		public static int			edit_birthday_voucher;
+		public static int			edit_introduce_voucher;
+		public static int			card_voucher_low;
+		public static int			card_voucher_mid;
+		public static int			card_voucher_high;
+		public static Dictionary<int, int>	dicVoucherList = new Dictionary<int, int>();	//item_code, item_count
+
+		//친구
+		public static int			friend_count;
+		public static int			friends_slot_count;
+		public static List<long>	friend_uid = new List<long>();
+
+		//클럽
+		public static long			club_id;
+		public static long			joining_club_id;	//가입 대기중인 클럽
+		public static string		clubname;
+		public static string		club_photo;
+		public static string		club_intro;
+		public static int			club_member_count;
+		public static long			club_master_uid;
+		public static int			club_join_type;
+		public static string		club_new_notice;
+		public static string		club_new_board;
+		public static int			club_medal;
+		public static long			club_rank;
+		public static long			club_myrank;
+		public static long			club_rejoin_utc;
+		public static List<long>	club_new_member_uid = new List<long>();
+
+		//메시지, 응원
+		public static bool			isNewMessage;
+		public static long			message_target_uid;
+		public static bool			isVotePeriod;
+		public static int			vote_count;
+		public static string		strDailyNotice = string.Empty;	//공지를 본 날(yyyyMMdd)
+		public static string		strDailyEvent = string.Empty;	//이벤트를 본 날(yyyyMMdd)
+		public static DAILY_REWARD_ITEM		daily_reward_item;
+		public static DAILY_REWARD_CHECK	daily_reward_check;
+
+		//곡, 아이템, 정령
+		public static int			musicSortType;
+		public static long			main_card_id;
+		public static Dictionary<int, MUSIC_OBJECT>			dicMusicList = new Dictionary<int, MUSIC_OBJECT>();
+		public static Dictionary<int, ITEM_OBJECT>			dicGameItemList = new Dictionary<int, ITEM_OBJECT>();
+		public static Dictionary<int, string>				dicIngameMessage = new Dictionary<int, string>();
+		public static Dictionary<int, USER_PROFILE>			dicMusicTop1List = new Dictionary<int, USER_PROFILE>();
+		public static Dictionary<long, SPIRIT_CARD>			dicSpiritCardlist = new Dictionary<long, SPIRIT_CARD>();
+		public static Dictionary<long, USER_PROFILE_DETAIL>	dicUserDetailList = new Dictionary<long, USER_PROFILE_DETAIL>();
+		public static Dictionary<long, CLUB_PROFILE_DETAIL>	dicClubDetailList = new Dictionary<long, CLUB_PROFILE_DETAIL>();
+		public static Dictionary<int, VOTE_SINGER_INFO>		dicVoteSingerList = new Dictionary<int, VOTE_SINGER_INFO>();
+		public static Dictionary<int, SHOP_ITEM>[]			dicShopItemList = new Dictionary<int, SHOP_ITEM>[7];
+		public static List<SHOP_ITEM>[]						listShopItemList = new List<SHOP_ITEM>[7];
+		public static List<int>					listFreeSong = new List<int>();
+		public static List<int>					listDownSongIdx = new List<int>();
+		public static List<BUY_SONG>			listBuySong = new List<BUY_SONG>();
+		public static List<long>				listMyCardIndex = new List<long>();
+		public static List<SPIRIT_CARD_INFO>	listSpiritCardInfo = new List<SPIRIT_CARD_INFO>();
+		public static List<SPIRIT_SKILL_INDEX>	listSpiritSkillIndex = new List<SPIRIT_SKILL_INDEX>();
+		public static List<SPIRIT_STAR_GRADE>	listStarGrade = new List<SPIRIT_STAR_GRADE>();
+		public static List<SPIRIT_CARD_RESELLING>	listCardReselling = new List<SPIRIT_CARD_RESELLING>();
+		public static List<ONE_LINE_TIP>		listOneLineTip = new List<ONE_LINE_TIP>();
+
+		//캐시 순서(오래된 것부터 지움)
+		public static List<long>				listUserDetailRef = new List<long>();
+		public static List<long>				listClubDetailRef = new List<long>();
+		public static List<int>					listMusicTop1Ref = new List<int>();
+
+		//목록
+		public static List<USER_PROFILE>		listRecommendedUsers = new List<USER_PROFILE>();
+		public static List<USER_PROFILE>		listMusicTopRanker = new List<USER_PROFILE>();
+		public static List<USER_PROFILE>		listClubMemberList = new List<USER_PROFILE>();
+		public static List<CLUB_PROFILE>		listClubList = new List<CLUB_PROFILE>();
+		public static List<CLUB_PROFILE>		listGmClubList = new List<CLUB_PROFILE>();
+		public static List<FRIEND_OBJECT>		listFriendList = new List<FRIEND_OBJECT>();
+		public static List<POSTBOX_OBJECT>		listPostboxList = new List<POSTBOX_OBJECT>();
+		public static List<CHAT_OBJECT>			listChatList = new List<CHAT_OBJECT>();
+		public static List<long>				listNewChatUserList = new List<long>();
+		public static List<CHATTING_OBJECT>		listChattingList = new List<CHATTING_OBJECT>();
+		public static List<VOTE_OBJECT>			listVoteList = new List<VOTE_OBJECT>();
+		public static List<POPUP_NOTICE>		listPopupNotice = new List<POPUP_NOTICE>();
+		public static List<POPUP_EVENT>			listPopupEvent = new List<POPUP_EVENT>();
+
+		//랭킹
+		public static List<USER_PROFILE>		listFriendRanking = new List<USER_PROFILE>();
+		public static List<USER_PROFILE>		listFriendNearbyEqualGender = new List<USER_PROFILE>();
+		public static List<USER_PROFILE>		listFriendNearbyOtherGender = new List<USER_PROFILE>();
+		public static List<USER_PROFILE>		listInClubGameRanking = new List<USER_PROFILE>();
+		public static List<USER_PROFILE>		listInClubPopularityRanking = new List<USER_PROFILE>();
+		public static List<USER_PROFILE>		listInClubMedalRanking = new List<USER_PROFILE>();
+		public static List<USER_PROFILE>		listAllGameScoreRanking = new List<USER_PROFILE>();
+		public static List<USER_PROFILE>		listAllPopularityRanking = new List<USER_PROFILE>();
+		public static List<USER_PROFILE>		listCashRanking = new List<USER_PROFILE>();
+		public static List<CLUB_PROFILE>		listClubRanking = new List<CLUB_PROFILE>();
+		public static List<CLUB_PROFILE>		listGmClubRanking = new List<CLUB_PROFILE>();
+
+		//친구 게임 랭킹: 주간 최고 점수 순
+		public static void SortListFriendGameRanking() {
+			listFriendRanking.Sort((a, b) => b.top_game_score.CompareTo(a.top_game_score));
+		}
+
+		//친구 인기 랭킹: 인기도 순
+		public static void SortListFriendPopularityRanking() {
+			listFriendRanking.Sort((a, b) => b.popularity.CompareTo(a.popularity));
+		}
+	}
+
+	/// <summary>
+	/// The account the client signs in with. A guest (guest_type 1) is known by guest_sns_id; an
+	/// SNS or channel account (guest_type 2) by sns_id.
+	/// </summary>
+	public static class ACCOUNT_DATA {
+		public static long			user_uid;
+		public static string		session_id;
+		public static string		json_key;
+		public static int			dbno;
+		public static int			block_type;
+		public static DateTime		block_date;
+		public static string		sns_id;
+		public static int			sns_type;		//2: 안드로이드, 30: 아이폰, 그 외 채널 번호
+		public static string		guest_sns_id;
+		public static int			guest_type;		//1: 게스트, 2: SNS 계정
+		public static string		channel_name;
+
+		//채널 SDK 로그인 정보
+		public static string		ProductCode;
+		public static string		ChannelId;
+		public static string		ChannelUserId;
+		public static string		Token;
+		public static string		Channel_Param;
+
+		public static string GetSnsId() {
+			return (guest_type == 1) ? guest_sns_id : sns_id;
+		}
+
+		public static void SetSnsId(string id, int type) {
+			guest_type = type;
+			if (type == 1)
+				guest_sns_id = id;
+			else
+				sns_id = id;
+		}
+
+		public static void SetSnsType(int type) {
+			sns_type = type;
+		}
+	}
+
+	//연주 정보
+	public static class PLAY_DATA {
+		public static int			song_idx;
+		public static int			song_difficulty;	//1: normal, 2: hard, 3: expert
+		public static int			music_speed;
+		public static List<string>	use_item_info = new List<string>();	//사용 아이템 Index
+		public static int			use_item_cost;
+		public static string		enter_key;
+		public static int			HpKeeper;
+		public static int			ComboGuardGage;
+		public static int			ComboGuardCount;
+		public static int			FeverGage;
+
+		//결과
+		public static int			score;
+		public static int			perfect;
+		public static int			perfect2;
+		public static int			good;
+		public static int			bad;
+		public static int			miss;
+		public static int			maxcombo;
+		public static int			clear_flag;			//1: 클리어
+		public static int			clear_rank;
+		public static int			get_point;
+		public static int			get_exp;
+		public static int			get_medal;
+		public static int			get_heart;
+		public static int			get_score;
+	}
+
+	//옵션 (UtilManager.SavePlayData 로 저장)
+	public static class OPTION_DATA {
+		public static float			Volume_BGM = 1f;
+		public static float			Volume_FX = 1f;
+		public static int			GraphicQuality = 3;	//1: low, 2: mid, 3: high
+		public static int			SyncValue;			//ms, -100 ~ 300
+		public static bool			TouchEffect = true;
+		public static bool			MissEffect = true;
+		public static bool			SpiritDisplay = true;
+		public static bool			PushOn = true;
+		public static bool			NetImageDown = true;	//모바일 데이터망에서 이미지 받기
+		public static bool			TutorialCompleted;
+	}
+
+	//다이아 결제 정보
+	public static class IAP_DATA {
+		public static long			order_id;
+		public static int			order_itemcode;
+		public static string		callback_url;
+		public static bool			is_cancel;
+		public static string		access_token;
+		public static int			expires_in;
+		public static string		refresh_token;
+		public static long			channel_id;
+		public static string		channel_name;
+		public static string		channel_avatar;
+	}
+
+	//화면 사이의 상태
+	public static class FLAG {
+		public static bool			NoticeFromOption;
+		public static bool			EventFromOption;
+		public static bool			DailyRewardReceived;
+		public static bool			NowDownloadMusic;
+		public static bool			NowIntroAnimation;
+		public static bool			tutorial_mode;
+		public static long			AddFriendUid;
+		public static int			SpiritSceneBeforePage;
+		public static int			club_home_flag;
+		public static long			club_home_id;
+		public static bool			club_now_view_official;
+		public static int			rank_home_flag;
+	}
+
+	/// <summary>
+	/// Build settings. guest_login 1 is the guest and Weibo login; CINativeScript takes the value
+	/// the native side reports. No asset bundles are patched and analytics stay off.
+	/// </summary>
+	public static class SYSTEM_CONFIG {
+		public static int			guest_login = 1;	//1: guest, 2: OneSDK, 3: kugou
+		public static bool			patch_enable = false;
+		public static bool			tdga_enable = false;
+	}
+
+	//SDK 앱 정보
+	public static class SDK_APP_INFO {
+		public static string		tdga_appid = string.Empty;
+		public static string		umeng_appkey = string.Empty;
+		public static string		wechat_appid = string.Empty;
+	}
+
+	/// <summary>
+	/// Server addresses, read from Resources/settings.json: each field takes the value of the key
+	/// with its name. patch, admin, the photo folders and daily_item take "/name" after them;
+	/// music ends with '/'.
+	/// </summary>
+	public static class SERVER_URL {
+		public static string		api;
+		public static string		patch;
+		public static string		music;
+		public static string		admin;
+		public static string		photo_up;
+		public static string		photo_delete;
+		public static string		profile_photo;
+		public static string		club_photo;
+		public static string		daily_item;
+		public static string		order;
+		public static string		order_uc;
+		public static string		order_kugou;
+
+		static SERVER_URL() {
+			TextAsset settings = Resources.Load("settings") as TextAsset;
+			Dictionary<string, string> dic = JsonFx.Json.JsonReader.Deserialize<Dictionary<string, string>>(settings.text);
+			foreach (System.Reflection.FieldInfo field in typeof(SERVER_URL).GetFields())
+				field.SetValue(null, dic[field.Name]);
+		}
+	}
+
+	//우편 아이템 종류 (Texts/postitems 의 줄 번호)
+	public static class POST_TYPE {
+		public const int			POINT_100000 = 1;
+		public const int			POINT_500000 = 2;
+		public const int			DIAMOND_10 = 3;
+		public const int			DIAMOND_100 = 4;
+		public const int			DIAMOND_500 = 5;
+		public const int			VOUCHER_NICKNAME_5 = 6;
+		public const int			VOUCHER_NICKNAME_10 = 7;
+		public const int			VOUCHER_NICKNAME_50 = 8;
+		public const int			VOUCHER_BIRTHDAY_5 = 9;
+		public const int			VOUCHER_BIRTHDAY_50 = 10;
+		public const int			NOTESYMBOLS_5 = 11;
+		public const int			SONG_VOUCHER_1 = 12;
+	}
+
+	//CHATTING_OBJECT.sender_type
+	public static class CHATTING_TYPE {
+		public const int			USER = 1;	//상대방
+	}
 }
