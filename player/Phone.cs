@@ -16,7 +16,17 @@ public static partial class Phone {
 	//   type PATH TEXT         TEXT typed into the UIInput at PATH
 	//   show                   every active UILabel and UIInput: PATH: text
 	//   back                   the back key
+	// An exception in the game's code is logged, as Unity does, and play goes on.
 	public static string Run(string line) {
+		try {
+			return Exec(line);
+		} catch(Exception e) {
+			Debug.LogError((e is TargetInvocationException ? e.InnerException : e).ToString());
+			return "error in " + line;
+		}
+	}
+
+	static string Exec(string line) {
 		string[] w = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
 		string rest = w.Length > 1 ? w[1] : "";
 		switch(w.Length > 0 ? w[0] : "") {

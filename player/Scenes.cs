@@ -3,8 +3,10 @@
 // its children (~ for a space in a name); a step "Name@field" names the object Name and also gives it
 // to the field `field`.
 // A component's null GameObject/Component field takes the object at or below it named like the field
-// (the engine fills the rest); ">Type.Method" makes the object a button that calls Method on the
-// scene's Type; a leading '-' leaves the object inactive, as it is saved in the scene.
+// (the engine fills the rest). More words: ">Type.Method" makes the object a button that calls Method
+// on the scene's Type; "+a,b" makes children a and b; "field=a,b" makes children a and b the elements
+// of an array field; "field*N" gives an AudioClip[] field N clips. A leading '-' leaves the object
+// inactive, as it is saved in the scene.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,13 +17,16 @@ public static partial class Phone {
 	// The menu scenes' common parts: status bar, tabs, side menu and the popup menus ($ = the scene's root).
 	const string Menus = @"
 $/objBase StatusBarScript
+$/objBase/objNotesymbol/Icons +Icon0,Icon1,Icon2,Icon3,Icon4
+$/objProfile ProfileScript
+$/objProfile/objGridPhoto +1,2,3,4
 $/objSubMenu SubMenuScript
 $/objSideMenu SideMenuManager
 $/objNewMember NewMemberScript
 PopupMenu PopupMenuScript
 PopupMenu/objProfileEdit ProfileEditScript
 PopupMenu/objProfileEdit/objEditIntroduce EditIntroduceScript
-PopupMenu/objSingerVote SingerVoteScript
+PopupMenu/objSingerVote SingerVoteScript objSinger=0,1,2,3,4,5,6
 PopupMenu/objNotice NoticeScript
 PopupMenu/objEvent EventScript
 PopupMenu/objRankGuide RankGuideScript
@@ -36,7 +41,7 @@ PopupMenu/objDownloadMusic@ThisObject CsMusicDownLoader";
 // 0: the splash, and the managers kept across scenes
 @"CI CIScript
 CINativeScript CINativeScript
-SceneManager AudioSource AudioListener SceneManager
+SceneManager AudioSource AudioListener SceneManager bgmList*7
 NetworkManager NetworkManager
 RaldavikServer RaldavikServer
 UtilManager UtilManager
@@ -46,9 +51,10 @@ Popup PopupManager
 Popup/Window/Text@lblText
 Popup/Window/OK@btnOK >PopupManager.ClickOK
 Popup/Window/Cancel@btnCancel >PopupManager.ClickCancel
+Popup/Window/payment/lblPrice
 PhotoManager PhotoManager
 NativeManager NativeManager
-SoundManager AudioSource SoundManager
+SoundManager AudioSource SoundManager soundList*4
 GPSManager GPSManager",
 // 1 TITLE
 @"Title TitleManager
@@ -66,14 +72,13 @@ Main/objHome HomeScript
 Main/objMusicList MusicListScript
 Main/objMusicList/Ranking MusicListRankingMaster
 Main/objMusicList/Ranking/List MusicListRankingCellMaster
-Main/objMusicInfo MusicInfoScript
+Main/objMusicInfo MusicInfoScript objItems=1,2,3,4,5,6
 Main/objMusicInfo/musicInfoSpirit MusicInfoSpiritMaster
 Main/objRecommendedUsers RecommendedUsersScript
 Main/objResult ResultScript
 Main/objResult/GOJ_RightPannel/Right_Button_EXP50 >ResultScript.ClickExpUp
 Main/objTopRanker TopRankerScript
 Main/objShop ShopScript ShopUIManager
-Main/objProfile ProfileScript
 -Main/SpiritOpenAnimation@objCardOpen SpiritOpenMaster" + Menus,
 // 4 PLAY
 @"Main~Camera CsLoadingMusicData",
@@ -91,21 +96,18 @@ Club/ClubHome/Button_ClubMedalDonate >ClubUIButton.ClubDonateClick
 Club/UserList@objMember ClubMemberListMaster
 Club/ClubJoin@objJoin Club_JoinCreat
 Club/ClubJoin/JoinList JoinCellListMaster
-Club/ClubCreat@objCreat CreatController
-Club/objProfile ProfileScript" + Menus,
+Club/ClubCreat@objCreat CreatController" + Menus,
 // 7 RANK
 @"Rank RankUIManager
 Rank/objSubMenu/objRankTopSubMenu RankSubMenuTap
 Rank/RankHome_Absolute@objHome RankHome
-Rank/RankHome_Absolute/RankList RankCellListMaster
-Rank/objProfile ProfileScript" + Menus,
+Rank/RankHome_Absolute/RankList RankCellListMaster" + Menus,
 // 8 MESSAGE
 @"Message MessageUIManager
 Message/objFriendList FriendListScript
 Message/objChatList ChatListScript
 Message/objPostboxList PostboxListScript
-Message/objChatting ChatContentsListScript
-Message/objProfile ProfileScript" + Menus,
+Message/objChatting ChatContentsListScript" + Menus,
 	};
 
 	public static void RegisterScenes() {
@@ -124,7 +126,7 @@ Message/objProfile ProfileScript" + Menus,
 		var made = new Dictionary<string, GameObject>();
 		var alias = new Dictionary<GameObject, string>();
 		var added = new List<Component>();
-		var buttons = new List<KeyValuePair<GameObject, string>>();
+		var later = new List<KeyValuePair<GameObject, string>>();
 		var off = new List<GameObject>();
 		foreach(string raw in table.Replace("$", root).Split('\n', StringSplitOptions.RemoveEmptyEntries)) {
 			string[] t = raw.TrimStart('-').Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -134,19 +136,15 @@ Message/objProfile ProfileScript" + Menus,
 			foreach(string step in path.Split('/')) {
 				string[] s = step.Replace('~', ' ').Split('@');
 				sofar += "/" + s[0];
-				if(!made.TryGetValue(sofar, out GameObject next)) {
-					next = new GameObject(s[0]);
-					if(go != null) next.transform.parent = go.transform;
-					made[sofar] = next;
-				}
+				if(!made.TryGetValue(sofar, out GameObject next)) made[sofar] = next = go != null ? Child(go, s[0]) : new GameObject(s[0]);
 				if(s.Length > 1) alias[next] = s[1];
 				go = next;
 			}
 			for(int n = 1; n < t.Length; n++) {
-				if(t[n][0] == '>') { buttons.Add(new KeyValuePair<GameObject, string>(go, t[n].Substring(1))); continue; }
-				Type type = TypeOf(t[n]);
-				if(type == null) { Debug.LogWarning("The start: no type " + t[n]); continue; }
-				added.Add(go.AddComponent(type));
+				if(t[n][0] == '+') foreach(string c in t[n].Substring(1).Split(',')) Child(go, c);
+				else if(t[n][0] == '>' || t[n].IndexOfAny(new[] { '*', '=' }) > 0) later.Add(new KeyValuePair<GameObject, string>(go, t[n]));
+				else if(TypeOf(t[n]) == null) Debug.LogWarning("The start: no type " + t[n]);
+				else added.Add(go.AddComponent(TypeOf(t[n])));
 			}
 			if(raw[0] == '-') off.Add(go);
 		}
@@ -159,16 +157,38 @@ Message/objProfile ProfileScript" + Menus,
 					GameObject hit = Named(c.gameObject, f.Name, alias);
 					if(hit != null) f.SetValue(c, f.FieldType == typeof(GameObject) ? hit : (object)hit.GetComponent(f.FieldType));
 				}
-		foreach(var b in buttons) {
-			string[] tm = b.Value.Split('.');
-			Type type = TypeOf(tm[0]);
-			Component target = added.FirstOrDefault(c => c.gameObject == b.Key && type.IsInstanceOfType(c)) ?? added.FirstOrDefault(c => type.IsInstanceOfType(c));
-			if(target == null) continue;
-			EventDelegate d = new EventDelegate();
-			d.Set((MonoBehaviour)target, tm[1]);
-			b.Key.GetComponent<UIButton>().onClick.Add(d);
+		foreach(var b in later) {
+			string[] v = b.Value.TrimStart('>').Split('.', '*', '=');
+			if(b.Value[0] == '>') {
+				Type type = TypeOf(v[0]);
+				Component target = added.FirstOrDefault(c => c.gameObject == b.Key && type.IsInstanceOfType(c)) ?? added.FirstOrDefault(c => type.IsInstanceOfType(c));
+				if(target == null) continue;
+				EventDelegate d = new EventDelegate();
+				d.Set((MonoBehaviour)target, v[1]);
+				b.Key.GetComponent<UIButton>().onClick.Add(d);
+				continue;
+			}
+			foreach(Component c in added.Where(c => c.gameObject == b.Key)) {
+				FieldInfo f = c.GetType().GetField(v[0]);
+				if(f == null || !f.FieldType.IsArray) continue;
+				Type et = f.FieldType.GetElementType();
+				object[] items = b.Value.Contains('*')
+					? Enumerable.Range(0, int.Parse(v[1])).Select(i => (object)Resources.Load("Sounds/" + v[0] + i, et)).ToArray()
+					: v[1].Split(',').Select(name => et == typeof(GameObject) ? (object)Child(b.Key, name) : Child(b.Key, name).GetComponent(et)).ToArray();
+				Array a = Array.CreateInstance(et, items.Length);
+				Array.Copy(items, a, items.Length);
+				f.SetValue(c, a);
+			}
 		}
 		foreach(GameObject go in off) go.SetActive(false);
+	}
+
+	static GameObject Child(GameObject parent, string name) {
+		for(int i = 0; i < parent.transform.childCount; i++)
+			if(parent.transform.GetChild(i).name == name) return parent.transform.GetChild(i).gameObject;
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
 	}
 
 	// The object itself or the first one below it (breadth first) named, or aliased, like the field.

@@ -52,23 +52,25 @@ namespace GameServer {
 			case "medal": u.medal += n; break;
 			case "heart": u.heart += n; break;
 			case "notesymbols": u.notes += n; break;
+			case "voucher": u.voucherAt = Math.Max(u.voucherAt, Now()) + 86400L * n; break;
+			default: if (int.TryParse(what, out var code)) Inv(u, code, n); break;
 			}
-		}
-
-		// A post's content: 11000 diamond, 12000 point, 21000.. vouchers, 31000 note symbols, 41000 song voucher days.
-		void Grant(User u, R.POSTBOX_OBJECT p) {
-			int[] vouchers = { 21000, 22000, 23000, 24000, 24001, 24002 };
-			int v = Array.IndexOf(vouchers, p.post_type);
-			if (v >= 0) Inv(u, new[] { 701001, 702001, 703001, 704001, 705001, 706001 }[v], p.post_cnt);
-			else if (p.post_type == 41000) u.voucherAt = Math.Max(u.voucherAt, Now()) + 86400L * p.post_cnt;
-			else Grant(u, p.post_type == 11000 ? "diamond" : p.post_type == 12000 ? "point" : "notesymbols", p.post_cnt);
 		}
 
 		static void Inv(User u, int code, int n) => u.inv[code] = (u.inv.TryGetValue(code, out var c) ? c : 0) + n;
 
-		void Post(User to, User from, int kind, int type, int cnt) => to.posts.Add(new R.POSTBOX_OBJECT {
-			post_id = nextId++, post_kind = kind, post_type = type, post_cnt = cnt, date_expire_utc = Now() + 7 * 86400,
-			sender_user_uid = from?.uid ?? 4, sender_nickname = from?.nick, sender_gender = from?.gender ?? 0, sender_photo = from?.photo,
+		// A change voucher used up (4005 when there is none).
+		static void Use(User u, int code) { Need(u.inv.GetValueOrDefault(code) > 0, 4005); Inv(u, code, -1); }
+
+		// The bundles of Raldavik.POST_TYPE 1..12: the postbox row's type code and what one bundle holds.
+		static readonly (int row, string what, int n)[] Bundle = { default, (12000, "point", 100000), (12000, "point", 500000),
+			(11000, "diamond", 10), (11000, "diamond", 100), (11000, "diamond", 500), (21000, "701001", 5), (21000, "701001", 10),
+			(21000, "701001", 50), (22000, "702001", 5), (22000, "702001", 50), (31000, "notesymbols", 5), (25000, "voucher", 1) };
+
+		// A post of cnt bundles; sender null is a system sender (1, the manager).
+		void Post(User to, User from, int bundle, int cnt) => to.posts.Add(new Gift {
+			post_id = nextId++, bundle = bundle, post_kind = Bundle[bundle].row / 10000 * 10000, post_type = Bundle[bundle].row, post_cnt = cnt,
+			date_expire_utc = Now() + 7 * 86400, sender_user_uid = from?.uid ?? 1, sender_nickname = from?.nick, sender_gender = from?.gender ?? 0, sender_photo = from?.photo,
 		});
 
 		// A nickname or club name: refused when too short or long, holding a banned word, or taken.
@@ -125,11 +127,19 @@ namespace GameServer {
 
 		void Reward(User u, string item) {
 			var p = item.Split('|');
-			Grant(u, p[0], int.Parse(p[1]));
+			if (p[0] != "0") Grant(u, p[0], int.Parse(p[1]));
 		}
 
 		Club MyClub(User u) { var c = ClubOf(u.club); Need(c != null, 2502); return c; }
 		Club Mastered(User u) { var c = MyClub(u); Need(c.members[0] == u.uid, 2508); return c; }
+
+		// A member in: the last three to come in are the club's new members.
+		void Enter(Club c, User x) {
+			ClubOf(x.wait)?.waiting.Remove(x.uid);
+			c.members.Add(x.uid); c.fresh.Add(x.uid);
+			if (c.fresh.Count > 3) c.fresh.RemoveAt(0);
+			x.club = c.id; x.wait = 0; x.clubMedal = 0;
+		}
 
 		void Leave(Club c, User u) {
 			c.members.Remove(u.uid);
@@ -137,6 +147,18 @@ namespace GameServer {
 			u.club = 0;
 			if (c.members.Count == 0) W.clubs.Remove(c);
 		}
+
+		// The members of the player's club by the medals they won for it, a page of them with their rank.
+		string[] Members(User u, int page, out long n) {
+			var m = MyClub(u).members.Select(Find).OrderByDescending(x => x.clubMedal).ToList();
+			n = m.Count;
+			return Page(m, page).Select(x => J(Prof(x, u, m.IndexOf(x) + 1))).ToArray();
+		}
+
+		int InRank(Club c, User u) => c.members.Select(Find).OrderByDescending(m => m.clubMedal).ToList().IndexOf(u) + 1;
+
+		// The official (gm 1) or the players' clubs (gm 0) by their medals, with their rank.
+		IEnumerable<string> Clubs(int gm) => W.clubs.Where(c => c.gm == gm).OrderByDescending(c => c.medal).ThenBy(c => c.id).Select((c, n) => J(ClubProf(c, n + 1)));
 
 		static IEnumerable<T> Page<T>(IEnumerable<T> list, int page) => list.Skip(Math.Max(page - 1, 0) * 10).Take(10);
 
@@ -195,7 +217,6 @@ namespace GameServer {
 				if (!Accounts.TryGetValue(q.sns_id ?? "", out var u)) u = NewUser(q.sns_id);
 				Need(u.nick == null, 2320);
 				CheckName(q.nickname, 2319, 2321, 2320, Players.Select(x => x.nick));
-				Add(u);
 				u.nick = q.nickname; u.birth = q.birth; u.gender = q.gender; u.areano = q.areano; u.blood = q.blood_type ?? "";
 				u.photo = q.photo ?? ""; u.cons = q.constellation; u.lat = q.latitude ?? "0"; u.lon = q.longitude ?? "0";
 				NewCard(u, 1).main_card = 1;
@@ -230,7 +251,7 @@ namespace GameServer {
 				return new StoC_ProfileInfo { player_uid = x.uid, nickname = x.nick, photo = x.photo, birth = x.birth, gender = x.gender,
 					areano = x.areano, blood_type = x.blood, constellation = x.cons, popularity = Pop(x), exp = x.exp, club_id = x.club,
 					clubname = c?.name, club_rank = c == null ? 0 : ClubRank(c), medal = x.clubMedal,
-					myclub_rank = c == null ? 0 : c.members.Select(Find).OrderByDescending(m => m.clubMedal).ToList().IndexOf(x) + 1,
+					myclub_rank = c == null ? 0 : InRank(c, x),
 					photo_slot_count = x.photoSlots, photo2 = x.photo2, photo3 = x.photo3, photo4 = x.photo4, introduction = x.intro,
 					gamerank = Players.Count(o => o.Score > x.Score) + 1, popularityrank = Players.Count(o => o.allPop > x.allPop) + 1, cash_exp = x.cashExp };
 			});
@@ -239,21 +260,18 @@ namespace GameServer {
 				return new StoC_ProfilePhotoEdit();
 			});
 			My<CtoS_ProfileNicknameEdit>("profile_nickname_edit", (q, u) => {
-				Need(u.inv.GetValueOrDefault(701001) > 0, 4005);
 				CheckName(q.nickname, 2319, 2321, 2320, Players.Select(x => x.nick));
-				Inv(u, 701001, -1);
+				Use(u, 701001);
 				u.nick = q.nickname;
 				return new StoC_ProfileNicknameEdit();
 			});
 			My<CtoS_ProfileBirthEdit>("profile_birth_edit", (q, u) => {
-				Need(u.inv.GetValueOrDefault(702001) > 0, 4005);
-				Inv(u, 702001, -1);
+				Use(u, 702001);
 				u.birth = q.birth; u.blood = q.blood_type ?? ""; u.cons = q.constellation;
 				return new StoC_ProfileBirthEdit();
 			});
 			My<CtoS_ProfileIntroductionEdit>("profile_introduction_edit", (q, u) => {
-				Need(u.inv.GetValueOrDefault(703001) > 0, 4005);
-				Inv(u, 703001, -1);
+				Use(u, 703001);
 				u.intro = q.introduction ?? "";
 				return new StoC_ProfileIntroductionEdit();
 			});
@@ -270,7 +288,7 @@ namespace GameServer {
 				if (u.dailyHeart > 0) u.dailyHeart--; else u.heart--;
 				if (x.popWeek != Week()) { x.popWeek = Week(); x.pop = 0; }
 				x.pop++; x.allPop++;
-				Post(x, u, 10000, 12000, 100);
+				Post(x, u, 11, 1);
 				return new StoC_ProfileHeartSend { heart = u.heart, dailyheart = u.dailyHeart, dailyheart_recharge_utc = u.heartAt, utc_date = Now() };
 			});
 
@@ -310,8 +328,7 @@ namespace GameServer {
 				var i = Item(6, q.item_code);
 				Pay(u, i.money_type, i.item_price);
 				// 707001 is the song voucher (item_count days of every song); the others go to the inventory.
-				if (i.item_code == 707001) u.voucherAt = Math.Max(u.voucherAt, Now()) + 86400L * i.item_count;
-				else Inv(u, i.item_code, i.item_count);
+				Grant(u, i.item_code == 707001 ? "voucher" : i.item_code.ToString(), i.item_count);
 				return new StoC_StoreVoucherBuy { item_code = i.item_code, point = u.point, diamond = u.diamond, song_voucher_utc = u.voucherAt };
 			});
 			My<CtoS_CardList>("card_list", (q, u) => new StoC_CardList { CardListData = Js(u.cards) });
@@ -325,7 +342,7 @@ namespace GameServer {
 				var c = u.cards.FirstOrDefault(x => x.card_idx == q.card_idx && x.main_card == 0);
 				Need(c != null, 4110);
 				u.cards.Remove(c);
-				u.point += resell.FirstOrDefault(r => r.index == c.grade)?.point ?? 0;
+				u.point += resell.ElementAtOrDefault(c.grade - 1)?.point ?? 0; // as the client reads it
 				return new StoC_CardDelete { card_idx = c.card_idx, point = u.point };
 			});
 
@@ -389,6 +406,9 @@ namespace GameServer {
 				int point = score / 1000 + Skill(u, 2), medal = (clear && q.clear_rank >= 6 ? 1 : 0) + Skill(u, 9), heart = Skill(u, 8), bonus = Skill(u, 6);
 				u.exp += exp; u.point += point; u.medal += medal; u.heart += heart; u.lastExp = exp;
 				if (Main(u) != null) Main(u).exp += exp / 3;
+				// Medals won also count for the player's club (its ranking) and as the player's medals in it.
+				var cl = ClubOf(u.club);
+				if (cl != null) { cl.medal += medal; u.clubMedal += medal; }
 				var b = u.best.GetValueOrDefault(q.song_idx) ?? (u.best[q.song_idx] = new R.PLAYRANK_DATA { song_idx = q.song_idx });
 				b.song_score = Math.Max(b.song_score, score + bonus);
 				if (clear) b.song_rank = Math.Max(b.song_rank, q.clear_rank);
@@ -412,17 +432,15 @@ namespace GameServer {
 				CheckName(q.clubname, 2500, 2501, 2504, W.clubs.Select(c => c.name));
 				Pay(u, 2, 100);
 				var c = new Club { id = nextId++, name = q.clubname, photo = q.club_photo ?? "", intro = q.introduction ?? "", join_type = 1 };
-				c.members.Add(u.uid);
 				W.clubs.Add(c);
-				ClubOf(u.wait)?.waiting.Remove(u.uid);
-				u.club = c.id; u.wait = 0; u.clubMedal = 0;
+				Enter(c, u);
 				return new StoC_ClubCreate { club_id = c.id };
 			});
 			My<CtoS_ClubInfo>("club_info", (q, u) => {
 				var c = MyClub(u);
 				return new StoC_ClubInfo { clubname = c.name, club_photo = c.photo, introduction = c.intro, member_count = c.members.Count,
 					master_user_uid = c.members[0], club_join_type = c.join_type, new_member = string.Join(",", c.fresh), new_notice = "", new_board = "",
-					medal = c.medal, club_rank = ClubRank(c), myclub_rank = c.members.Select(Find).OrderByDescending(m => m.clubMedal).ToList().IndexOf(u) + 1 };
+					medal = c.medal, club_rank = ClubRank(c), myclub_rank = InRank(c, u) };
 			});
 			My<CtoS_ClubHome>("club_home", (q, u) => {
 				var c = ClubOf(q.club_id);
@@ -433,15 +451,13 @@ namespace GameServer {
 				return new StoC_ClubHome { user_club_id = u.club, club_id = c.id, clubname = c.name, club_photo = c.photo, introduction = c.intro,
 					member_count = m.Count, master_user_uid = m[0].uid, club_join_type = c.join_type, new_member = string.Join(",", c.fresh),
 					new_notice = "", new_board = "", medal = c.medal, club_rank = ClubRank(c),
-					myclub_rank = m.OrderByDescending(x => x.clubMedal).ToList().IndexOf(u) + 1,
+					myclub_rank = InRank(c, u),
 					game_1st = top(x => x.Score).uid, medal_1st = top(x => x.clubMedal).uid, popularity_1st = top(x => Pop(x)).uid,
 					popularity_2nd = top(x => Pop(x), 1)?.uid ?? 0, UserListData = Js(shown.Select(x => Prof(x, u))), gm_club_type = c.gm };
 			});
-			My<CtoS_ClubGmClubList>("club_gm_club_list", (q, u) => new StoC_ClubGmClubList { user_club_id = u.club, ClubListData = Js(W.clubs.Where(c => c.gm == 1).Select(c => ClubProf(c, ClubRank(c)))) });
-			My<CtoS_ClubList>("club_list", (q, u) => {
-				var l = W.clubs.Where(c => c.gm == 0).OrderByDescending(c => c.medal).ToList();
-				return new StoC_ClubList { user_club_id = u.club, waiting_club_id = u.wait, totalcount = l.Count, ClubListData = Js(Page(l, q.page).Select(c => ClubProf(c, ClubRank(c)))) };
-			});
+			My<CtoS_ClubGmClubList>("club_gm_club_list", (q, u) => new StoC_ClubGmClubList { user_club_id = u.club, ClubListData = Clubs(1).ToArray() });
+			My<CtoS_ClubList>("club_list", (q, u) => new StoC_ClubList { user_club_id = u.club, waiting_club_id = u.wait,
+				totalcount = Clubs(0).Count(), ClubListData = Page(Clubs(0), q.page).ToArray() });
 			My<CtoS_ClubSearch>("club_search", (q, u) => {
 				var c = W.clubs.FirstOrDefault(x => string.Equals(x.name, q.clubname, StringComparison.OrdinalIgnoreCase))
 					?? W.clubs.FirstOrDefault(x => x.name.Contains(q.clubname ?? "", StringComparison.OrdinalIgnoreCase));
@@ -454,11 +470,9 @@ namespace GameServer {
 				Need(c != null, 2502);
 				Need(u.club == 0, 2506);
 				Need(u.rejoinAt == 0, 2507);
-				ClubOf(u.wait)?.waiting.Remove(u.uid);
-				u.wait = 0;
 				// Join type 1 lets anyone in; 0 waits for the master's approval.
-				if (c.join_type == 1) { c.members.Add(u.uid); c.fresh.Add(u.uid); u.club = c.id; u.clubMedal = 0; }
-				else { c.waiting.Add(u.uid); u.wait = c.id; }
+				if (c.join_type == 1) Enter(c, u);
+				else { ClubOf(u.wait)?.waiting.Remove(u.uid); c.waiting.Add(u.uid); u.wait = c.id; }
 				return new StoC_ClubJoin();
 			});
 			My<CtoS_ClubJoinCancel>("club_join_cancel", (q, u) => {
@@ -474,10 +488,9 @@ namespace GameServer {
 			My<CtoS_ClubMemberApprove>("club_member_approve", (q, u) => {
 				var c = Mastered(u);
 				var x = Find(q.club_user_uid);
-				Need(x != null && c.waiting.Remove(x.uid), 1001);
+				Need(x != null && c.waiting.Contains(x.uid), 1001);
 				Need(x.club == 0, 2506);
-				c.members.Add(x.uid); c.fresh.Add(x.uid);
-				x.club = c.id; x.wait = 0; x.clubMedal = 0;
+				Enter(c, x);
 				return new StoC_ClubMemberApprove();
 			});
 			My<CtoS_ClubMemberDelete>("club_member_delete", (q, u) => {
@@ -487,14 +500,8 @@ namespace GameServer {
 				Leave(c, x);
 				return new StoC_ClubMemberDelete();
 			});
-			My<CtoS_ClubMemberList>("club_member_list", (q, u) => {
-				var m = MyClub(u).members.Select(Find).OrderByDescending(x => x.clubMedal).ToList();
-				return new StoC_ClubMemberList { totalcount = m.Count, UserListData = Page(m, q.page).Select(x => J(Prof(x, u, m.IndexOf(x) + 1))).ToArray() };
-			});
-			My<CtoS_ClubGmClubMemberList>("club_gm_club_member_list", (q, u) => {
-				var m = MyClub(u).members.Select(Find).OrderByDescending(x => x.clubMedal).ToList();
-				return new StoC_ClubGmClubMemberList { totalcount = m.Count, UserListData = Page(m, q.page).Select(x => J(Prof(x, u, m.IndexOf(x) + 1))).ToArray() };
-			});
+			My<CtoS_ClubMemberList>("club_member_list", (q, u) => new StoC_ClubMemberList { UserListData = Members(u, q.page, out var n), totalcount = n });
+			My<CtoS_ClubGmClubMemberList>("club_gm_club_member_list", (q, u) => new StoC_ClubGmClubMemberList { UserListData = Members(u, q.page, out var n), totalcount = n });
 			My<CtoS_ClubMemberSearch>("club_member_search", (q, u) => new StoC_ClubMemberSearch {
 				UserListData = Js(MyClub(u).members.Select(Find).Where(x => x.nick == q.nickname).Select(x => Prof(x, u))) });
 			My<CtoS_ClubMedalSend>("club_medal_send", (q, u) => {
@@ -527,8 +534,8 @@ namespace GameServer {
 			My<CtoS_InClubGameRanking>("in_club_game_ranking", (q, u) => new StoC_InClubGameRanking { UserListData = Rank(MyClub(u).members.Select(Find), x => x.Score, u, out var me), myRankDataInfo = me });
 			My<CtoS_InClubPopularityRanking>("in_club_popularity_ranking", (q, u) => new StoC_InClubPopularityRanking { UserListData = Rank(MyClub(u).members.Select(Find), x => x.allPop, u, out var me), myRankDataInfo = me });
 			My<CtoS_InClubMedalRanking>("in_club_medal_ranking", (q, u) => new StoC_InClubMedalRanking { UserListData = Rank(MyClub(u).members.Select(Find), x => x.clubMedal, u, out var me), myRankDataInfo = me });
-			My<CtoS_ClubRanking>("club_ranking", (q, u) => new StoC_ClubRanking { ClubListData = Js(W.clubs.Where(c => c.gm == 0).OrderByDescending(c => c.medal).Select((c, n) => ClubProf(c, n + 1))) });
-			My<CtoS_GmClubRanking>("gm_club_ranking", (q, u) => new StoC_GmClubRanking { ClubListData = Js(W.clubs.Where(c => c.gm == 1).OrderByDescending(c => c.medal).Select((c, n) => ClubProf(c, n + 1))) });
+			My<CtoS_ClubRanking>("club_ranking", (q, u) => new StoC_ClubRanking { ClubListData = Clubs(0).ToArray() });
+			My<CtoS_GmClubRanking>("gm_club_ranking", (q, u) => new StoC_GmClubRanking { ClubListData = Clubs(1).ToArray() });
 
 			// --- friends ---
 			My<CtoS_FriendRecommendation>("friend_recommendation", (q, u) => new StoC_FriendRecommendation {
@@ -567,8 +574,8 @@ namespace GameServer {
 				var p = u.posts.FirstOrDefault(x => x.post_id == q.post_id && x.date_expire_utc > Now());
 				Need(p != null, 6001);
 				u.posts.Remove(p);
-				Grant(u, p);
-				return new StoC_PostboxUse { post_kind = p.post_kind, post_type = p.post_type, post_cnt = p.post_cnt, diamond = u.diamond,
+				Grant(u, Bundle[p.bundle].what, Bundle[p.bundle].n * p.post_cnt);
+				return new StoC_PostboxUse { post_kind = p.post_kind, post_type = p.bundle, post_cnt = p.post_cnt, diamond = u.diamond,
 					point = u.point, notesymbols = u.notes, song_voucher_utc = u.voucherAt };
 			});
 			My<CtoS_CouponInsert>("coupon_insert", (q, u) => {
@@ -576,7 +583,7 @@ namespace GameServer {
 				Need(c != null, 8402);
 				Need(c.expire > Now(), 8404);
 				Need(u.coupons.Add(c.code), 8403);
-				Post(u, null, c.kind, c.type, c.cnt);
+				Post(u, null, c.bundle, c.cnt);
 				return new StoC_CouponInsert();
 			});
 			My<CtoS_ChatSend>("chat_send", (q, u) => {
@@ -627,13 +634,10 @@ namespace GameServer {
 					heart = u.heart, dailyheart = u.dailyHeart, notesymbols = u.notes };
 			});
 
-			// --- log records: printed, answered plainly ---
+			// --- log records: the request line printed is the record ---
 			foreach (var cmd in new[] { "game_join", "game_login", "game_logout", "game_play_start", "game_play_end", "iap", "item_point_buy",
 				"item_notesymbols_buy", "item_etc_buy", "character_buy", "song_buy", "game_item_buy", "photo_slot_buy", "friend_slot_buy", "heart_send", "post_receive" })
-				On<CtoS_Log>("log_" + cmd, q => {
-					Console.WriteLine("  log {0} uid={1} item={2} song={3} count={4} type={5} target={6}", q.cmd, q.user_uid, q.item_code, q.song_idx, q.count, q.type, q.target_uid);
-					return new StoC_Base();
-				});
+				On<CtoS_Log>("log_" + cmd, q => new StoC_Base());
 		}
 
 		R.SHOP_ITEM Item(int cate, int code) {

@@ -31,10 +31,10 @@ namespace GameServer {
 		Server() {
 			sam = new SAMCodec(AesKey, XorKey);
 			Seed();
+			// Each level's Max is the number of notes of its chart.
 			foreach (var s in Songs) {
-				s.Normal_Max = Chart(s, 1).Count(c => c == '\n');
-				s.Hard_Max = Chart(s, 2).Count(c => c == '\n');
-				s.Expert_Max = Chart(s, 3).Count(c => c == '\n');
+				int notes(int d) => Level(s, d) > 0 ? Chart(s, d).Count(c => c == '\n') : 0;
+				s.Normal_Max = notes(1); s.Hard_Max = notes(2); s.Expert_Max = notes(3);
 			}
 			Table("music", Songs);
 			Table("card", Sp.cards);
@@ -112,14 +112,14 @@ namespace GameServer {
 					if (last == string.Format("{0}_{1}.jyj", song.JYJ, d) && Level(song, d) > 0) return Utf(Chart(song, d));
 				return last == song.Funi + ".funi" ? Wav(song.PlayTime) : Blank;
 			}
-			if (p[0] == "photo_up") return Utf(Upload(q, body, ref note));
-			if (p[0] == "photo_delete") {
+			if (p[0] == "photo" && last == "upload") return Utf(Upload(q, body, ref note));
+			if (p[0] == "photo" && last == "delete") {
 				var a = System.Web.HttpUtility.ParseQueryString(q.Url.Query);
 				note = a["cmd"] + " " + a["photo"];
 				bool own = Accounts.TryGetValue(a["sns_id"] ?? "", out var u) && (a["photo"] ?? "").StartsWith(u.uid + "_") && photos.Remove(Photo(a["cmd"]) + a["photo"]);
 				return Utf(J(new StoC_PhotoUpload { error_code = own ? 0 : 1001, fileName = a["photo"] }));
 			}
-			if (p[0] == "profile_photo" || p[0] == "club_photo") return photos.TryGetValue(p[0][0] + last, out var b) ? b : null;
+			if (p[0] == "photo" && p.Length == 3) return photos.TryGetValue(p[1][0] + last, out var b) ? b : null;
 			if (p[0] == "admin" || p[0] == "daily_item") return Blank;
 			// The billing stand-in: no payment is ever made, every order stays unpaid.
 			if (p[0].StartsWith("order")) { note = "unpaid"; return Utf("{\"status\":0,\"message\":\"unpaid\"}"); }
@@ -141,9 +141,8 @@ namespace GameServer {
 					var part = s.Slice(at + sep.Length);
 					int end = part.IndexOf(sep), head = part.IndexOf("\r\n\r\n"u8);
 					if (end < 0 || head < 0) break;
-					string h = Encoding.UTF8.GetString(part.Slice(0, head));
-					int n = h.IndexOf("name=\"") + 6;
-					f[h.Substring(n, h.IndexOf('"', n) - n)] = part.Slice(head + 4, end - head - 6).ToArray();
+					var nm = System.Text.RegularExpressions.Regex.Match(Encoding.UTF8.GetString(part.Slice(0, head)), "name=\"?([^\";\r\n]+)");
+					f[nm.Groups[1].Value] = part.Slice(head + 4, end - head - 6).ToArray();
 					at += sep.Length + end;
 				}
 			}

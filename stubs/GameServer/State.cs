@@ -11,7 +11,7 @@ namespace GameServer {
 	public class User {
 		public long uid, exp, club, wait, notesAt, heartAt, rejoinAt, voucherAt, topScore, mainCard, lastDay;
 		public string sns, session = "", nick, photo = "", photo2 = "", photo3 = "", photo4 = "", blood = "", intro = "", lat = "0", lon = "0", key;
-		public int birth, gender, areano, cons, point, diamond, medal, notes, heart, dailyHeart, cashExp, photoSlots, friendSlots,
+		public int birth, gender, areano, cons, point, diamond, medal, notes, heart, dailyHeart, cashExp, photoSlots = 1, friendSlots = 5,
 			pop, popWeek, allPop, scoreWeek, clubMedal, votes, lastExp, playSong, week, seq;
 		public bool gone;
 		public List<long> friends = new List<long>();
@@ -19,7 +19,7 @@ namespace GameServer {
 		public Dictionary<int, long> songs = new Dictionary<int, long>();
 		public Dictionary<int, R.PLAYRANK_DATA> best = new Dictionary<int, R.PLAYRANK_DATA>();
 		public List<R.SPIRIT_CARD> cards = new List<R.SPIRIT_CARD>();
-		public List<R.POSTBOX_OBJECT> posts = new List<R.POSTBOX_OBJECT>();
+		public List<Gift> posts = new List<Gift>();
 		public HashSet<string> coupons = new HashSet<string>();
 		public R.DAILY_REWARD_CHECK daily;
 		public long Score => best.Values.Sum(b => (long)b.song_score);
@@ -34,7 +34,10 @@ namespace GameServer {
 
 	public class Msg { public long id, from, to, at; public string text; }
 
-	public class Coupon { public string code; public long expire; public int kind, type, cnt; }
+	public class Coupon { public string code; public long expire; public int bundle, cnt; }
+
+	// A post: a row of the postbox, holding cnt bundles of Raldavik.POST_TYPE bundle.
+	public class Gift : R.POSTBOX_OBJECT { public int bundle; }
 
 	public class World {
 		public User start;
@@ -98,7 +101,7 @@ namespace GameServer {
 		}
 
 		User NewUser(string sns) {
-			var u = JsonReader.Deserialize<User>(JsonWriter.Serialize(W.start));
+			var u = Add(JsonReader.Deserialize<User>(JsonWriter.Serialize(W.start)));
 			u.sns = sns;
 			return Accounts[sns] = u;
 		}

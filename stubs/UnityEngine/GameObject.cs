@@ -188,6 +188,8 @@ namespace UnityEngine {
 			Transform t = this;
 			foreach(string part in path.Split('/')) {
 				Transform next = t.children.Find(c => c.name == part);
+				// List rows are named by their index at run time, not placed in the scene: a missing one is null.
+				if(next == null && int.TryParse(part, out int row)) return null;
 				if(next == null) {
 					next = new GameObject(part).transform;
 					next.parent = t;
