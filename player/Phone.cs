@@ -12,7 +12,8 @@ public static partial class Phone {
 	// (yet) on the screen.
 	//   tap PATH               a touch on the object at PATH (root/child/...): OnClick on its components
 	//                          (a UIButton runs its onClick delegates)
-	//   call Type.Method ARGS  Method on the active component of Type, ARGS converted to its parameters
+	//   call [PATH/]Type.Method ARGS  Method on the active component of Type (at or below PATH), ARGS
+	//                          converted to its parameters
 	//   type PATH TEXT         TEXT typed into the UIInput at PATH
 	//   show                   every active UILabel and UIInput: PATH: text
 	//   back                   the back key
@@ -48,16 +49,18 @@ public static partial class Phone {
 		}
 		case "call": {
 			string[] mt = rest.Split(' ', 2);
-			int dot = mt[0].LastIndexOf('.');
-			if(dot < 0) return "usage: call Type.Method [args]";
-			Type type = TypeOf(mt[0].Substring(0, dot));
-			if(type == null) return "no type " + mt[0].Substring(0, dot);
-			Component c = All().FirstOrDefault(x => type.IsInstanceOfType(x));
+			int slash = mt[0].LastIndexOf('/'), dot = mt[0].LastIndexOf('.');
+			if(dot < slash) return "usage: call [PATH/]Type.Method [args]";
+			Type type = TypeOf(mt[0].Substring(slash + 1, dot - slash - 1));
+			if(type == null) return "no type " + mt[0].Substring(slash + 1, dot - slash - 1);
+			GameObject at = slash < 0 ? null : Find(mt[0].Substring(0, slash));
+			if(slash >= 0 && at == null) return null;
+			Component c = (at == null ? All() : at.GetComponentsInChildren<Component>()).FirstOrDefault(x => type.IsInstanceOfType(x));
 			if(c == null) return null;
 			string[] args = mt.Length > 1 ? mt[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0];
 			foreach(MethodInfo m in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(m => m.Name == mt[0].Substring(dot + 1))) {
 				ParameterInfo[] ps = m.GetParameters();
-				string[] a = ps.Length == 1 && ps[0].ParameterType == typeof(string) && mt.Length > 1 ? new[] { mt[1] } : args;
+				string[] a = ps.Length == 1 && (ps[0].ParameterType == typeof(string) || ps[0].ParameterType == typeof(GameObject)) && mt.Length > 1 ? new[] { mt[1] } : args;
 				if(ps.Length != a.Length) continue;
 				object[] v = new object[a.Length];
 				try {
@@ -80,7 +83,7 @@ public static partial class Phone {
 			Engine.KeyDown(KeyCode.Escape);
 			return "back";
 		default:
-			return "commands: tap PATH | call Type.Method [args] | type PATH text | show | back | quit";
+			return "commands: tap PATH | call [PATH/]Type.Method [args] | type PATH text | show | back | quit";
 		}
 	}
 

@@ -1,12 +1,13 @@
 // The game's scenes, which Unity loads from scene files that this repository does not have: for each
-// scene, one line per object: PATH [Component ...] [>Type.Method]. PATH runs from a root object through
-// its children (~ for a space in a name); a step "Name@field" names the object Name and also gives it
-// to the field `field`.
-// A component's null GameObject/Component field takes the object at or below it named like the field
-// (the engine fills the rest). More words: ">Type.Method" makes the object a button that calls Method
-// on the scene's Type; "+a,b" makes children a and b; "field=a,b" makes children a and b the elements
-// of an array field; "field*N" gives an AudioClip[] field N clips. A leading '-' leaves the object
-// inactive, as it is saved in the scene.
+// scene, one line per object: PATH [Component ...] [word ...]. PATH runs from a root object through its
+// children (~ for a space in a name); a step "Name@field" names the object Name and also gives it to
+// the field `field`. A component's null GameObject/Component field takes the object at or below it
+// named like the field (the engine fills the rest). Words: ">Type.Method" makes the object a button
+// that calls Method on the scene's Type; "+a,b" makes children a and b; "field=a,b" makes children a
+// and b the elements of an array field, and "field=PATH" gives a GameObject field the object at PATH;
+// "field*N" gives an AudioClip[] field N clips. A leading '-' leaves the object inactive, as it is
+// saved in the scene. A root "%a.b" is the prefab that Resources.Load("a/b") gives, which the scene's
+// scripts copy.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,24 +19,28 @@ public static partial class Phone {
 	const string Menus = @"
 $/objBase StatusBarScript
 $/objBase/objNotesymbol/Icons +Icon0,Icon1,Icon2,Icon3,Icon4
-$/objProfile ProfileScript
+-$/objProfile ProfileScript
 $/objProfile/objGridPhoto +1,2,3,4
 $/objSubMenu SubMenuScript
 $/objSideMenu SideMenuManager
 $/objNewMember NewMemberScript
 PopupMenu PopupMenuScript
-PopupMenu/objProfileEdit ProfileEditScript
+-PopupMenu/objProfileEdit ProfileEditScript
 PopupMenu/objProfileEdit/objEditIntroduce EditIntroduceScript
-PopupMenu/objSingerVote SingerVoteScript objSinger=0,1,2,3,4,5,6
-PopupMenu/objNotice NoticeScript
-PopupMenu/objEvent EventScript
-PopupMenu/objRankGuide RankGuideScript
-PopupMenu/ClubPop_MedalDonate@objClubDonate ClubMedalDonate ClubMedalDonateButton
-PopupMenu/objClubIntro ClubIntroEdit
-PopupMenu/objGameOption GameOptionMaster
-PopupMenu/objDailyReward@ThisObject DailyRewardMaster
-PopupMenu/objSongBuy@ThisObject SongBuyPopupMaster
-PopupMenu/objDownloadMusic@ThisObject CsMusicDownLoader";
+PopupMenu/objProfileEdit/objEditNickname/inputNickname UIInput
+PopupMenu/objProfileEdit/objEditNickname/inputNickname/lblNickname@label UILabel
+PopupMenu/objProfileEdit/objEditIntroduce/uiInput UIInput
+PopupMenu/objProfileEdit/objEditIntroduce/uiInput/lblIntroduce@label UILabel
+-PopupMenu/objSingerVote SingerVoteScript objSinger=0,1,2,3,4,5,6
+-PopupMenu/objNotice NoticeScript
+-PopupMenu/objEvent EventScript
+-PopupMenu/objRankGuide RankGuideScript
+-PopupMenu/ClubPop_MedalDonate@objClubDonate ClubMedalDonate ClubMedalDonateButton
+-PopupMenu/objClubIntro ClubIntroEdit
+-PopupMenu/objGameOption GameOptionMaster
+-PopupMenu/objDailyReward@ThisObject DailyRewardMaster
+-PopupMenu/objSongBuy@ThisObject SongBuyPopupMaster
+-PopupMenu/objDownloadMusic@ThisObject CsMusicDownLoader";
 
 	static readonly string[] Scenes = {
 // 0: the splash, and the managers kept across scenes
@@ -68,18 +73,20 @@ Login/objWeiboLogin WeiboLoginScript
 Login/objNewProfile NewProfileScript",
 // 3 MAIN
 @"Main MainUIManager
-Main/objHome HomeScript
-Main/objMusicList MusicListScript
+-Main/objHome HomeScript
+-Main/objMusicList MusicListScript
 Main/objMusicList/Ranking MusicListRankingMaster
 Main/objMusicList/Ranking/List MusicListRankingCellMaster
-Main/objMusicInfo MusicInfoScript objItems=1,2,3,4,5,6
+-Main/objMusicInfo MusicInfoScript objItems=1,2,3,4,5,6
 Main/objMusicInfo/musicInfoSpirit MusicInfoSpiritMaster
-Main/objRecommendedUsers RecommendedUsersScript
-Main/objResult ResultScript
+-Main/objRecommendedUsers RecommendedUsersScript
+-Main/objResult ResultScript
 Main/objResult/GOJ_RightPannel/Right_Button_EXP50 >ResultScript.ClickExpUp
-Main/objTopRanker TopRankerScript
-Main/objShop ShopScript ShopUIManager
--Main/SpiritOpenAnimation@objCardOpen SpiritOpenMaster" + Menus,
+-Main/objTopRanker TopRankerScript
+-Main/objShop ShopScript ShopUIManager
+-Main/SpiritOpenAnimation@objCardOpen SpiritOpenMaster
+%prefabs.ShopItemObject ShopItemObjectScript
+%prefabs.ShopItemObject/ItemName@objName" + Menus,
 // 4 PLAY
 @"Main~Camera CsLoadingMusicData",
 // 5 SPIRIT
@@ -89,12 +96,14 @@ Spirit/objHome SpiritCellListMaster" + Menus,
 @"Club ClubUIManager
 Club/objSubMenu/objClubTopSubMenu ClubSubMenuTap
 Club/objSubMenu/objClubJoinSubMenu ClubSubJoinMenuTap
-Club/ClubHome@objHome ClubHome ClubUIButton
+Club/ClubHome@objHome ClubHome ClubUIButton objClubTopTab=Club/objSubMenu/objClubTopSubMenu
 Club/ClubHome/ClubIntroDetailUiLabel UILabel
 Club/ClubHome/Button_ClubJoin >ClubUIButton.ClubHomeInJoin
 Club/ClubHome/Button_ClubMedalDonate >ClubUIButton.ClubDonateClick
 Club/UserList@objMember ClubMemberListMaster
+Club/UserList/ClubMemberInput UIInput
 Club/ClubJoin@objJoin Club_JoinCreat
+Club/ClubJoin/ClubSearchInput UIInput
 Club/ClubJoin/JoinList JoinCellListMaster
 Club/ClubCreat@objCreat CreatController" + Menus,
 // 7 RANK
@@ -136,7 +145,8 @@ Message/objChatting ChatContentsListScript" + Menus,
 			foreach(string step in path.Split('/')) {
 				string[] s = step.Replace('~', ' ').Split('@');
 				sofar += "/" + s[0];
-				if(!made.TryGetValue(sofar, out GameObject next)) made[sofar] = next = go != null ? Child(go, s[0]) : new GameObject(s[0]);
+				if(!made.TryGetValue(sofar, out GameObject next))
+					made[sofar] = next = go != null ? Child(go, s[0]) : s[0][0] == '%' ? (GameObject)Resources.Load(s[0].Substring(1).Replace('.', '/')) : new GameObject(s[0]);
 				if(s.Length > 1) alias[next] = s[1];
 				go = next;
 			}
@@ -144,7 +154,7 @@ Message/objChatting ChatContentsListScript" + Menus,
 				if(t[n][0] == '+') foreach(string c in t[n].Substring(1).Split(',')) Child(go, c);
 				else if(t[n][0] == '>' || t[n].IndexOfAny(new[] { '*', '=' }) > 0) later.Add(new KeyValuePair<GameObject, string>(go, t[n]));
 				else if(TypeOf(t[n]) == null) Debug.LogWarning("The start: no type " + t[n]);
-				else added.Add(go.AddComponent(TypeOf(t[n])));
+				else if(!go.GetComponentsInChildren<Component>().Any(c => c.gameObject == go && TypeOf(t[n]).IsInstanceOfType(c))) added.Add(go.AddComponent(TypeOf(t[n])));
 			}
 			if(raw[0] == '-') off.Add(go);
 		}
@@ -170,6 +180,7 @@ Message/objChatting ChatContentsListScript" + Menus,
 			}
 			foreach(Component c in added.Where(c => c.gameObject == b.Key)) {
 				FieldInfo f = c.GetType().GetField(v[0]);
+				if(f != null && f.FieldType == typeof(GameObject) && made.TryGetValue("/" + v[1], out GameObject at)) f.SetValue(c, at);
 				if(f == null || !f.FieldType.IsArray) continue;
 				Type et = f.FieldType.GetElementType();
 				object[] items = b.Value.Contains('*')

@@ -32,6 +32,8 @@ public class CsLoadingMusicData : MonoBehaviour {
 	int cheatStep;
 
 	void Start() {
+		// The intro animation that led here has ended: the back key works again.
+		FLAG.NowIntroAnimation = false;
 		NGUITools.SetActive(objPausePanel, false);
 		NGUITools.SetActive(objDebugPanel, false);
 		// The tutorial has no chart nor server play: it goes straight on to the song list.

@@ -531,6 +531,7 @@ public class NetworkManager : MonoBehaviour
 		
 		case "auth_withdrawal_cancel" :
 			
+			GetAuthLogin ();
 			break;
 		
 		case "auth_convert_guestid" :
@@ -1120,7 +1121,7 @@ public class NetworkManager : MonoBehaviour
 				}
 				if (SceneManager.instance.GetCurSceneID () == SceneManager.SceneID.MAIN &&
 					MainUIManager.instance.GetCurPageID () == MainUIManager.PageID.SHOP &&
-					ShopScript.instance.GetCurCategory () == 2) {
+					ShopScript.instance.GetCurCategory () == 2 && Raldavik.GAME_DATA.listShopItemList [2] != null) {
 					ShopScript.instance.SetItemList (2);
 				}
 			}
@@ -1962,6 +1963,7 @@ public class NetworkManager : MonoBehaviour
 			}
 			
 			else if (rcvData is StoC_ClubIntroductionEdit) {
+				PopupMenuScript.instance.objClubIntro.GetComponent<ClubIntroEdit>().ServerIntroEditComplete();
 			}
 			
 			else if (rcvData is StoC_FriendRanking) {
@@ -2894,6 +2896,8 @@ public class NetworkManager : MonoBehaviour
 			} else {
 				LoginManager.instance.LoadPage (LoginManager.PageID.NEWPROFILE);
 			}
+		} else if (errCode == 2314) { // withdrawn account: OK cancels the withdrawal (OnRejoin), cancel quits
+			PopupManager.instance.OpenPopup (dicNetworkMessage[errCode], PopupManager.PopupType.OK_CANCEL, new CallbackPopupObject (OnRejoin));
 		} else if (errCode == 3007) { // 접속연결해제
 			PopupManager.instance.OpenPopup (string.Format("{0}", dicNetworkMessage[errCode]));
 			RaldavikServer.instance.InitEncKey();

@@ -106,6 +106,8 @@ public class RaldavikServer : MonoBehaviour
 		bool enc = !string.IsNullOrEmpty (sam.aes_key);
 		ZipType zip = (enc && isComp) ? ZipType.Gzip : ZipType.None;
 		EncType encType = !enc ? EncType.None : (isComp ? EncType.Aes : EncType.Xor);
+		if (onReqComplete != null)
+			NetworkManager.instance.StartIndicator ();
 		WWW www = new WWW (url, sam.Encode (data, zip, encType, (byte)sequence));
 		yield return www;
 
@@ -123,6 +125,9 @@ public class RaldavikServer : MonoBehaviour
 		} else {
 			onReqComplete (cmd, json);
 		}
+		// The indicator stays while a handler keeps the block (a payment still being checked).
+		if (!NetworkManager.instance.IsNonstopBlock ())
+			NetworkManager.instance.StopIndicator ();
 	}
 
 	private void OnReqComplete<T> (string cmd, string json)

@@ -7,10 +7,20 @@ using UnityEngine;
 using Xunit;
 
 public sealed class GameRun {
-	static GameServer.Server server;
+	public static GameServer.Server server;
 	static int port;
+	// The game's statics as they were before any game code ran: a new phone starts, as a new process
+	// does, with them (collections emptied).
+	static Dictionary<FieldInfo, object> fresh;
 
 	public GameRun() {
+		var statics = typeof(Raldavik.GAME_DATA).Assembly.GetTypes().Where(t => t != typeof(Raldavik.SERVER_URL) && !t.ContainsGenericParameters)
+			.SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly)).Where(f => !f.IsLiteral && !f.IsInitOnly);
+		if(fresh == null) fresh = statics.ToDictionary(f => f, f => f.GetValue(null) is System.Collections.ICollection ? null : f.GetValue(null));
+		foreach(var kv in fresh)
+			if(kv.Key.GetValue(null) is System.Collections.IDictionary d) d.Clear();
+			else if(kv.Key.GetValue(null) is System.Collections.IList l) l.Clear();
+			else kv.Key.SetValue(null, kv.Value);
 		if(server == null) {
 			var l = new TcpListener(IPAddress.Loopback, 0);
 			l.Start();
@@ -47,10 +57,17 @@ public sealed class GameRun {
 		string r = null;
 		Until(() => (r = Phone.Run(line)) != null, line, 300);
 		Frames(30);
-		Until(() => !NetworkManager.instance.IsProcessing(), "reply to " + line);
+		Until(() => !NetworkManager.instance.IsProcessing() && !Sending(), "reply to " + line);
 		Frames(5);
 		return r;
 	}
 
 	public string Screen() { return Phone.Run("show"); }
+
+	// RaldavikServer still has a request queued or on its way.
+	static bool Sending() {
+		Type t = typeof(RaldavikServer);
+		return (bool)t.GetField("isSending", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(RaldavikServer.instance)
+			|| ((System.Collections.ICollection)t.GetField("queue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(RaldavikServer.instance)).Count > 0;
+	}
 }

@@ -1,0 +1,111 @@
+using Raldavik;
+using Xunit;
+
+// Clubs (job 10): made, listed, searched, joined and left through the club scene, against the server stand-in.
+public class ClubTests {
+	[Fact]
+	public void MadeClubIsListedFoundAndJoined() {
+		GameRun g = Players.NewPlayer("T4Joiner");
+		string joiner = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		g = T4.Veteran("T4Master", ACCOUNT_DATA.user_uid);
+		g.Run("call HomeScript.ClickCreateClub");
+		g.Run("type Club/ClubCreat/Input_ClubName T4Club");
+		g.Run("type Club/ClubCreat/Input_ClubIntro Songs at dawn");
+		g.Run("call CreatController.Button_Confirm");
+		g.Run("tap Popup/Window/OK");
+		T4.See(g, "Club/ClubHome/ClubMainNumber0: T4Club", "Club/ClubHome/ClubMainNumber1: Songs at dawn", "Club/ClubHome/ClubMainNumber2: 1 名");
+		// the master changes the introduction
+		g.Run("call ClubHome.Button_ClubIntroEdit");
+		g.Run("type PopupMenu/objClubIntro/UIInput_IntroEdit Songs at dusk");
+		g.Run("call ClubIntroEdit.Button_ClubIntroEdit_OK");
+		T4.See(g, "Club/ClubHome/ClubMainNumber1: Songs at dusk", "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[52]);
+		g.Run("tap Popup/Window/OK");
+		// and gives the club his one medal
+		g.Run("call ClubUIButton.ClubDonateClick");
+		g.Run("call ClubMedalDonateButton.MedalDonateConfirm");
+		T4.See(g, "Club/ClubHome/ClubMainNumber4: 1", "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[54]);
+		Assert.Equal(0, GAME_DATA.medal);
+
+		T4.Again(g, joiner);
+		g.Run("call HomeScript.ClickRegisterClub");
+		g.Run("call ClubSubJoinMenuTap.Click_ClubTap_JoinCommon");
+		T4.See(g, "/T1_Label_ClubName: T4Club");
+		g.Run("type Club/ClubJoin/ClubSearchInput T4Club");
+		g.Run("call ClubUIManager.Button_ClubSearch");
+		T4.See(g, "objScrollView/0/T1_Label_ClubName: T4Club");
+		Assert.DoesNotContain("objScrollView/1/", g.Screen());
+		g.Run("call JoinCellList.Button_GuildJoin");
+		g.Run("tap Popup/Window/OK");
+		T4.See(g, "Club/ClubHome/ClubMainNumber0: T4Club", "Club/ClubHome/ClubMainNumber2: 2 名");
+		g.Run("call ClubSubMenuTap.Click_ClubTap_Member");
+		T4.See(g, "Club/UserList/objScrollView/0/Label_UserName: [ff3480]T4Master", "Club/UserList/objScrollView/1/Label_UserName: [ff3480]T4Joiner");
+	}
+
+	[Fact]
+	public void TakenClubNameIsRefused() {
+		Players.NewPlayer("T4Friend");
+		GameRun g = T4.Veteran("T4Namer", ACCOUNT_DATA.user_uid);
+		g.Run("call HomeScript.ClickCreateClub");
+		g.Run("type Club/ClubCreat/Input_ClubName Night Owls");
+		g.Run("call CreatController.Button_Confirm");
+		T4.See(g, "Popup/Window/Text: That club name is already taken.");
+		Assert.Equal(ClubUIManager.PageID.CREATE, ClubUIManager.instance.GetCurPageID());
+		Assert.Equal(0, GAME_DATA.club_id);
+	}
+
+	// The official club lets anyone in; who leaves a club cannot join one again the same day.
+	[Fact]
+	public void LeaverOfOfficialClubWaitsToRejoin() {
+		GameRun g = Players.NewPlayer("T4Leaver");
+		g.Run("call HomeScript.ClickRegisterClub");
+		T4.See(g, "objScrollView/0/T2_Label_ClubName: Official Singers");
+		g.Run("call JoinCellList.Button_GuildJoin");
+		g.Run("tap Popup/Window/OK");
+		T4.See(g, "Club/ClubHome/ClubMainNumber0: Official Singers");
+		g.Run("call StatusBarScript.ClickHome");
+		g.Run("call HomeScript.ClickProfileInTab");
+		g.Run("call ProfileScript.ClickExitClub");
+		g.Run("tap Popup/Window/OK");
+		g.Until(() => GAME_DATA.club_id == 0, "left the club");
+		g.Run("call StatusBarScript.ClickHome");
+		g.Run("call HomeScript.ClickRegisterClub");
+		T4.See(g, "objScrollView/0/T2_Label_ClubName: Official Singers");
+		g.Run("call JoinCellList.Button_GuildJoin");
+		T4.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[60].Split('{')[0]);
+		Assert.Equal(0, GAME_DATA.club_id);
+	}
+}
+
+// The phones and players of the club, rank, spirit and vote tests.
+static class T4 {
+	// The game started again on the phone whose data folder is dir: its kept account logs in.
+	public static GameRun Again(GameRun g, string dir) {
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+		Players.Restart(g);
+		g.Run("tap Title/objTouchScreen");
+		Players.Home(g);
+		return g;
+	}
+
+	// A new player whose account the server has brought to what making a club asks (HomeScript.ClickCreateClub):
+	// level 5, five friends (the four seeded players and friend) and 100 diamonds; and a medal won.
+	public static GameRun Veteran(string nick, long friend) {
+		GameRun g = new GameRun();
+		Players.Guest(g);
+		Players.Profile(g, nick);
+		g.Run("call NewProfileScript.ClickOK");
+		var u = Players.Server.Users[ACCOUNT_DATA.user_uid];
+		u.exp = 1000;
+		u.diamond = 100;
+		u.medal = 1;
+		u.friends.AddRange(new[] { 1001L, 1002, 1003, 1004, friend });
+		g.Run("tap Popup/Window/OK");
+		Players.Home(g);
+		return g;
+	}
+
+	// Frames pass until the screen shows every part.
+	public static void See(GameRun g, params string[] parts) {
+		g.Until(() => parts.All(g.Screen().Contains), string.Join(" | ", parts));
+	}
+}
