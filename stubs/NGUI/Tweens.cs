@@ -20,7 +20,6 @@ public abstract class UITweener : MonoBehaviour {
 	public void SetOnFinished(Action del) { onFinished = del; }
 
 	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
 
 	public void Play(bool forward) {
 		this.forward = forward;

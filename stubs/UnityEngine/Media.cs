@@ -30,8 +30,6 @@ namespace UnityEngine {
 		public void PlayDelayed(float delay) { startTime = clip != null ? Time.time + delay : -1f; }
 		public void Stop() { startTime = -1f; }
 
-		public float time { get { return isPlaying && Time.time > startTime ? (Time.time - startTime) % System.Math.Max(clip.length, 1e-6f) : 0f; } }
-
 		public bool isPlaying {
 			get {
 				if(startTime < 0f || clip == null) return false;

@@ -11,14 +11,13 @@ namespace UnityEngine {
 
 		public virtual string name { get { return objName; } set { objName = value; } }
 
-		// A destroyed object compares equal to null and tests false, as in Unity.
+		// A destroyed object compares equal to null, as in Unity.
 		public static bool operator ==(Object a, Object b) {
 			bool an = (object)a == null || a.destroyed, bn = (object)b == null || b.destroyed;
 			if(an || bn) return an && bn;
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return o != null; }
 		public override bool Equals(object o) { return ReferenceEquals(this, o) || (o == null && destroyed); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }

@@ -6,7 +6,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 
 namespace UnityEngine {
-	public class WWW : IDisposable {
+	public class WWW {
 		static readonly HttpClient client = new HttpClient();
 		byte[] data = new byte[0];
 		volatile bool done;
@@ -56,7 +56,6 @@ namespace UnityEngine {
 			}
 		}
 		public AssetBundle assetBundle { get { return done && err == null ? bundle ?? (bundle = new AssetBundle(data)) : null; } }
-		public void Dispose() { }
 
 		// The bundle is kept in temporaryCachePath/bundles by URL and version and read from there later.
 		public static WWW LoadFromCacheOrDownload(string url, int version) {
@@ -80,7 +79,6 @@ namespace UnityEngine {
 		readonly List<(string name, byte[] data, string file, string mime)> files = new List<(string, byte[], string, string)>();
 
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null) {
 			files.Add((fieldName, contents, fileName ?? fieldName + ".dat", mimeType ?? "application/octet-stream"));
 		}
