@@ -281,7 +281,7 @@ public class SubMenuScript : MonoBehaviour {
 		}
 		else if(SceneManager.instance.GetCurSceneID()==SceneManager.SceneID.RANK)
 		{
-			if(RankUIManager.instance.GetCurPageID()==RankUIManager.PageID.TOTAL)
+			if(RankUIManager.instance.GetCurPageID()!=RankUIManager.PageID.PROFILE)
 			{
 				UISprite subtitle = objSubtitle.GetComponent<UISprite>();
 				subtitle.spriteName = "rank_subtitle";

@@ -157,7 +157,7 @@ namespace GameServer {
 
 		static int Level(R.MUSIC_OBJECT s, int d) => d == 1 ? s.Normal : d == 2 ? s.Hard : s.Expert;
 
-		// A chart (see /tmp/contracts/chart.md): "time_ms lane" lines, denser for a higher level.
+		// A chart: "time_ms lane" lines, denser for a higher level.
 		static string Chart(R.MUSIC_OBJECT s, int d) {
 			var b = new StringBuilder();
 			int step = 2400 / (Level(s, d) + 3), n = 0;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop: the scene table, frames, lifecycle messages and the filling
-// of serialized fields that scene files would set. Contract in /tmp/contracts/RULES.md.
+// of serialized fields that scene files would set.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -22,6 +22,8 @@ public class RankTests {
 		T4.See(g, "UILabel_MyRanking_Rank: " + Raldavik.GAME_DATA.gamerank);
 		Assert.True(Raldavik.GAME_DATA.gamerank > 0);
 
+		// two tab changes through the top bar: the bar stays on every rank page
+		g.Run("call RankSubMenuTap.Click_ClubTap_FriendRank");
 		g.Run("call RankSubMenuTap.Click_ClubTap_VsClub");
 		T4.See(g, "T4_Label_UserName: Official Singers");
 		g.Run("call RankHome.LeftTopTab_2Button");
