@@ -21,6 +21,10 @@ $/objBase StatusBarScript
 $/objBase/objNotesymbol/Icons +Icon0,Icon1,Icon2,Icon3,Icon4
 -$/objProfile ProfileScript
 $/objProfile/objGridPhoto +1,2,3,4
+$/objProfile/objGridPhoto/1 UITexture
+$/objProfile/objGridPhoto/2 UITexture
+$/objProfile/objGridPhoto/3 UITexture
+$/objProfile/objGridPhoto/4 UITexture
 $/objSubMenu SubMenuScript
 $/objSideMenu SideMenuManager
 $/objNewMember NewMemberScript

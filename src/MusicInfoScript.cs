@@ -253,6 +253,8 @@ public class MusicInfoScript : MonoBehaviour {
 	/// below), so PLAY_DATA never holds a difficulty with no chart.
 	/// </summary>
 	public void SelectDifficultyCheckbox(int difficuty){
+		if(selectedMusic == null)
+			return;
 		Raldavik.PLAY_DATA.song_difficulty = difficuty;
 		
 		// Both buttons are shown first and hidden below only when the song lacks that chart.

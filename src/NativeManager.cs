@@ -27,7 +27,7 @@ public class NativeManager : MonoBehaviour
 	
 	void Start()
 	{
-        if (Application.platform != RuntimePlatform.WindowsEditor)
+        if (Application.platform == RuntimePlatform.Android)
         {
             AndroidJavaClass JC = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidActivity = JC.GetStatic<AndroidJavaObject>("currentActivity");

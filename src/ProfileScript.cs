@@ -62,9 +62,10 @@ public class ProfileScript : MonoBehaviour
         // Throws if the profile for this uid has not been loaded into dicUserDetailList yet, so
         // the network response must be stored before this is called.
         Raldavik.USER_PROFILE_DETAIL userInfo = Raldavik.GAME_DATA.dicUserDetailList[_uid];
-        // Shows one photo cell per purchased slot; cells past the slot count are hidden again
-        // below only when viewing someone else.
-        for(int i = 0; i < userInfo.photo_slot_count; i++) NGUITools.SetActive(objGridPhoto.transform.GetChild(i).gameObject, true);
+        target_uid = _uid;
+        // Shows one photo cell per purchased slot, or all four to the owner; cells past the slot
+        // count are hidden again below only when viewing someone else.
+        for(int i = 0; i < (IsMyInfo() ? 4 : userInfo.photo_slot_count); i++) NGUITools.SetActive(objGridPhoto.transform.GetChild(i).gameObject, true);
 
         // GetComponentsInChildren skips inactive children, so this array only covers cells that
         // are active at this point; indexes line up with child order only while that holds.
@@ -107,10 +108,6 @@ public class ProfileScript : MonoBehaviour
                 }
             }
         }
-        
-        // Set only after the photo loop, so IsMyInfo() inside that loop still compares the
-        // previously shown uid, not _uid.
-        target_uid = _uid;
 
         // info
         int level = UtilManager.instance.GetLevelFromExp(userInfo.exp);

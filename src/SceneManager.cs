@@ -409,6 +409,7 @@ public class SceneManager : MonoBehaviour
 	public void StopBGM()
 	{
 		asBGM.Stop();
+		isOncePlaying = false;
 	}
 
 	public void SetVolume(float _volume)

@@ -56,8 +56,8 @@ public class ScrollPopupScript : MonoBehaviour
 
 	public void Reposition()
 	{
-		// The view is reset before the grid is laid out again.
-		objScrollView.GetComponent<UIScrollView>().ResetPosition();
+		// The grid is laid out again before the view is reset against its new bounds.
 		objGrid.GetComponent<UIGrid>().Reposition();
+		objScrollView.GetComponent<UIScrollView>().ResetPosition();
 	}
 }

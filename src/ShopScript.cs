@@ -80,8 +80,8 @@ public class ShopScript : MonoBehaviour
 			go.transform.localPosition = new Vector3(0, 0, 0);
 			go.transform.localScale = new Vector3(1, 1, 1);
 		}
-        tfScrollView[category].GetComponent<UIScrollView>().ResetPosition();
         tfGrid[category].GetComponent<UIGrid>().Reposition();
+        tfScrollView[category].GetComponent<UIScrollView>().ResetPosition();
 	}
 	
 	bool IsUpdate(int category)
@@ -99,9 +99,7 @@ public class ShopScript : MonoBehaviour
 		{
 			for(int i = 0; i < Diff; i++)
 			{
-				// Indexes objShopObject by the loop counter, not by category; all entries hold the
-				// same prefab, so the result is the same for up to seven new rows.
-				GameObject go = Instantiate(objShopObject[i]) as GameObject;
+				GameObject go = Instantiate(objShopObject[category]) as GameObject;
 				if(go == null) return;
 				tfGrid[category].GetComponent<UIGrid>().AddChild(go.transform);
 				go.transform.localPosition = new Vector3(0, 0, 0);
@@ -142,8 +140,8 @@ public class ShopScript : MonoBehaviour
 			obj.transform.localPosition = new Vector3(0, 0, 0);
 			obj.transform.localScale = new Vector3(1, 1, 1);
 		}
-        tfScrollView[category].GetComponent<UIScrollView>().ResetPosition();
         tfGrid[category].GetComponent<UIGrid>().Reposition();
+        tfScrollView[category].GetComponent<UIScrollView>().ResetPosition();
 	}
 	
 	void Clear()

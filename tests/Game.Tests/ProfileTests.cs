@@ -1,7 +1,8 @@
 using Raldavik;
 using Xunit;
 
-// Job 7, profiles: the own profile edited, a photo slot bought and filled, a heart sent to another.
+// Job 7, profiles: the own profile edited, a photo slot bought and filled, a heart sent to another,
+// whose profile shows only his own photo slot.
 public class ProfileTests {
 	[Fact]
 	public void OwnProfileEditedSlotBoughtPhotoSetAndHeartSent() {
@@ -49,12 +50,19 @@ public class ProfileTests {
 		string other = RecommendedUsersScript.instance.objRUI.transform.Find("Nickname").GetComponent<UILabel>().text;
 		g.Run("call RecommendedUsersScript.ClickRUI");
 		g.Until(() => ProfileScript.instance.lblNick.text == other, "profile of " + other);
+		Assert.Equal(new[] { true, false, false, false }, Cells());
 		int popularity = int.Parse(ProfileScript.instance.lblPopularity.text), hearts = GAME_DATA.dailyHeart;
 		g.Run("call ProfileScript.ClickHeart");
 		g.Run("tap Popup/Window/OK");
 		Assert.Equal(popularity + 1, int.Parse(ProfileScript.instance.lblPopularity.text));
 		Assert.Equal(hearts - 1, GAME_DATA.dailyHeart);
+		g.Run("back");
+		g.Run("call HomeScript.ClickProfileInTab");
+		Assert.Equal(new[] { true, true, true, true }, Cells());
 	}
+
+	// The photo cells shown: a visitor sees the purchased ones, the owner all four.
+	static bool[] Cells() => Enumerable.Range(0, 4).Select(i => ProfileScript.instance.objGridPhoto.transform.GetChild(i).gameObject.activeSelf).ToArray();
 
 	// A change needs its voucher (without one the shop is offered, and nothing is sent), and a heart
 	// needs level 3.

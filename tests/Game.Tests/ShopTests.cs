@@ -63,6 +63,23 @@ public class ShopTests {
 		Assert.Equal(diamonds, Players.Server.Users.Values.First(u => u.nick == "T2Poor").diamond);
 	}
 
+	// A category refreshed after the server added eight items to it shows them all.
+	[Fact]
+	public void RefreshedCategoryShowsEightNewItems() {
+		GameRun g = Players.NewPlayer("T2Grown");
+		g.Run("call SideMenuManager.ClickShop");
+		g.Run("call ShopScript.MoveCategory 1");
+		SHOP_ITEM[] seeded = Players.Server.Shop[1];
+		try {
+			Players.Server.Shop[1] = seeded.Concat(Enumerable.Range(1, 8).Select(i => new SHOP_ITEM { item_code = 201100 + i, item_name = "Point", money_type = 2, item_count = i, display_item_count = i, item_price = i })).ToArray();
+			NetworkManager.instance.ResetCallTimeAll();
+			g.Run("call ShopScript.MoveCategory 1");
+			Assert.Equal("Point 8", SongTests.Label(g, string.Format(Grid, 1, 201108) + "ItemName"));
+		} finally {
+			Players.Server.Shop[1] = seeded;
+		}
+	}
+
 	// A wrong number and an expired coupon are refused; a good one is taken once.
 	[Fact]
 	public void CouponIsCheckedByTheServer() {

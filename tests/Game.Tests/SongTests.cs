@@ -91,6 +91,26 @@ public class SongTests {
 		Assert.True(System.IO.File.Exists(Application.persistentDataPath + "/musicdata/" + song.Funi + ".funi"));
 	}
 
+	// The details page opened with no song chosen still refreshes the rest of the page (the items).
+	[Fact]
+	public void DetailsWithNoSongChosenStillShowTheItems() {
+		GameRun g = List("T2NoSong");
+		Assert.Equal(0, PLAY_DATA.song_idx);
+		Assert.Equal("called MainUIManager.LoadPage", g.Run("call MainUIManager.LoadPage MUSICINFO"));
+		Assert.Equal("P800", Label(g, "Main/objMusicInfo/4/Price"));
+	}
+
+	// The music queued after a once-played clip stays off once the start button stops the music.
+	[Fact]
+	public void StartStopsTheMusicQueuedAfterAOnceClip() {
+		GameRun g = List("T2Quiet");
+		Choose(g, 1);
+		Download(g, 1);
+		SceneManager.instance.PlayBGMOnceAndLoop((int)SceneManager.BgmID.RESULT, (int)SceneManager.BgmID.MUSIC_SELECT);
+		g.Run("call SideMenuManager.ClickPlay");
+		Assert.False(SceneManager.instance.GetComponent<AudioSource>().isPlaying);
+	}
+
 	// The play ended by the debug panel's clear (every note perfect), its result, the EXP50 item, then
 	// the song's best score in the list and its top ranker.
 	[Fact]
