@@ -170,6 +170,11 @@ public class DailyRewardMaster : MonoBehaviour {
         // 출석 체크
         int Today = 1;      // 1 부터 7 까지 -- 오늘 출석할 인덱스 번호
         int Empty = 0;      // Empty 만큼 당일 출석하지 못했다
+        // Every check mark is cleared first, like the dark overlays below, so a claim reset since an
+        // earlier call does not stay marked.
+        for(int i = 0; i < Object_Checked.Length; i++) {
+            Object_Checked[i].SetActive(false);
+        }
         // These checks run in ascending order, so Today ends as the highest claimed day. If no day
         // is claimed it stays 1.
         if (GAME_DATA.daily_reward_check.day1.Equals("1")) { Object_Checked[0].SetActive(true); Today = 1; }

@@ -340,7 +340,7 @@ public class ProfileEditScript : MonoBehaviour
 
 	bool IsInputAll()
 	{
-		if (birthYear == 0 || birthMonth == 0 || birthDay == 0)
+		if (birthYear == 0 || birthMonth == 0 || birthDay == 0 || birthDay > System.DateTime.DaysInMonth(birthYear, birthMonth))
 		{
 			PopupManager.instance.OpenPopup(GAME_DATA.dicIngameMessage[19]);
 			return false;

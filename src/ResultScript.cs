@@ -277,7 +277,7 @@ public class ResultScript : MonoBehaviour {
 			// Once scoreCur reaches scoreMax, the rank and difficulty tweens start. With score 0
 			// that happens on the first frame.
 			if(scoreCur < scoreMax) 
-				scoreCur += scoreCount;
+				scoreCur = Math.Min(scoreCur + scoreCount, scoreMax);
 			else
 			{
 				scoreCur = scoreMax;

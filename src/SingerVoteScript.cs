@@ -49,6 +49,7 @@ public class SingerVoteScript : MonoBehaviour
 			if (i < count)
 			{
 				NGUITools.SetActive(objSinger[i], true);
+				if (objSinger[i].transform.parent == objTrunk.transform) objSinger[i].transform.parent = objVoteGrid.transform;
 				
 				var texture = objSinger[i].transform.FindChild("Texture").GetComponent<UITexture>();
 				var labelVote = objSinger[i].transform.FindChild("Label").GetComponent<UILabel>();

@@ -31,10 +31,9 @@ public class SoundManager : MonoBehaviour
 
 	public AudioClip[] soundList;
 	/// <summary>
-	/// Replaced in Start by the component on this object; PlaySound before Start uses this
-	/// placeholder.
+	/// The component on this object, taken in Awake.
 	/// </summary>
-	private AudioSource asSound = new AudioSource();
+	private AudioSource asSound;
 
 
 
@@ -49,12 +48,12 @@ public class SoundManager : MonoBehaviour
 		{
 			Destroy(gameObject);
 		}
+		asSound = gameObject.GetComponent<AudioSource>();
 	}
 
 	// Use this for initialization
 	void Start()
 	{
-		asSound = gameObject.GetComponent<AudioSource>();
 	}
 	
 	// Update is called once per frame

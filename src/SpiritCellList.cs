@@ -270,6 +270,7 @@ public class SpiritCellList : cUIScrollListBase {
 
 	public void SetDataForMusicList(Raldavik.SPIRIT_CARD item )
 	{
+		MusicListMode = true;
 		SetData(item);
 	}
 

@@ -26,10 +26,10 @@ public class SpiritUIManager : MonoBehaviour {
 	void Awake()
 	{
 		Debug.Log("SpiritUIManager -> Awake() ");
-		// With no finished auth process this loads scene 1, but Awake carries on and still sends
-		// the card list request.
+		// With no finished auth process this loads scene 1 and sends no card list request.
 		if( !Raldavik.GAME_DATA.isAuthProcess ) {
 			Application.LoadLevel(1);
+			return;
 		}
 		
 		if( instance == null)
