@@ -194,7 +194,7 @@ public class CsMusicDownLoader : MonoBehaviour
         {
             WWW www = new WWW(CDNPath + MusicIndex + EyeCatch);
             int forTick = 0;
-            while (www.progress != 1f)
+            while (www.progress != 1f && www.isDone != true)
             {
                 yield return new WaitForSeconds(0.0165f);
                 LoadingExist_EYE_Pro = www.progress;
@@ -241,6 +241,8 @@ public class CsMusicDownLoader : MonoBehaviour
             }
             yield return new WaitForSeconds(0.0165f);
             Texture2D EyeCatchTexture = www.texture;
+            // Destroy waits for the end of the frame, after the height checks below.
+            Destroy(EyeCatchTexture);
             // A cover shorter than 500 pixels is treated as a corrupt download.
             if (EyeCatchTexture.height < 500)
             {
@@ -257,7 +259,7 @@ public class CsMusicDownLoader : MonoBehaviour
         {
             WWW www1 = new WWW(CDNPath + MusicIndex + MrName);
 
-            while (www1.progress != 1f)
+            while (www1.progress != 1f && www1.isDone != true)
             {
                 yield return new WaitForSeconds(0.0165f);
                 LoadingExist_MR_Pro = www1.progress;
@@ -313,7 +315,7 @@ public class CsMusicDownLoader : MonoBehaviour
             Debug.Log("[노멀] 패턴 파일이 없음 : 다운로드");
             WWW www2 = new WWW(CDNPath + MusicIndex + BmsName_NM);
 
-            while (www2.progress != 1f)
+            while (www2.progress != 1f && www2.isDone != true)
             {
                 yield return new WaitForSeconds(0.0165f);
                 LoadingExist_PT1_Pro = www2.progress;
@@ -381,7 +383,7 @@ public class CsMusicDownLoader : MonoBehaviour
             Debug.Log("[하드] 패턴 파일이 없음 : 다운로드");
             WWW www3 = new WWW(CDNPath + MusicIndex + BmsName_HD);
 
-            while (www3.progress != 1f)
+            while (www3.progress != 1f && www3.isDone != true)
             {
                 yield return new WaitForSeconds(0.0165f);
                 LoadingExist_PT2_Pro = www3.progress;
@@ -411,12 +413,17 @@ public class CsMusicDownLoader : MonoBehaviour
 
             www3 = new WWW(string.Format("{0}{1}{2}", "file://", targetPath, BmsName_HD));
 
-            // Unlike the other read-back loops, this one does not check the cancel flag.
             while (www3.progress != 1f && www3.isDone != true)
             {
 
                 yield return new WaitForSeconds(0.0165f);
 
+                if (ThreadBreakRequest)
+                {
+                    yield return new WaitForSeconds(0.1f);
+                    DownLoadCancel();
+                    yield break;
+                }
 
             }
             yield return new WaitForSeconds(0.0165f);
@@ -439,7 +446,7 @@ public class CsMusicDownLoader : MonoBehaviour
             Debug.Log("[익스] 패턴 파일이 없음 : 다운로드");
             WWW www4 = new WWW(CDNPath + MusicIndex + BmsName_EX);
 
-            while (www4.progress != 1f)
+            while (www4.progress != 1f && www4.isDone != true)
             {
                 yield return new WaitForSeconds(0.0165f);
                 LoadingExist_PT3_Pro = www4.progress;

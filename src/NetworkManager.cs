@@ -836,6 +836,7 @@ public class NetworkManager : MonoBehaviour
 				
 				if (Raldavik.GAME_DATA.dicMusicTop1List.ContainsKey (rcv.song_idx)) {
 					Raldavik.GAME_DATA.dicMusicTop1List.Remove (rcv.song_idx);
+					Raldavik.GAME_DATA.listMusicTop1Ref.Remove (rcv.song_idx);
 				}
 				if (rcv.result_cnt > 0) {
 					Raldavik.USER_PROFILE data = new Raldavik.USER_PROFILE ();
@@ -1836,6 +1837,7 @@ public class NetworkManager : MonoBehaviour
 			// 클럽 가입 신청
 			else if (rcvData is StoC_ClubJoin) {
 				bool isFind = false;
+				Raldavik.GAME_DATA.joining_club_id = Raldavik.FLAG.club_home_id;
 				for(int i=0; i<Raldavik.GAME_DATA.listGmClubList.Count; i++) {
 					if(Raldavik.GAME_DATA.listGmClubList[i].club_id == Raldavik.GAME_DATA.joining_club_id) {
 						if(Raldavik.GAME_DATA.listGmClubList[i].club_join_type == 0) {
@@ -1865,7 +1867,7 @@ public class NetworkManager : MonoBehaviour
 					Debug.Log("joining clubid not found.");
 				}
 				
-				Raldavik.GAME_DATA.club_id = Raldavik.FLAG.club_home_id;
+				if(!isFind) Raldavik.GAME_DATA.club_id = Raldavik.FLAG.club_home_id;
 				
 				ClubUIManager cConCont = GameObject.Find("Club").transform.GetComponent<ClubUIManager>();
 				cConCont.JoinIsDone();

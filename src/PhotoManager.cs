@@ -342,12 +342,17 @@ public class PhotoManager : MonoBehaviour
 				yield return www;
 				if (www.error != null) {
 						Debug.LogError (www.error);
+						UploadError (0);
 				} else if (www.isDone) {
 						string result = www.text;
 			
-						StoC_PhotoUpload res = JsonReader.Deserialize<StoC_PhotoUpload> (result);
-						if (res.error_code != 0) {
-								UploadError (res.error_code);
+						StoC_PhotoUpload res = null;
+						try {
+								res = JsonReader.Deserialize<StoC_PhotoUpload> (result);
+						} catch (Exception) {
+						}
+						if (res == null || res.error_code != 0) {
+								UploadError (res == null ? 0 : res.error_code);
 						} else {
 								UploadComplete (up, res.fileName);
 						}
@@ -518,14 +523,14 @@ public class PhotoManager : MonoBehaviour
 						}
 			
 			
-						if (www.texture != null) {
-								Texture tex = www.texture;
+						Texture tex = www.texture;
+						if (tex != null) {
 				
 								if (down.type == 0) {
 										if (!dicPhotoList.ContainsKey (down.photoname)) {
 												dicPhotoList.Add (down.photoname, tex);
 										} else {
-												dicPhotoList [down.photoname] = tex;
+												DestroyImmediate (tex);
 										}
 										UpdateListPhotoRef (down.photoname);
 				
@@ -536,7 +541,7 @@ public class PhotoManager : MonoBehaviour
 										if (!dicClubPhotoList.ContainsKey (down.photoname)) {
 												dicClubPhotoList.Add (down.photoname, tex);
 										} else {
-												dicClubPhotoList [down.photoname] = tex;
+												DestroyImmediate (tex);
 										}
 										UpdateListClubPhotoRef (down.photoname);
 				

@@ -123,8 +123,8 @@ public class ResourceManager : MonoBehaviour
     }
 
 	/// <summary>
-	/// Each block splits one text asset on '\n' only, so a trailing newline yields an empty last
-	/// entry and Windows line endings leave '\r' on each item.
+	/// Each block splits one text asset on '\n' only and skips empty lines; Windows line endings
+	/// leave '\r' on each item.
 	/// </summary>
 	void LoadText()
     {
@@ -145,11 +145,9 @@ public class ResourceManager : MonoBehaviour
             listStrLocation.Clear();
 
             string[] items = str.Split('\n');
-            // The check is on the array length, not the item, so empty lines are kept as list
-            // entries.
             for (int i = 0; i < items.Length; i++)
             {
-                if (items.Length > 0)
+                if (items[i].Length > 0)
                 {
                     listStrLocation.Add(items[i]);
                 }
@@ -177,7 +175,7 @@ public class ResourceManager : MonoBehaviour
             string[] items = str.Split('\n');
             for (int i = 0; i < items.Length; i++)
             {
-                if (items.Length > 0)
+                if (items[i].Length > 0)
                 {
                     listStrConstellation.Add(items[i]);
                 }
@@ -205,7 +203,7 @@ public class ResourceManager : MonoBehaviour
             string[] items = str.Split('\n');
             for (int i = 0; i < items.Length; i++)
             {
-                if (items.Length > 0)
+                if (items[i].Length > 0)
                 {
                     listStrGender.Add(items[i]);
                 }
@@ -412,6 +410,8 @@ public class ResourceManager : MonoBehaviour
         if (www.error != null)
         {
             Debug.LogError (www.error);
+            // Without the version list no bundle is fetched; the title goes on with what it has.
+            TitleManager.instance.CompleteDownload();
         }
         else
         {
@@ -495,6 +495,9 @@ public class ResourceManager : MonoBehaviour
         if (www.error != null)
         {
             Debug.LogError (string.Format("LoadFromCacheOrDownload Error : url={0} eror={1}", _textureBundleUrl, www.error));
+		    // A failed bundle is left out, so that the title still goes on.
+		    arrProgress[0] = 1.0f;
+			ProgressDisplay();
         }
         else
         {
@@ -566,6 +569,8 @@ public class ResourceManager : MonoBehaviour
         if (www.error != null)
         {
             Debug.LogError (string.Format("LoadFromCacheOrDownload Error : url={0} eror={1}", _bgmBundleUrl, www.error));
+		    arrProgress[1] = 1.0f;
+			ProgressDisplay();
         }
         else
         {
@@ -618,13 +623,13 @@ public class ResourceManager : MonoBehaviour
         {
             if (_SpiritBundle == null)
             {
-                Debug.Log (string.Format("_SpiritBundle is null : {0}", name));
+                Debug.Log (string.Format("_SpiritBundle is null : {0}", _name));
                 return;
             }
 
             _texture.mainTexture = _SpiritBundle.Load (_name) as Texture;
 
-            Debug.Log (string.Format("_SpiritBundle Set : {0}", name));
+            Debug.Log (string.Format("_SpiritBundle Set : {0}", _name));
         }
         else
         {
@@ -700,6 +705,8 @@ public class ResourceManager : MonoBehaviour
         if (www.error != null)
         {
             Debug.LogError (string.Format("LoadFromCacheOrDownload Error : url={0} eror={1}", _spiritBundleUrl, www.error));
+		    arrProgress[2] = 1.0f;
+			ProgressDisplay();
         }
         else
         {
@@ -728,9 +735,7 @@ public class ResourceManager : MonoBehaviour
 
         _fontBundleUrl = string.Format ("{0}/bundle/font_a.unity3d", Raldavik.SERVER_URL.patch);
 
-        // The cache version passed here comes from the TEXTURE entry, not _version, and indexing
-        // throws if TEXTURE is absent.
-        WWW www = WWW.LoadFromCacheOrDownload (_fontBundleUrl, bundleVersions["TEXTURE"]);
+        WWW www = WWW.LoadFromCacheOrDownload (_fontBundleUrl, _version);
         Debug.Log (string.Format("LoadFromCacheOrDownload Start : url={0} version={1}", _fontBundleUrl, _version));
 
         while (www.isDone == false)
@@ -746,6 +751,8 @@ public class ResourceManager : MonoBehaviour
         if (www.error != null)
         {
             Debug.LogError (string.Format("LoadFromCacheOrDownload Error : url={0} eror={1}", _fontBundleUrl, www.error));
+		    arrProgress[0] = 1.0f;
+			ProgressDisplay();
         }
         else
         {

@@ -91,6 +91,14 @@ public class TitleManager : MonoBehaviour
 		yield return new WaitForSeconds(0.0165f);
 		Label_JasonRefresh.text = string.Format( "VERSION FILE CHECK {0}%", (www.progress * 100).ToString("0.0") );
 
+		// A request that ended in an error is asked again after 2 seconds, as a failed save is.
+		if (www.error != null)
+		{
+			yield return new WaitForSeconds(2.0f);
+			StartCoroutine(JsonDataRefresh());
+			yield break;
+		}
+
 		// The version file is pipe-separated and must hold at least four fields, each ended by
 		// "|"; with fewer, IndexOf returns -1 and Substring throws, ending this coroutine with no
 		// retry.

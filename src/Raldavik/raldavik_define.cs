@@ -357,7 +357,7 @@ namespace Raldavik {
 	/// </summary>
 	public class CHAT_CONTENTS_OBJECT {
 		public long			chat_id; 			
-		public int			sender_user_uid; 			//보낸사람
+		public long			sender_user_uid; 			//보낸사람
 		public string		chatmessage; 			//메세지
 		public long			date_send_utc; 				//시간
 	};

@@ -18,6 +18,10 @@ namespace GameServer {
 		// What servercheck.txt says: 0 normal, 1 notice then play, 2 closed (message shown).
 		public int CheckStatus;
 		public string CheckMessage = "";
+		// A request whose path ends with Fail is not served (a test's failed download or upload): it is
+		// answered FailStatus with an empty body, or with 0 its connection is cut.
+		public string Fail;
+		public int FailStatus;
 		public readonly string AesKey = Key(16), XorKey = Key(16), JsonKey = Key(16);
 		readonly HttpListener http = new HttpListener();
 		readonly SAMCodec sam;
@@ -77,6 +81,19 @@ namespace GameServer {
 			var q = c.Request;
 			var body = new MemoryStream();
 			q.InputStream.CopyTo(body);
+			if (Fail != null && q.Url.AbsolutePath.EndsWith(Fail)) {
+				Console.WriteLine("{0} {1} {2} failed", q.HttpMethod, q.Url.PathAndQuery, FailStatus);
+				if (FailStatus == 0) {
+					c.Response.ContentLength64 = 1024;
+					c.Response.OutputStream.Write(new byte[1], 0, 1);
+					c.Response.OutputStream.Flush();
+					c.Response.Abort();
+				} else {
+					c.Response.StatusCode = FailStatus;
+					c.Response.Close();
+				}
+				return;
+			}
 			int status = 200;
 			string note = "";
 			byte[] o;

@@ -9,7 +9,7 @@ namespace UnityEngine {
 	public class WWW {
 		static readonly HttpClient client = new HttpClient();
 		byte[] data = new byte[0];
-		volatile bool done;
+		volatile bool done, cut;
 		string err;
 		Texture2D tex;
 		AssetBundle bundle;
@@ -39,12 +39,14 @@ namespace UnityEngine {
 				}
 			} catch(Exception e) {
 				err = e.Message;
+				cut = true;
 			}
 			done = true;
 		}
 
 		public bool isDone { get { return done; } }
-		public float progress { get { return done ? 1f : 0f; } }
+		// As in Unity, a request cut off on the network (or a file not read) never reaches progress 1.
+		public float progress { get { return done && !cut ? 1f : 0f; } }
 		public string error { get { return done ? err : null; } }
 		public byte[] bytes { get { return done ? data : new byte[0]; } }
 		public int bytesDownloaded { get { return bytes.Length; } }

@@ -54,6 +54,29 @@ public class AccountTests {
 		}
 	}
 
+	// The version file answered with a server error is asked again; a bundle list that cannot be had
+	// (patching on, the stand-in serves no bundles) still leads to touch to start.
+	[Fact]
+	public void FailedVersionFilesStillLeadToTouch() {
+		GameRun g = new GameRun();
+		GameServer.Server s = Players.Server;
+		try {
+			s.Fail = "0000/version.txt";
+			s.FailStatus = 500;
+			g.Until(() => TitleManager.instance != null && TitleManager.instance.Label_JasonRefresh.text.StartsWith("VERSION FILE CHECK 100"), "failed version file");
+			s.Fail = null;
+			g.Until(() => TitleManager.instance.objTouchScreen.activeInHierarchy, "touch to start", 9000);
+
+			g = new GameRun();
+			SYSTEM_CONFIG.patch_enable = true;
+			g.Until(() => TitleManager.instance != null && TitleManager.instance.objTouchScreen.activeInHierarchy, "touch to start with patching", 9000);
+		} finally {
+			s.Fail = null;
+			s.FailStatus = 0;
+			SYSTEM_CONFIG.patch_enable = false;
+		}
+	}
+
 	[Fact]
 	public void GuestProfileIsCreatedAndKeptForTheNextStart() {
 		GameRun g = Players.NewPlayer("T1Mina");

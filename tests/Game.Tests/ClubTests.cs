@@ -53,6 +53,22 @@ public class ClubTests {
 		Assert.Equal(0, GAME_DATA.club_id);
 	}
 
+	// A club that asks its master's approval: the request waits, and the player is no member yet.
+	[Fact]
+	public void JoinOfApprovalClubWaits() {
+		GameRun g = Players.NewPlayer("T4Asker");
+		g.Run("call HomeScript.ClickRegisterClub");
+		g.Run("call ClubSubJoinMenuTap.Click_ClubTap_JoinCommon");
+		g.Run("type Club/ClubJoin/ClubSearchInput Night Owls");
+		g.Run("call ClubUIManager.Button_ClubSearch");
+		T4.See(g, "objScrollView/0/T1_Label_ClubName: Night Owls");
+		g.Run("call JoinCellList.Button_GuildJoin");
+		g.Run("tap Popup/Window/OK");
+		T4.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[41]);
+		Assert.Equal(0L, GAME_DATA.club_id);
+		Assert.Equal(0L, Players.Server.Users[ACCOUNT_DATA.user_uid].club);
+	}
+
 	// The official club lets anyone in; who leaves a club cannot join one again the same day.
 	[Fact]
 	public void LeaverOfOfficialClubWaitsToRejoin() {

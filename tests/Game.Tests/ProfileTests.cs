@@ -64,6 +64,32 @@ public class ProfileTests {
 	// The photo cells shown: a visitor sees the purchased ones, the owner all four.
 	static bool[] Cells() => Enumerable.Range(0, 4).Select(i => ProfileScript.instance.objGridPhoto.transform.GetChild(i).gameObject.activeSelf).ToArray();
 
+	// An upload answered with an empty body, or with a server error: the failure popup, and the
+	// screen is free again.
+	[Fact]
+	public void FailedPhotoUploadIsShownAndFreesTheScreen() {
+		GameRun g = Players.NewPlayer("T3Upload");
+		GameServer.Server s = Players.Server;
+		string picked = Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR"), "picked.jpg");
+		File.WriteAllBytes(picked, new byte[] { 0xFF, 0xD8, 0xFF, 0xC0, 0, 17, 8, 0, 16, 0, 16, 3 });
+		g.Run("call HomeScript.ClickProfileInTab");
+		try {
+			s.Fail = "photo/upload";
+			foreach(int status in new[] { 200, 500 }) {
+				s.FailStatus = status;
+				g.Run("call ProfileScript.ClickEditPhoto Main/objProfile/objGridPhoto/1");
+				g.Run("tap Popup/Window/OK");
+				g.Run("call NativeManager.MyPhotoCropDone_FromAndroid " + picked);
+				g.Until(() => PopupManager.instance.popupWindow.activeSelf && PopupManager.instance.lblText.text == GAME_DATA.dicIngameMessage[17], "upload failure " + status);
+				Assert.False(PopupManager.instance.objTouchBlock.activeSelf);
+				g.Run("tap Popup/Window/OK");
+			}
+		} finally {
+			s.Fail = null;
+			s.FailStatus = 0;
+		}
+	}
+
 	// A change needs its voucher (without one the shop is offered, and nothing is sent), and a heart
 	// needs level 3.
 	[Fact]

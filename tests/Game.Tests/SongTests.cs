@@ -111,6 +111,30 @@ public class SongTests {
 		Assert.False(SceneManager.instance.GetComponent<AudioSource>().isPlaying);
 	}
 
+	// A song file, then a chart, cut off on the network: the failure view each time; the retry then
+	// completes the download.
+	[Fact]
+	public void CutDownloadShowsFailureAndRetryCompletes() {
+		GameRun g = List("T2Cut");
+		GameServer.Server s = Players.Server;
+		try {
+			Choose(g, 1);
+			s.Fail = ".funi";
+			g.Run("call SideMenuManager.ClickPlay");
+			g.Run("tap Popup/Window/OK");
+			g.Until(() => CsMusicDownLoader.instance.Downloader_Fail.activeSelf, "failure view of the song file");
+			s.Fail = "_1.jyj";
+			g.Run("call CsMusicDownLoader.Button_DownLoadRestart");
+			g.Until(() => CsMusicDownLoader.instance.Downloader_Fail.activeSelf, "failure view of the chart");
+			Assert.False(GAME_DATA.dicMusicList[1].isDownloaded);
+			s.Fail = null;
+			g.Run("call CsMusicDownLoader.Button_DownLoadRestart");
+			g.Until(() => GAME_DATA.dicMusicList[1].isDownloaded, "download after the retry");
+		} finally {
+			s.Fail = null;
+		}
+	}
+
 	// The play ended by the debug panel's clear (every note perfect), its result, the EXP50 item, then
 	// the song's best score in the list and its top ranker.
 	[Fact]
