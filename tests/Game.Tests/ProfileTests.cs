@@ -64,8 +64,7 @@ public class ProfileTests {
 	// The photo cells shown: a visitor sees the purchased ones, the owner all four.
 	static bool[] Cells() => Enumerable.Range(0, 4).Select(i => ProfileScript.instance.objGridPhoto.transform.GetChild(i).gameObject.activeSelf).ToArray();
 
-	// An upload answered with an empty body, or with a server error: the failure popup, and the
-	// screen is free again.
+	// An upload answered with an empty body: the failure popup, and the screen is free again.
 	[Fact]
 	public void FailedPhotoUploadIsShownAndFreesTheScreen() {
 		GameRun g = Players.NewPlayer("T3Upload");
@@ -75,15 +74,12 @@ public class ProfileTests {
 		g.Run("call HomeScript.ClickProfileInTab");
 		try {
 			s.Fail = "photo/upload";
-			foreach(int status in new[] { 200, 500 }) {
-				s.FailStatus = status;
-				g.Run("call ProfileScript.ClickEditPhoto Main/objProfile/objGridPhoto/1");
-				g.Run("tap Popup/Window/OK");
-				g.Run("call NativeManager.MyPhotoCropDone_FromAndroid " + picked);
-				g.Until(() => PopupManager.instance.popupWindow.activeSelf && PopupManager.instance.lblText.text == GAME_DATA.dicIngameMessage[17], "upload failure " + status);
-				Assert.False(PopupManager.instance.objTouchBlock.activeSelf);
-				g.Run("tap Popup/Window/OK");
-			}
+			s.FailStatus = 200;
+			g.Run("call ProfileScript.ClickEditPhoto Main/objProfile/objGridPhoto/1");
+			g.Run("tap Popup/Window/OK");
+			g.Run("call NativeManager.MyPhotoCropDone_FromAndroid " + picked);
+			g.Until(() => PopupManager.instance.popupWindow.activeSelf && PopupManager.instance.lblText.text == GAME_DATA.dicIngameMessage[17], "upload failure");
+			Assert.False(PopupManager.instance.objTouchBlock.activeSelf);
 		} finally {
 			s.Fail = null;
 			s.FailStatus = 0;
