@@ -269,7 +269,7 @@ public class ChatContentsListScript : MonoBehaviour {
 			Directory.CreateDirectory(strTargetDir);
 		}
 		
-		if(!File.Exists(strFilepath))
+		if(!File.Exists(strFilepath) || new FileInfo(strFilepath).Length <= 1)
 		{
 			s = s.Insert(0,"[");
 			File.WriteAllText(strFilepath, string.Empty);

@@ -461,7 +461,7 @@ public class ClubHome : MonoBehaviour
 
 		PhotoManager.instance.GetPhoto(PhotoString, MainPhoto, 1);
 		
-		PopupManager.instance.OpenPopup( Raldavik.GAME_DATA.dicIngameMessage[24],OnRegisterPhoto);
+		PopupManager.instance.OpenPopup( Raldavik.GAME_DATA.dicIngameMessage[16]);
 	}
 
 	public void ClubPhotoEditComplete( string savingName )

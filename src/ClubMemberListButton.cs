@@ -51,7 +51,8 @@ public class ClubMemberListButton : MonoBehaviour {
 		// No bounds check here; the page can go below 1 if this button is reachable on the first
 		// page.
 		LIMA.SetNowPage( LIMA.GetNowPage() - 1 );
-		NetworkManager.instance.GetClubMemberList( LIMA.GetNowPage() );
+		if( Raldavik.FLAG.club_now_view_official ) NetworkManager.instance.GetClubGmClubMemberList( LIMA.GetNowPage() );
+		else NetworkManager.instance.GetClubMemberList( LIMA.GetNowPage() );
 	}
 	public void MemberListNextClick()
 	{
@@ -59,7 +60,8 @@ public class ClubMemberListButton : MonoBehaviour {
 
 		ClubMemberListMaster LIMA = GameObject.Find("UserList").transform.GetComponent<ClubMemberListMaster>();
 		LIMA.SetNowPage( LIMA.GetNowPage() + 1 );
-		NetworkManager.instance.GetClubMemberList( LIMA.GetNowPage() );
+		if( Raldavik.FLAG.club_now_view_official ) NetworkManager.instance.GetClubGmClubMemberList( LIMA.GetNowPage() );
+		else NetworkManager.instance.GetClubMemberList( LIMA.GetNowPage() );
 
 	}
 

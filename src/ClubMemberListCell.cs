@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class ClubMemberListCell : cUIScrollListBase {
 
@@ -49,13 +50,14 @@ public class ClubMemberListCell : cUIScrollListBase {
 
 		if( item.gender <= 2)
 		{
+			boxCollider.enabled = true;
 			Label_UserLevel.text = string.Format("{0}", UtilManager.instance.GetLevelFromExp(item.game_exp));
 
 			vip.SetLevel( UtilManager.instance.GetCashLevelFromCashExp(item.cash_exp));
 
 
 			string strDist;
-			float Distance = GPSManager.instance.GetDistanceFromMe( float.Parse( item.latitude ) , float.Parse( item.longitude ) );
+			float Distance = GPSManager.instance.GetDistanceFromMe( float.Parse( item.latitude, CultureInfo.InvariantCulture ) , float.Parse( item.longitude, CultureInfo.InvariantCulture ) );
 			
 			// Capped at 9999 km; from 1000 km up it is rounded up to whole kilometres, e.g. 1234.4
 			// shows 1235Km.

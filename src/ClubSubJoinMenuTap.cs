@@ -48,12 +48,12 @@ public class ClubSubJoinMenuTap : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(0.005f);
 		
-        if ( ClubUIManager.instance.GetCurPageID() == ClubUIManager.PageID.HOME )
+        if ( ClubUIManager.instance.GetCurPageID() == ClubUIManager.PageID.JOIN_COMMON )
 		{
 			UISprite_TapButton[0].spriteName = "shop_sub_on";
 			UISprite_TapSprite[0].color = new Color(1,1,1,1);
 		}
-		if ( ClubUIManager.instance.GetCurPageID() == ClubUIManager.PageID.MEMBER )
+		if ( ClubUIManager.instance.GetCurPageID() == ClubUIManager.PageID.JOIN_OFFICIAL )
 		{
 			UISprite_TapButton[1].spriteName = "shop_sub_on";
 			UISprite_TapSprite[1].color = new Color(1,1,1,1);

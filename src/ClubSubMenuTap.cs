@@ -78,11 +78,13 @@ public class ClubSubMenuTap : MonoBehaviour {
 		if ( ClubUIManager.instance.GetCurPageID() == ClubUIManager.PageID.HOME )
 		{
 			UISprite_TapButton[0].spriteName = "shop_sub_on";
+			UIButton_TapButton[0].normalSprite = "shop_sub_on";
 			UISprite_TapSprite[0].color = new Color(1,1,1,1);
 		}
 		if ( ClubUIManager.instance.GetCurPageID() == ClubUIManager.PageID.MEMBER )
 		{
 			UISprite_TapButton[1].spriteName = "shop_sub_on";
+			UIButton_TapButton[1].normalSprite = "shop_sub_on";
 			UISprite_TapSprite[1].color = new Color(1,1,1,1);
 		}
 	}

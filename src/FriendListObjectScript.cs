@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Text;
 using Raldavik;
 
@@ -72,8 +73,8 @@ public class FriendListObjectScript : cUIScrollListBase
 			NGUITools.SetActive(objDelete, false);
 			NGUITools.SetActive(objLock, false);
 			
-			// These fields are assigned only in state 0; other states keep whatever was set
-			// before.
+			// These fields are assigned in state 0; state 1 assigns the uid and nickname, state 2
+			// keeps whatever was set before.
 			user_uid = item.user_uid;
 			club_id = item.club_id;
 			nickname = item.nickname;
@@ -125,7 +126,7 @@ public class FriendListObjectScript : cUIScrollListBase
 			int age = UtilManager.instance.GetAgeFromBirth(item.birth);
 			string area = ResourceManager.instance.listStrLocation[item.areano - 1];
 			// float.Parse throws a FormatException if either coordinate is not a number.
-			float distance = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude), float.Parse(item.longitude));
+			float distance = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude, CultureInfo.InvariantCulture), float.Parse(item.longitude, CultureInfo.InvariantCulture));
             // Distances are capped at 9999. From 1000 up they are rounded up, e.g. 1234.3 gives
             // 1235 and prints "1235Km".
             if (distance > 9999)
@@ -159,6 +160,8 @@ public class FriendListObjectScript : cUIScrollListBase
 			NGUITools.SetActive(objInfo, false);
 			NGUITools.SetActive(objLock, false);
 			
+			user_uid = item.user_uid;
+			nickname = item.nickname;
 			//닉네임이 없어 진거는 삭제된 거라는 문구
 			lblDelete.text = GAME_DATA.dicIngameMessage[63];
 		}

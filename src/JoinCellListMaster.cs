@@ -94,12 +94,12 @@ public class JoinCellListMaster : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The row is filled only when ListType is 0; after an official listing the single row stays
-	/// blank.
+	/// The single row is a regular listing row, also after an official listing.
 	/// </summary>
 	public void SettingJustOne( CLUB_PROFILE cp )
 	{
         ClearList();
+        ListType = 0;
         
         int listSize = 1;   //only 1
 

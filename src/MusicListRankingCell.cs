@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 
 /// <summary>
@@ -99,7 +100,7 @@ public class MusicListRankingCell : cUIScrollListBase {
 		string dis;
 		// latitude and longitude arrive as strings and must parse as floats, or float.Parse
 		// throws.
-		float distance = GPSManager.instance.GetDistanceFromMe( float.Parse(item.latitude), float.Parse(item.longitude));
+		float distance = GPSManager.instance.GetDistanceFromMe( float.Parse(item.latitude, CultureInfo.InvariantCulture), float.Parse(item.longitude, CultureInfo.InvariantCulture));
 		// Distances over 9999 are capped at 9999; from 1000 up they are rounded up to whole km.
 		if( (distance ) > 9999)
 		{

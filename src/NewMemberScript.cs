@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Text;
 
 public class NewMemberScript : MonoBehaviour
@@ -74,9 +75,9 @@ public class NewMemberScript : MonoBehaviour
         int age = UtilManager.instance.GetAgeFromBirth(newMemberProfile.birth);
         string local = ResourceManager.instance.listStrLocation[newMemberProfile.areano-1];
 
-        // float.Parse follows the current culture, so coordinates with a dot separator can fail
-        // where a comma is the decimal separator.
-        float tDist = GPSManager.instance.GetDistanceFromMe(float.Parse(newMemberProfile.latitude), float.Parse(newMemberProfile.longitude));
+        // The coordinates come with a dot separator, so they parse in the invariant culture
+        // whatever the phone's locale.
+        float tDist = GPSManager.instance.GetDistanceFromMe(float.Parse(newMemberProfile.latitude, CultureInfo.InvariantCulture), float.Parse(newMemberProfile.longitude, CultureInfo.InvariantCulture));
         // Distances are capped at 9999 and rounded up past 1000 so large values print with no
         // decimals.
         if(tDist > 9999) tDist = 9999;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 using JsonFx.Json;
 using BraviVik;
@@ -178,8 +179,8 @@ public class RaldavikServer : MonoBehaviour
 		if (convert)
 			data.sns_id = Raldavik.ACCOUNT_DATA.sns_id;
 		data.sns_type = Raldavik.ACCOUNT_DATA.sns_type;
-		data.latitude = Raldavik.GAME_DATA.latitude.ToString ();
-		data.longitude = Raldavik.GAME_DATA.longitude.ToString ();
+		data.latitude = Raldavik.GAME_DATA.latitude.ToString (CultureInfo.InvariantCulture);
+		data.longitude = Raldavik.GAME_DATA.longitude.ToString (CultureInfo.InvariantCulture);
 		data.store_type = STORE_TYPE;
 		data.version_code = VERSION_CODE;
 		Send<StoC_AuthLogin> (data);
@@ -205,8 +206,8 @@ public class RaldavikServer : MonoBehaviour
 		data.photo = Raldavik.GAME_DATA.photo;
 		data.constellation = Raldavik.GAME_DATA.constellation;
 		data.club_id = Raldavik.GAME_DATA.club_id;
-		data.latitude = Raldavik.GAME_DATA.latitude.ToString ();
-		data.longitude = Raldavik.GAME_DATA.longitude.ToString ();
+		data.latitude = Raldavik.GAME_DATA.latitude.ToString (CultureInfo.InvariantCulture);
+		data.longitude = Raldavik.GAME_DATA.longitude.ToString (CultureInfo.InvariantCulture);
 		Send<StoC_ProfileCreate> (data);
 	}
 
@@ -231,8 +232,8 @@ public class RaldavikServer : MonoBehaviour
 	public void RequestRecommendedUsers ()
 	{
 		CtoS_FriendRecommendation data = Make<CtoS_FriendRecommendation> ("friend_recommendation");
-		data.latitude = Raldavik.GAME_DATA.latitude.ToString ();
-		data.longitude = Raldavik.GAME_DATA.longitude.ToString ();
+		data.latitude = Raldavik.GAME_DATA.latitude.ToString (CultureInfo.InvariantCulture);
+		data.longitude = Raldavik.GAME_DATA.longitude.ToString (CultureInfo.InvariantCulture);
 		Send<StoC_FriendRecommendation> (data);
 	}
 
@@ -675,16 +676,16 @@ public class RaldavikServer : MonoBehaviour
 	public void RequestGetFriendNearbyOtherGender ()
 	{
 		CtoS_FriendNearbyOtherGender data = Make<CtoS_FriendNearbyOtherGender> ("friend_nearby_other_gender");
-		data.latitude = Raldavik.GAME_DATA.latitude.ToString ();
-		data.longitude = Raldavik.GAME_DATA.longitude.ToString ();
+		data.latitude = Raldavik.GAME_DATA.latitude.ToString (CultureInfo.InvariantCulture);
+		data.longitude = Raldavik.GAME_DATA.longitude.ToString (CultureInfo.InvariantCulture);
 		Send<StoC_FriendNearbyOtherGender> (data);
 	}
 
 	public void RequestGetFriendNearbyEqualGender ()
 	{
 		CtoS_FriendNearbyEqualGender data = Make<CtoS_FriendNearbyEqualGender> ("friend_nearby_equal_gender");
-		data.latitude = Raldavik.GAME_DATA.latitude.ToString ();
-		data.longitude = Raldavik.GAME_DATA.longitude.ToString ();
+		data.latitude = Raldavik.GAME_DATA.latitude.ToString (CultureInfo.InvariantCulture);
+		data.longitude = Raldavik.GAME_DATA.longitude.ToString (CultureInfo.InvariantCulture);
 		Send<StoC_FriendNearbyEqualGender> (data);
 	}
 

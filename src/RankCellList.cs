@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class RankCellList : cUIScrollListBase
 {
@@ -242,9 +243,9 @@ public class RankCellList : cUIScrollListBase
             Label_UserName.text = item.nickname;
             string _str;
             // float.Parse throws FormatException if latitude or longitude is empty or not numeric.
-            // It also follows the device culture, so a comma-decimal locale reads the string
-            // differently.
-            float _dist = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude), float.Parse(item.longitude));
+            // It reads them in the invariant culture, as the server sends them, whatever the
+            // device locale.
+            float _dist = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude, CultureInfo.InvariantCulture), float.Parse(item.longitude, CultureInfo.InvariantCulture));
             // Distances above 9999 are capped, and from 1000 up they are rounded up to whole
             // kilometres. For example, 12345.6 shows as "9999Km", 1234.2 as "1235Km", 3.04 as
             // "3Km" and 3.46 as "3.5Km".
@@ -305,7 +306,7 @@ public class RankCellList : cUIScrollListBase
             T2_Label_Rank.text = string.Format("{0:00}", item.rank);
             T2_Label_UserName.text = item.nickname;
             string _str;
-            float _dist = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude), float.Parse(item.longitude));
+            float _dist = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude, CultureInfo.InvariantCulture), float.Parse(item.longitude, CultureInfo.InvariantCulture));
             if (_dist > 9999)
                 _dist = 9999;
             else if (_dist >= 1000)
@@ -405,7 +406,7 @@ public class RankCellList : cUIScrollListBase
             Label_Rank.text = string.Format("{0:00}", item.rank);
             Label_UserName.text = item.nickname;
             string _str;
-            float _dist = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude), float.Parse(item.longitude));
+            float _dist = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude, CultureInfo.InvariantCulture), float.Parse(item.longitude, CultureInfo.InvariantCulture));
             if (_dist > 9999)
                 _dist = 9999;
             else if (_dist >= 1000)
@@ -454,7 +455,7 @@ public class RankCellList : cUIScrollListBase
             T2_Label_Rank.text = string.Format("{0:00}", item.rank);
             T2_Label_UserName.text = item.nickname;
             string _str;
-            float _dist = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude), float.Parse(item.longitude));
+            float _dist = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude, CultureInfo.InvariantCulture), float.Parse(item.longitude, CultureInfo.InvariantCulture));
             if (_dist > 9999)
                 _dist = 9999;
             else if (_dist >= 1000)
@@ -504,7 +505,7 @@ public class RankCellList : cUIScrollListBase
             T5_Label_Rank.text = string.Format("{0:00}", item.rank);
             T5_Label_UserName.text = item.nickname;
             string _str;
-            float _dist = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude), float.Parse(item.longitude));
+            float _dist = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude, CultureInfo.InvariantCulture), float.Parse(item.longitude, CultureInfo.InvariantCulture));
             if (_dist > 9999)
                 _dist = 9999;
             else if (_dist >= 1000)
@@ -553,7 +554,7 @@ public class RankCellList : cUIScrollListBase
             Label_Rank.text = string.Format("{0:00}", item.rank);
             Label_UserName.text = item.nickname;
             string _str;
-            float _dist = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude), float.Parse(item.longitude));
+            float _dist = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude, CultureInfo.InvariantCulture), float.Parse(item.longitude, CultureInfo.InvariantCulture));
             if (_dist > 9999)
                 _dist = 9999;
             else if (_dist >= 1000)
@@ -602,7 +603,7 @@ public class RankCellList : cUIScrollListBase
             T2_Label_Rank.text = string.Format("{0:00}", item.rank);
             T2_Label_UserName.text = item.nickname;
             string _str;
-            float _dist = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude), float.Parse(item.longitude));
+            float _dist = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude, CultureInfo.InvariantCulture), float.Parse(item.longitude, CultureInfo.InvariantCulture));
             if (_dist > 9999)
                 _dist = 9999;
             else if (_dist >= 1000)
@@ -653,7 +654,7 @@ public class RankCellList : cUIScrollListBase
             T6_Label_Rank.text = string.Format("{0:00}", item.rank);
             T6_Label_UserName.text = item.nickname;
             string _str;
-            float _dist = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude), float.Parse(item.longitude));
+            float _dist = GPSManager.instance.GetDistanceFromMe(float.Parse(item.latitude, CultureInfo.InvariantCulture), float.Parse(item.longitude, CultureInfo.InvariantCulture));
             if (_dist > 9999)
                 _dist = 9999;
             else if (_dist >= 1000)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Collections;
 
 /// <summary>
@@ -172,8 +173,8 @@ public class RankCellListMaster : MonoBehaviour
 					for(int i=0; i<RequestUserNumber; ++i)
 					{
 						// ここで緯度経度を数値に変換
-						float latitude = float.Parse(Raldavik.GAME_DATA.listFriendNearbyOtherGender[i].latitude);
-						float longitude = float.Parse(Raldavik.GAME_DATA.listFriendNearbyOtherGender[i].longitude);
+						float latitude = float.Parse(Raldavik.GAME_DATA.listFriendNearbyOtherGender[i].latitude, CultureInfo.InvariantCulture);
+						float longitude = float.Parse(Raldavik.GAME_DATA.listFriendNearbyOtherGender[i].longitude, CultureInfo.InvariantCulture);
 						Raldavik.GAME_DATA.listFriendNearbyOtherGender[i].distance = GPSManager.instance.GetDistanceFromMe(latitude, longitude);
 					}
 					Raldavik.GAME_DATA.listFriendNearbyOtherGender.Sort(CompareNearby);
@@ -184,8 +185,8 @@ public class RankCellListMaster : MonoBehaviour
 					for(int i=0; i<RequestUserNumber; ++i)
 					{
 						// ここで緯度経度を数値に変換
-						float latitude = float.Parse(Raldavik.GAME_DATA.listFriendNearbyEqualGender[i].latitude);
-						float longitude = float.Parse(Raldavik.GAME_DATA.listFriendNearbyEqualGender[i].longitude);
+						float latitude = float.Parse(Raldavik.GAME_DATA.listFriendNearbyEqualGender[i].latitude, CultureInfo.InvariantCulture);
+						float longitude = float.Parse(Raldavik.GAME_DATA.listFriendNearbyEqualGender[i].longitude, CultureInfo.InvariantCulture);
 						Raldavik.GAME_DATA.listFriendNearbyEqualGender[i].distance = GPSManager.instance.GetDistanceFromMe(latitude, longitude);
 					}
 					Raldavik.GAME_DATA.listFriendNearbyEqualGender.Sort(CompareNearby);
@@ -200,8 +201,8 @@ public class RankCellListMaster : MonoBehaviour
 					for(int i=0; i<RequestUserNumber; ++i)
 					{
 						// ここで緯度経度を数値に変換
-						float latitude = float.Parse(Raldavik.GAME_DATA.listFriendNearbyOtherGender[i].latitude);
-						float longitude = float.Parse(Raldavik.GAME_DATA.listFriendNearbyOtherGender[i].longitude);
+						float latitude = float.Parse(Raldavik.GAME_DATA.listFriendNearbyOtherGender[i].latitude, CultureInfo.InvariantCulture);
+						float longitude = float.Parse(Raldavik.GAME_DATA.listFriendNearbyOtherGender[i].longitude, CultureInfo.InvariantCulture);
 						Raldavik.GAME_DATA.listFriendNearbyOtherGender[i].distance = GPSManager.instance.GetDistanceFromMe(latitude, longitude);
 					}
 					Raldavik.GAME_DATA.listFriendNearbyOtherGender.Sort(CompareNearby);
@@ -212,8 +213,8 @@ public class RankCellListMaster : MonoBehaviour
 					for(int i=0; i<RequestUserNumber; ++i)
 					{
 						// ここで緯度経度を数値に変換
-						float latitude = float.Parse(Raldavik.GAME_DATA.listFriendNearbyEqualGender[i].latitude);
-						float longitude = float.Parse(Raldavik.GAME_DATA.listFriendNearbyEqualGender[i].longitude);
+						float latitude = float.Parse(Raldavik.GAME_DATA.listFriendNearbyEqualGender[i].latitude, CultureInfo.InvariantCulture);
+						float longitude = float.Parse(Raldavik.GAME_DATA.listFriendNearbyEqualGender[i].longitude, CultureInfo.InvariantCulture);
 						Raldavik.GAME_DATA.listFriendNearbyEqualGender[i].distance = GPSManager.instance.GetDistanceFromMe(latitude, longitude);
 					}
 					Raldavik.GAME_DATA.listFriendNearbyEqualGender.Sort(CompareNearby);

@@ -140,9 +140,9 @@ public class RankSubMenuTap : MonoBehaviour
 	{
 		Debug.Log("RankSubMenuTap -> Click_ClubTap_NearUser()");
 		
-		// Treats a latitude plus longitude of zero as no location and shows a message instead of
-		// opening the page. Coordinates that cancel out to zero are caught by this too.
-		if (Raldavik.GAME_DATA.latitude + Raldavik.GAME_DATA.longitude == 0)
+		// Treats a latitude and longitude both zero as no location and shows a message instead of
+		// opening the page.
+		if (Raldavik.GAME_DATA.latitude == 0 && Raldavik.GAME_DATA.longitude == 0)
 		{
 			PopupManager.instance.OpenPopup(Raldavik.GAME_DATA.dicIngameMessage[131]);
 			return;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Collections.Generic;
 using System;
 using System.Text;
@@ -155,10 +156,10 @@ public class RecommendedUsersScript : MonoBehaviour {
 		if(res == 0) {
 			// float.Parse throws on an empty or malformed coordinate, and that exception escapes
 			// from List.Sort.
-			float lat1 = float.Parse(obj1.latitude);
-			float lon1 = float.Parse(obj1.longitude);
-			float lat2 = float.Parse(obj2.latitude);
-			float lon2 = float.Parse(obj2.longitude);
+			float lat1 = float.Parse(obj1.latitude, CultureInfo.InvariantCulture);
+			float lon1 = float.Parse(obj1.longitude, CultureInfo.InvariantCulture);
+			float lat2 = float.Parse(obj2.latitude, CultureInfo.InvariantCulture);
+			float lon2 = float.Parse(obj2.longitude, CultureInfo.InvariantCulture);
 			
 			// Distances are compared exactly, so this only falls through to the age key when two
 			// distances are equal.
@@ -228,7 +229,7 @@ public class RecommendedUsersScript : MonoBehaviour {
 		string strConstellation = ResourceManager.instance.listStrConstellation[listRecommended[i].constellation - 1];
 		int age = UtilManager.instance.GetAgeFromBirth(listRecommended[i].birth);
 		string strLocation = ResourceManager.instance.listStrLocation[listRecommended[i].areano - 1];
-		float distance = GPSManager.instance.GetDistanceFromMe(float.Parse(listRecommended[i].latitude), float.Parse(listRecommended[i].longitude));
+		float distance = GPSManager.instance.GetDistanceFromMe(float.Parse(listRecommended[i].latitude, CultureInfo.InvariantCulture), float.Parse(listRecommended[i].longitude, CultureInfo.InvariantCulture));
 		// Distances over 9999 are capped at 9999; those over 1000 are rounded up to whole km, so
 		// they print with no decimal. For example, 1234.56 becomes 1235.
 		if(distance > 9999f) distance = 9999f;
@@ -298,7 +299,7 @@ public class RecommendedUsersScript : MonoBehaviour {
 			string strConstellation = ResourceManager.instance.listStrConstellation[listRecommended[i].constellation - 1];
 			int age = UtilManager.instance.GetAgeFromBirth(listRecommended[i].birth);
 			string strLocation = ResourceManager.instance.listStrLocation[listRecommended[i].areano - 1];
-			float distance = GPSManager.instance.GetDistanceFromMe(float.Parse(listRecommended[i].latitude), float.Parse(listRecommended[i].longitude));
+			float distance = GPSManager.instance.GetDistanceFromMe(float.Parse(listRecommended[i].latitude, CultureInfo.InvariantCulture), float.Parse(listRecommended[i].longitude, CultureInfo.InvariantCulture));
 			if(distance > 9999f) distance = 9999f;
 			else if(distance > 1000f) distance = Mathf.Ceil(distance);
 			if(distance % 1f >= 0.1f) sb.AppendFormat("{0} {1} {2} {3} [20f930]{4:0.0}Km[-]", strConstellation, listRecommended[i].blood_type, age, strLocation, distance);

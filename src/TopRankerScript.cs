@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Text;
 
 public class TopRankerScript : MonoBehaviour {
@@ -98,7 +99,7 @@ public class TopRankerScript : MonoBehaviour {
 			int age = UtilManager.instance.GetAgeFromBirth(up.birth);
 			string strLocation = ResourceManager.instance.listStrLocation[up.areano - 1];
 
-			float distance = GPSManager.instance.GetDistanceFromMe(float.Parse(up.latitude), float.Parse(up.longitude));
+			float distance = GPSManager.instance.GetDistanceFromMe(float.Parse(up.latitude, CultureInfo.InvariantCulture), float.Parse(up.longitude, CultureInfo.InvariantCulture));
 			if(distance > 9999f) distance = 9999f;				
 			else if(distance > 1000f) distance = Mathf.Ceil(distance);
 			if(distance % 1f >= 0.1f) sb.AppendFormat("{0}\n{1} [20f930]{2:0.0}Km[-]\n{3} {4} ", age, strLocation, distance, up.blood_type, strConstellation);

@@ -1,4 +1,5 @@
 using Raldavik;
+using UnityEngine;
 using Xunit;
 
 // Clubs (job 10): made, listed, searched, joined and left through the club scene, against the server stand-in.
@@ -25,9 +26,18 @@ public class ClubTests {
 		g.Run("call ClubMedalDonateButton.MedalDonateConfirm");
 		T4.See(g, "Club/ClubHome/ClubMainNumber4: 1", "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[54]);
 		Assert.Equal(0, GAME_DATA.medal);
+		// a club photo uploaded ends with the notice that it is saved, not with the upload asked again
+		g.Run("tap Popup/Window/OK");
+		g.Run("call ClubHome.PhotoUpLoadCompleted T4Club.jpg");
+		T4.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[16]);
 
 		T4.Again(g, joiner);
 		g.Run("call HomeScript.ClickRegisterClub");
+		// a club searched from the official listing is shown in its row
+		T4.See(g, "objScrollView/0/T2_Label_ClubName: Official Singers");
+		g.Run("type Club/ClubJoin/ClubSearchInput T4Club");
+		g.Run("call ClubUIManager.Button_ClubSearch");
+		T4.See(g, "objScrollView/0/T1_Label_ClubName: T4Club");
 		g.Run("call ClubSubJoinMenuTap.Click_ClubTap_JoinCommon");
 		T4.See(g, "/T1_Label_ClubName: T4Club");
 		g.Run("type Club/ClubJoin/ClubSearchInput T4Club");
@@ -89,6 +99,43 @@ public class ClubTests {
 		g.Run("call JoinCellList.Button_GuildJoin");
 		T4.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[60].Split('{')[0]);
 		Assert.Equal(0, GAME_DATA.club_id);
+	}
+
+	// An official club of 22 members: its second page comes through the official list too, and a row
+	// scrolled from the previous-page cell to a member takes touches again.
+	[Fact]
+	public void OfficialClubMemberListPages() {
+		GameRun g = Players.NewPlayer("T4Paged");
+		var club = new GameServer.Club { id = 17000000, name = "T4 Officials", gm = 1, join_type = 1 };
+		var fans = Enumerable.Range(1, 21).Select(i => new GameServer.User { uid = 17000000 + i, nick = "T4Fan" + i, gender = 1, birth = 19900101,
+			areano = 1, cons = 1, blood = "A", club = club.id }).ToList();
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		try {
+			fans.ForEach(u => { Players.Server.Users[u.uid] = u; club.members.Add(u.uid); });
+			Players.Server.W.clubs.Add(club);
+			g.Run("call HomeScript.ClickRegisterClub");
+			T4.See(g, "objScrollView/1/T2_Label_ClubName: T4 Officials");
+			g.Run("call Club/ClubJoin/JoinList/objScrollView/1/JoinCellList.Button_GuildJoin");
+			g.Run("tap Popup/Window/OK");
+			g.Run("call ClubSubMenuTap.Click_ClubTap_Member");
+			T4.See(g, "Club/UserList/objScrollView/0/Label_UserName: [25a5ff]T4Fan1");
+			Console.SetOut(TextWriter.Synchronized(log));
+			g.Run("call ClubMemberListButton.MemberListNextClick");
+			Console.SetOut(console);
+			Assert.Contains("200 club_gm_club_member_list", log.ToString());
+			Assert.DoesNotContain("200 club_member_list", log.ToString());
+			// row 0 is the previous-page cell; scrolled down, its row shows a member
+			UIScrollView2 view = ClubMemberListMaster.instance.objScrollView.GetComponent<UIScrollView2>();
+			GameObject first = view.transform.Find("0").gameObject;
+			view.MoveRelative(new Vector3(0f, 300f, 0f));
+			Assert.Equal("8", first.name);
+			Assert.True(first.GetComponent<ClubMemberListCell>().boxCollider.enabled);
+		} finally {
+			Console.SetOut(console);
+			Players.Server.W.clubs.Remove(club);
+			fans.ForEach(u => Players.Server.Users.Remove(u.uid));
+		}
 	}
 }
 

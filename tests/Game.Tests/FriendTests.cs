@@ -66,6 +66,50 @@ public class FriendTests : IDisposable {
 		Assert.Equal(5, me.friends.Count);
 		Assert.True(ProfileScript.instance.objBtnAddFriend.activeSelf);
 	}
+
+	// The row of a deleted user, which showed another friend before the list moved up, deletes the
+	// deleted user.
+	[Fact]
+	public void DeletedUsersRowDeletesThatUser() {
+		Players.NewPlayer("T3Gone");
+		long gone = ACCOUNT_DATA.user_uid;
+		GameRun g = Players.NewPlayer("T3Keeper");
+		var me = Players.Server.Users[ACCOUNT_DATA.user_uid];
+		me.friends.AddRange(new long[] { 1001, 1002, gone });
+		Players.Server.Users[gone].nick = null; // the user has left the game
+		g.Run("call SideMenuManager.ClickFriends");
+		T3.See(g, "2/lblDelete: " + GAME_DATA.dicIngameMessage[63]);
+		g.Run("call Message/objFriendList/objScrollView/0/FriendListObjectScript.ClickFriendDelete");
+		g.Run("tap Popup/Window/OK");
+		T3.See(g, "1/lblDelete: " + GAME_DATA.dicIngameMessage[63]);
+		g.Run("call Message/objFriendList/objScrollView/1/FriendListObjectScript.ClickFriendDelete");
+		g.Run("tap Popup/Window/OK");
+		Assert.Equal(new long[] { 1002 }, me.friends);
+	}
+
+	// A phone whose locale writes decimals with a comma reads the dot coordinates of others, and
+	// sends its own, as the server writes them.
+	[Fact]
+	public void DistancesUnderACommaLocale() {
+		T3.Player("T3CommaB", "10.5,10.5");
+		long b = ACCOUNT_DATA.user_uid;
+		GameRun g = T3.Player("T3CommaA", "10.51,10.5"); // 1.1 km north of T3CommaB
+		Players.Server.Users[ACCOUNT_DATA.user_uid].friends.Add(b);
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		try {
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			g.Run("call SideMenuManager.ClickFriends");
+			T3.See(g, "0/lblUserNickname: T3CommaB");
+			Assert.Contains("0/lblUserProfile: 1,1Km", g.Screen());
+			g.Run("call SideMenuManager.ClickRanking");
+			g.Run("call RankHome.TabChange_NEAR_2");
+			T3.See(g, "T3CommaB");
+			Assert.Contains("1,1Km", g.Screen());
+			Assert.Equal("10.51", Players.Server.Users[ACCOUNT_DATA.user_uid].lat);
+		} finally {
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
+	}
 }
 
 // The steps the profile, friend and message tests share.

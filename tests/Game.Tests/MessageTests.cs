@@ -45,6 +45,20 @@ public class MessageTests : IDisposable {
 		Assert.DoesNotContain("T3MsgA", g.Screen());
 	}
 
+	// A conversation saved while empty takes a new message and opens again.
+	[Fact]
+	public void EmptySavedConversationTakesAMessage() {
+		GameRun g = Players.NewPlayer("T3Saver");
+		g.Run("call RecommendedUsersScript.ClickRUI");
+		g.Run("call ProfileScript.ClickMessage");
+		g.Until(() => ChatContentsListScript.instance?.GetProfile() != null, "conversation");
+		g.Run("call ChatContentsListScript.SaveChatMessageAll");
+		g.Run("call ChatContentsListScript.SendChatMessage Saved and sent");
+		g.Run("call SideMenuManager.ClickMessage");
+		g.Run("call ChatListObjectScript.ClickChatting");
+		T3.See(g, "lblMyMessage: Saved and sent");
+	}
+
 	// A post is received once: asked again, the server refuses it (6001) and gives nothing more.
 	[Fact]
 	public void APostIsReceivedOnce() {
