@@ -17,14 +17,14 @@ public class ClubUIManager : MonoBehaviour
 	// Singleton
 	public static ClubUIManager instance = null;
 	/// <summary>
-	/// Without the auth process the scene is sent back to level 1, but the rest of Awake still runs
-	/// this frame.
+	/// Without the auth process the scene is sent back to level 1, and the rest of Awake is skipped.
 	/// </summary>
 	private void Awake() {
 
         if (!Raldavik.GAME_DATA.isAuthProcess)
         {
             UnityEngine.Application.LoadLevel(1);
+            return;
         }
 
         if (instance == null)

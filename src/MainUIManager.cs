@@ -44,9 +44,10 @@ public class MainUIManager : MonoBehaviour {
 	void Awake ()
 	{
 		// A main scene entered without a finished auth step sends the player back to scene 1; the
-		// rest of Awake still runs in this frame.
+		// rest of Awake is skipped.
 		if(Raldavik.GAME_DATA.isAuthProcess == false){
 			Application.LoadLevel(1);
+			return;
 		}
 	    // Only the first instance becomes the singleton; a later copy keeps running but is never
 	    // reachable through instance.

@@ -30,10 +30,10 @@ public class MessageUIManager : MonoBehaviour
 	
 	void Awake(){
 
-		// Without a completed auth process the scene is left for level 1, but the rest of Awake
-		// still runs.
+		// Without a completed auth process the scene is left for level 1, and nothing more is loaded.
 		if( !Raldavik.GAME_DATA.isAuthProcess ) {
 			Application.LoadLevel( 1 );
+			return;
 		}
 		
 		if (instance == null) {

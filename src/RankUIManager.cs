@@ -40,10 +40,11 @@ public class RankUIManager : MonoBehaviour {
 	{
 		Clear();
 
-		// Without a finished auth process the scene hands off to scene 1, but the rest of Awake
-		// still runs in this frame.
+		// Without a finished auth process the scene hands off to scene 1, and the rest of Awake
+		// is skipped.
 		if( !Raldavik.GAME_DATA.isAuthProcess ) {
 			Application.LoadLevel(1);
+			return;
 		}
 
 		// Only the first instance registers itself; a later copy keeps running but is never
