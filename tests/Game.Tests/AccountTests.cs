@@ -2,7 +2,7 @@ using Raldavik;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 (title and data refresh), 2 (guest login and profile creation) and 14 (options and account).
+// The title and data refresh, guest login and profile creation, and the options and account.
 public class AccountTests {
 	static string Popup(GameRun g) {
 		return g.Screen().Split('\n').FirstOrDefault(l => l.StartsWith("Popup/Window/Text: "))?.Substring(19);

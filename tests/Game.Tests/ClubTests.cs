@@ -2,7 +2,7 @@ using Raldavik;
 using UnityEngine;
 using Xunit;
 
-// Clubs (job 10): made, listed, searched, joined and left through the club scene, against the server stand-in.
+// Clubs: made, listed, searched, joined and left through the club scene, against the server stand-in.
 public class ClubTests {
 	[Fact]
 	public void MadeClubIsListedFoundAndJoined() {

@@ -1,7 +1,7 @@
 using Raldavik;
 using Xunit;
 
-// Job 8, friends: a nearby user found, added, listed with the distance, a slot bought, deleted.
+// Friends: a nearby user found, added, listed with the distance, a slot bought, deleted.
 public class FriendTests : IDisposable {
 	public void Dispose() { Environment.SetEnvironmentVariable("GAME_LOCATION", null); }
 

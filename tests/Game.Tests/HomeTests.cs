@@ -1,7 +1,7 @@
 using Raldavik;
 using Xunit;
 
-// Job 3: the home screen after login, as the lobby replies fill it, and the popups that follow it.
+// The home screen after login, as the lobby replies fill it, and the popups that follow it.
 public class HomeTests {
 	[Fact]
 	public void HomeShowsLobbyThenNoticeEventAndDailyReward() {

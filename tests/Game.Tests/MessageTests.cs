@@ -1,7 +1,7 @@
 using Raldavik;
 using Xunit;
 
-// Job 9, messages: what one player sends reaches another player's chat and postbox.
+// Messages: what one player sends reaches another player's chat and postbox.
 public class MessageTests : IDisposable {
 	public void Dispose() { Environment.SetEnvironmentVariable("GAME_LOCATION", null); }
 

@@ -1,7 +1,7 @@
 using Raldavik;
 using Xunit;
 
-// Job 7, profiles: the own profile edited, a photo slot bought and filled, a heart sent to another,
+// Profiles: the own profile edited, a photo slot bought and filled, a heart sent to another,
 // whose profile shows only his own photo slot.
 public class ProfileTests {
 	[Fact]

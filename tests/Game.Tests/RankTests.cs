@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Rankings (job 11): the ranking scene's tabs, each list as the server ranks its players or clubs.
+// Rankings: the ranking scene's tabs, each list as the server ranks its players or clubs.
 public class RankTests {
 	// The rows of the shown list in row order, each its labels by name.
 	static Dictionary<string, string>[] Rows(GameRun g) => g.Screen().Split('\n').Select(l => Regex.Match(l, @"objScrollView/(\d+)/(\w+): (.*)"))

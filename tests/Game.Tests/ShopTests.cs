@@ -1,4 +1,4 @@
-// The shop (job 6) from the side menu: its lists by category, purchases and the coupon.
+// The shop from the side menu: its lists by category, purchases and the coupon.
 using System.Linq;
 using Raldavik;
 using Xunit;

@@ -1,4 +1,4 @@
-// Songs (job 4) and a play with its result (job 5), as a player reaches them from the home screen.
+// Songs and a play with its result, as a player reaches them from the home screen.
 using System.Globalization;
 using System.Linq;
 using Raldavik;

@@ -1,7 +1,7 @@
 using Raldavik;
 using Xunit;
 
-// Spirit cards (job 12): the card list of the spirit scene, a card bought in the shop and opened, the main
+// Spirit cards: the card list of the spirit scene, a card bought in the shop and opened, the main
 // card and the resale.
 public class SpiritTests {
 	static void Spirits(GameRun g) {

@@ -1,7 +1,7 @@
 using Raldavik;
 using Xunit;
 
-// Singer vote (job 13): the vote popup of the home screen lists the singers with their votes; the first
+// Singer vote: the vote popup of the home screen lists the singers with their votes; the first
 // vote is free, each further one costs 20 diamonds.
 public class VoteTests {
 	static string Votes(GameRun g, int slot) => g.Screen().Split('\n').Single(l => l.StartsWith("PopupMenu/objSingerVote/" + slot + "/Label: ")).Split(": ")[1].Trim();
