@@ -5,6 +5,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using JsonFx.Json;
+using Category = ShopUIManager.PageID;
+using Money = ShopUIManager.MoneyTypeID;
 using R = Raldavik;
 
 namespace GameServer {
@@ -40,9 +42,9 @@ namespace GameServer {
 			return r;
 		}
 
-		void Pay(User u, int money, int price) {
-			if (money == 2) { Need(u.diamond >= price, 4002); u.diamond -= price; }
-			else if (money == 3) { Need(u.point >= price, 4001); u.point -= price; }
+		void Pay(User u, Money money, int price) {
+			if (money == Money.DIAMOND) { Need(u.diamond >= price, 4002); u.diamond -= price; }
+			else if (money == Money.POINT) { Need(u.point >= price, 4001); u.point -= price; }
 		}
 
 		void Grant(User u, string what, int n) {
@@ -277,7 +279,7 @@ namespace GameServer {
 			});
 			My<CtoS_ProfilePhotoSlotBuy>("profile_photo_slot_buy", (q, u) => {
 				Need(u.photoSlots < 4, 7005);
-				Pay(u, 2, 10);
+				Pay(u, Money.DIAMOND, 10);
 				u.photoSlots++;
 				return new StoC_ProfilePhotoSlotBuy { diamond = u.diamond, photo_slot_count = u.photoSlots };
 			});
@@ -288,7 +290,7 @@ namespace GameServer {
 				if (u.dailyHeart > 0) u.dailyHeart--; else u.heart--;
 				if (x.popWeek != Week()) { x.popWeek = Week(); x.pop = 0; }
 				x.pop++; x.allPop++;
-				Post(x, u, 11, 1);
+				Post(x, u, R.POST_TYPE.NOTESYMBOLS_5, 1);
 				return new StoC_ProfileHeartSend { heart = u.heart, dailyheart = u.dailyHeart, dailyheart_recharge_utc = u.heartAt, utc_date = Now() };
 			});
 
@@ -300,33 +302,33 @@ namespace GameServer {
 			My<CtoS_InventoryList>("inventory_list", (q, u) => new StoC_InventoryList {
 				ItemListData = Js(u.inv.Where(i => i.Value > 0).Select(i => new R.VOUCHER_OBJECT { item_code = i.Key, item_count = i.Value })) });
 			My<CtoS_StorePointBuy>("store_point_buy", (q, u) => {
-				var i = Item(1, q.item_code);
-				Pay(u, i.money_type, i.item_price);
+				var i = Item(Category.SHOP_POINT, q.item_code);
+				Pay(u, (Money)i.money_type, i.item_price);
 				u.point += i.item_count;
 				return new StoC_StorePointBuy { item_code = i.item_code, point = u.point, diamond = u.diamond };
 			});
 			My<CtoS_StoreNotesymbolsBuy>("store_notesymbols_buy", (q, u) => {
-				var i = Item(3, q.item_code);
-				Pay(u, i.money_type, i.item_price);
+				var i = Item(Category.SHOP_NOTE, q.item_code);
+				Pay(u, (Money)i.money_type, i.item_price);
 				u.notes += i.item_count;
 				if (u.notes >= 5) u.notesAt = 0;
 				return new StoC_StoreNotesymbolsBuy { item_code = i.item_code, point = u.point, diamond = u.diamond,
 					notesymbols = u.notes, notesymbols_utc = u.notesAt, utc_date = Now() };
 			});
 			My<CtoS_StoreCardBuy>("store_card_buy", (q, u) => {
-				var i = Item(2, q.item_code);
+				var i = Item(Category.SHOP_CARD, q.item_code);
 				Need(u.cards.Count < 30, 4109);
 				// A card voucher (704001 low, 705001 mid, 706001 high) pays instead of the price.
 				int tier = i.item_code / 1000 - 301, voucher = 704001 + tier * 1000;
-				if (u.inv.GetValueOrDefault(voucher) > 0) Inv(u, voucher, -1); else Pay(u, i.money_type, i.item_price);
+				if (u.inv.GetValueOrDefault(voucher) > 0) Inv(u, voucher, -1); else Pay(u, (Money)i.money_type, i.item_price);
 				var c = NewCard(u, new[] { 1, 2, 4 }[Math.Clamp(tier, 0, 2)] + rnd.Next(2));
 				return new StoC_StoreCardBuy { item_code = i.item_code, point = u.point, diamond = u.diamond, card_id = c.card_id, grade = c.grade,
 					star = c.star, exp = c.exp, skill1 = c.skill1, skill1_point = c.skill1_point, skill2 = c.skill2,
 					skill2_point = c.skill2_point, skill3 = c.skill3, skill3_point = c.skill3_point };
 			});
 			My<CtoS_StoreVoucherBuy>("store_voucher_buy", (q, u) => {
-				var i = Item(6, q.item_code);
-				Pay(u, i.money_type, i.item_price);
+				var i = Item(Category.SHOP_VOUCHER, q.item_code);
+				Pay(u, (Money)i.money_type, i.item_price);
 				// 707001 is the song voucher (item_count days of every song); the others go to the inventory.
 				Grant(u, i.item_code == 707001 ? "voucher" : i.item_code.ToString(), i.item_count);
 				return new StoC_StoreVoucherBuy { item_code = i.item_code, point = u.point, diamond = u.diamond, song_voucher_utc = u.voucherAt };
@@ -348,7 +350,7 @@ namespace GameServer {
 
 			// --- diamonds: orders go to the billing stand-in, which never reports a payment ---
 			My<CtoS_StoreDiamondBuy>("store_diamond_buy", (q, u) => {
-				var i = Item(0, q.item_code);
+				var i = Item(Category.SHOP_DIAMOND, q.item_code);
 				long id = nextId++;
 				Orders.Add(id);
 				return new StoC_StoreDiamondBuy { item_code = i.item_code, order_id = id };
@@ -369,7 +371,7 @@ namespace GameServer {
 				var s = Songs.FirstOrDefault(x => x.Index == q.song_idx);
 				Need(s != null, 4007);
 				Need(!u.songs.ContainsKey(s.Index), 4008);
-				Pay(u, 2, s.Cost);
+				Pay(u, Money.DIAMOND, s.Cost);
 				u.songs[s.Index] = nextId++;
 				return new StoC_SongBuy { diamond = u.diamond };
 			});
@@ -388,7 +390,7 @@ namespace GameServer {
 				Need(Playable(u, s), 4006);
 				Need(u.notes > 0, 4003);
 				var used = (q.use_item_info ?? new string[0]).Select(n => items.FirstOrDefault(i => i.Index.ToString() == n)).Where(i => i != null).ToList();
-				Pay(u, 3, used.Sum(i => i.Cost));
+				Pay(u, Money.POINT, used.Sum(i => i.Cost));
 				if (--u.notes < 5 && u.notesAt == 0) u.notesAt = Now() + 600;
 				u.key = Guid.NewGuid().ToString("N");
 				u.playSong = s.Index;
@@ -419,7 +421,7 @@ namespace GameServer {
 			});
 			My<CtoS_GameExp50ProItemBuy>("game_exp50_pro_item_buy", (q, u) => {
 				Need(u.lastExp > 0, 5001);
-				Pay(u, 2, 20);
+				Pay(u, Money.DIAMOND, 20);
 				int more = u.lastExp / 2, total = u.lastExp + more;
 				u.exp += more; u.lastExp = 0;
 				return new StoC_GameExp50ProItemBuy { get_exp = total, result_exp = u.exp, diamond = u.diamond };
@@ -430,7 +432,7 @@ namespace GameServer {
 			My<CtoS_ClubCreate>("club_create", (q, u) => {
 				Need(u.club == 0, 2506);
 				CheckName(q.clubname, 2500, 2501, 2504, W.clubs.Select(c => c.name));
-				Pay(u, 2, 100);
+				Pay(u, Money.DIAMOND, 100);
 				var c = new Club { id = nextId++, name = q.clubname, photo = q.club_photo ?? "", intro = q.introduction ?? "", join_type = 1 };
 				W.clubs.Add(c);
 				Enter(c, u);
@@ -520,7 +522,7 @@ namespace GameServer {
 			});
 			My<CtoS_ClubRejoinItemBuy>("club_rejoin_item_buy", (q, u) => {
 				Need(u.rejoinAt > 0, 1001);
-				Pay(u, 2, 10);
+				Pay(u, Money.DIAMOND, 10);
 				u.rejoinAt = 0;
 				return new StoC_ClubRejoinItemBuy { point = u.point, diamond = u.diamond };
 			});
@@ -559,7 +561,7 @@ namespace GameServer {
 			});
 			My<CtoS_FriendSlotBuy>("friend_slot_buy", (q, u) => {
 				Need(q.slot_count > 0 && u.friendSlots + q.slot_count <= 50, 7005);
-				Pay(u, 2, 5 * q.slot_count);
+				Pay(u, Money.DIAMOND, 5 * q.slot_count);
 				u.friendSlots += q.slot_count;
 				return new StoC_FriendSlotBuy { diamond = u.diamond, friends_slot_count = u.friendSlots };
 			});
@@ -616,7 +618,7 @@ namespace GameServer {
 			My<CtoS_VoteInsert>("vote_insert", (q, u) => {
 				Need(period() == 1 && u.votes < W.vote_max && W.singers.Any(s => s.singer_idx == q.singer_idx), 9100);
 				// The first vote of the week is free; each further one costs 20 diamonds.
-				if (u.votes >= W.vote_free) Pay(u, 2, 20);
+				if (u.votes >= W.vote_free) Pay(u, Money.DIAMOND, 20);
 				u.votes++;
 				Votes[q.singer_idx] = Votes.GetValueOrDefault(q.singer_idx) + 1;
 				return new StoC_VoteInsert { getVoteChkCnt = u.votes, diamond = u.diamond };
@@ -628,7 +630,7 @@ namespace GameServer {
 			My<CtoS_DailyRewardBuy>("daily_reward_buy", (q, u) => {
 				// A missed day of this week, before today, bought back for 20 diamonds.
 				Need(q.weekno == Week() && q.day_no >= 1 && q.day_no <= (Day() + 3) % 7 && (string)F(u.daily, "day" + q.day_no) == "0", 1001);
-				Pay(u, 2, 20);
+				Pay(u, Money.DIAMOND, 20);
 				Attend(u, q.day_no - 1);
 				return new StoC_DailyRewardBuy { UserData = new[] { J(u.daily) }, point = u.point, diamond = u.diamond, medal = u.medal,
 					heart = u.heart, dailyheart = u.dailyHeart, notesymbols = u.notes };
@@ -640,8 +642,8 @@ namespace GameServer {
 				On<CtoS_Log>("log_" + cmd, q => new StoC_Base());
 		}
 
-		R.SHOP_ITEM Item(int cate, int code) {
-			var i = Shop[cate].FirstOrDefault(x => x.item_code == code);
+		R.SHOP_ITEM Item(Category cate, int code) {
+			var i = Shop[(int)cate].FirstOrDefault(x => x.item_code == code);
 			Need(i != null, 4007);
 			return i;
 		}
