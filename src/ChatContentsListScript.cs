@@ -134,7 +134,7 @@ public class ChatContentsListScript : MonoBehaviour {
 		
 		// The default photo for the gender shows until the real photo is fetched into texPhoto.
 		texPhoto.mainTexture = PhotoManager.instance.GetDefaultPhoto(target_profile.gender);
-		PhotoManager.instance.GetPhoto(target_profile.photo, texPhoto, 0);
+		PhotoManager.instance.GetPhoto(target_profile.photo, texPhoto, (int)PhotoManager.TYPE.PROFILE);
 		
 		// gender 1 gets the blue nickname and plain cover; every other value gets the pink cover.
 		if(target_profile.gender==1)

@@ -226,7 +226,7 @@ public class ClubHome : MonoBehaviour
 		// The default texture is shown first so the slot is never blank while the real photo
 		// loads.
 		MainPhoto.mainTexture = PhotoManager.instance.GetDefaultClubPhoto();
-		PhotoManager.instance.GetPhoto( Raldavik.GAME_DATA.dicClubDetailList[ ThisClubId ].club_photo, MainPhoto, 1);
+		PhotoManager.instance.GetPhoto( Raldavik.GAME_DATA.dicClubDetailList[ ThisClubId ].club_photo, MainPhoto, (int)PhotoManager.TYPE.CLUB);
 
 		DataVisualSetting();
 
@@ -459,7 +459,7 @@ public class ClubHome : MonoBehaviour
 		}
 
 
-		PhotoManager.instance.GetPhoto(PhotoString, MainPhoto, 1);
+		PhotoManager.instance.GetPhoto(PhotoString, MainPhoto, (int)PhotoManager.TYPE.CLUB);
 		
 		PopupManager.instance.OpenPopup( Raldavik.GAME_DATA.dicIngameMessage[16]);
 	}
@@ -470,7 +470,7 @@ public class ClubHome : MonoBehaviour
 		Raldavik.GAME_DATA.dicClubDetailList[ Raldavik.FLAG.club_home_id ].club_photo = savingName;
 
 		MainPhoto.mainTexture = PhotoManager.instance.GetDefaultClubPhoto();
-		PhotoManager.instance.GetPhoto(Raldavik.GAME_DATA.dicClubDetailList[ Raldavik.FLAG.club_home_id ].club_photo, MainPhoto, 1);
+		PhotoManager.instance.GetPhoto(Raldavik.GAME_DATA.dicClubDetailList[ Raldavik.FLAG.club_home_id ].club_photo, MainPhoto, (int)PhotoManager.TYPE.CLUB);
 
 	}
 

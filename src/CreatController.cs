@@ -88,6 +88,6 @@ public class CreatController : MonoBehaviour {
 		GAME_DATA.club_photo = PhotoString;
 		if( GAME_DATA.dicClubDetailList.ContainsKey(GAME_DATA.club_id) ) GAME_DATA.dicClubDetailList[GAME_DATA.club_id].club_photo = PhotoString;
         
-		PhotoManager.instance.GetPhoto( PhotoString, Texture_GuildPhoto, 1 );
+		PhotoManager.instance.GetPhoto( PhotoString, Texture_GuildPhoto, (int)PhotoManager.TYPE.CLUB );
     }
 }

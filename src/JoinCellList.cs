@@ -67,7 +67,7 @@ public class JoinCellList : cUIScrollListBase {
 			
 			// Default photo shows until the requested one arrives.
 			T1_Texture_GuildPhoto.mainTexture = PhotoManager.instance.GetDefaultClubPhoto();
-			PhotoManager.instance.GetPhoto( item.club_photo, T1_Texture_GuildPhoto, 1);
+			PhotoManager.instance.GetPhoto( item.club_photo, T1_Texture_GuildPhoto, (int)PhotoManager.TYPE.CLUB);
 		}
 		else if( item.type == 1 )
 		{
@@ -78,7 +78,7 @@ public class JoinCellList : cUIScrollListBase {
 			T2_Label_ClubRank.text = string.Format("{0}", item.rank );
 			
 			T2_Texture_GuildPhoto.mainTexture = PhotoManager.instance.GetDefaultClubPhoto();
-			PhotoManager.instance.GetPhoto( item.club_photo, T2_Texture_GuildPhoto, 1);
+			PhotoManager.instance.GetPhoto( item.club_photo, T2_Texture_GuildPhoto, (int)PhotoManager.TYPE.CLUB);
 		}
     }
 	

@@ -149,7 +149,7 @@ public class MusicListRankingCell : cUIScrollListBase {
 		
 		// The default photo for the gender shows until the loaded photo replaces it.
 		Texture_UserPhoto.mainTexture = PhotoManager.instance.GetDefaultPhoto(item.gender);
-		PhotoManager.instance.GetPhoto(item.photo, Texture_UserPhoto, 0);
+		PhotoManager.instance.GetPhoto(item.photo, Texture_UserPhoto, (int)PhotoManager.TYPE.PROFILE);
 	}
 	
 	public void Button_User()

@@ -43,7 +43,7 @@ public class PostboxListObjectScript : cUIScrollListBase
 		texPhoto.mainTexture = PhotoManager.instance.GetDefaultPhoto(1);
 		// The default photo is set first so the row never shows the previous row's picture while
 		// the sender photo loads.
-		PhotoManager.instance.GetPhoto(item.sender_photo, texPhoto, 0);
+		PhotoManager.instance.GetPhoto(item.sender_photo, texPhoto, (int)PhotoManager.TYPE.PROFILE);
 		user_uid = item.sender_user_uid;
 		post_id = item.post_id;
 		// Only senders with uid above 1000 get a clickable profile collider; uids 1 to 4 are

@@ -186,7 +186,7 @@ public class RankCellList : cUIScrollListBase
         T4_Label_UserMedal.text = string.Format("{0}", item.medal);
         // The default club photo shows until GetPhoto replaces it. Type 1 requests a club photo.
         T4_Texture_UserPhoto.mainTexture = PhotoManager.instance.GetDefaultClubPhoto();
-        PhotoManager.instance.GetPhoto(item.club_photo, T4_Texture_UserPhoto, 1); //CLUB INFO PHOTO TYPE:1
+        PhotoManager.instance.GetPhoto(item.club_photo, T4_Texture_UserPhoto, (int)PhotoManager.TYPE.CLUB); //CLUB INFO PHOTO TYPE:1
     }
 
     /// <summary>
@@ -280,7 +280,7 @@ public class RankCellList : cUIScrollListBase
             // previous row's picture while GetPhoto loads. The last argument 0 selects a user
             // photo, 1 a club photo.
             Texture_UserPhoto.mainTexture = PhotoManager.instance.GetDefaultPhoto(item.gender);
-            PhotoManager.instance.GetPhoto(item.photo, Texture_UserPhoto, 0);
+            PhotoManager.instance.GetPhoto(item.photo, Texture_UserPhoto, (int)PhotoManager.TYPE.PROFILE);
         }
         else if (ListType == 1) //인기랭킹 Normal List
         {
@@ -329,7 +329,7 @@ public class RankCellList : cUIScrollListBase
                 T2_Button_SexCover.hover = Color_Girl;
             }
             T2_Texture_UserPhoto.mainTexture = PhotoManager.instance.GetDefaultPhoto(item.gender);
-            PhotoManager.instance.GetPhoto(item.photo, T2_Texture_UserPhoto, 0);
+            PhotoManager.instance.GetPhoto(item.photo, T2_Texture_UserPhoto, (int)PhotoManager.TYPE.PROFILE);
         }
         else if (ListType == 2 || ListType == 11) //친구랭킹 Normal List
         {
@@ -378,9 +378,9 @@ public class RankCellList : cUIScrollListBase
                T3_Button_SexCover.hover = Color_Girl;
             }
             T3_Texture_UserPhoto.mainTexture = PhotoManager.instance.GetDefaultPhoto(item.gender);
-            PhotoManager.instance.GetPhoto(item.photo, T3_Texture_UserPhoto, 0);
+            PhotoManager.instance.GetPhoto(item.photo, T3_Texture_UserPhoto, (int)PhotoManager.TYPE.PROFILE);
             T3_Texture_ClubPhoto.mainTexture = PhotoManager.instance.GetDefaultClubPhoto();
-            PhotoManager.instance.GetPhoto(item.club_photo, T3_Texture_ClubPhoto, 1); //CLUB INFO PHOTO TYPE:1
+            PhotoManager.instance.GetPhoto(item.club_photo, T3_Texture_ClubPhoto, (int)PhotoManager.TYPE.CLUB); //CLUB INFO PHOTO TYPE:1
         }
         else if (ListType == 5) //DASH Normal List
         {
@@ -429,7 +429,7 @@ public class RankCellList : cUIScrollListBase
                 Button_SexCover.hover = Color_Girl;
             }
             Texture_UserPhoto.mainTexture = PhotoManager.instance.GetDefaultPhoto(item.gender);
-            PhotoManager.instance.GetPhoto(item.photo, Texture_UserPhoto, 0);
+            PhotoManager.instance.GetPhoto(item.photo, Texture_UserPhoto, (int)PhotoManager.TYPE.PROFILE);
         }
         else if (ListType == 6) //히든 하트 USER
         {
@@ -479,7 +479,7 @@ public class RankCellList : cUIScrollListBase
             }
             
             T2_Texture_UserPhoto.mainTexture = PhotoManager.instance.GetDefaultPhoto(item.gender);
-            PhotoManager.instance.GetPhoto(item.photo, T2_Texture_UserPhoto, 0);
+            PhotoManager.instance.GetPhoto(item.photo, T2_Texture_UserPhoto, (int)PhotoManager.TYPE.PROFILE);
         }
         else if (ListType == 7) //신규회원 DASH
         {
@@ -528,7 +528,7 @@ public class RankCellList : cUIScrollListBase
                 T5_Button_SexCover.hover = Color_Girl;
             }
             T5_Texture_UserPhoto.mainTexture = PhotoManager.instance.GetDefaultPhoto(item.gender);
-            PhotoManager.instance.GetPhoto(item.photo, T5_Texture_UserPhoto, 0);
+            PhotoManager.instance.GetPhoto(item.photo, T5_Texture_UserPhoto, (int)PhotoManager.TYPE.PROFILE);
         }
         else if (ListType == 8) //신규회원(쉐도우월드) DASH
         {
@@ -577,7 +577,7 @@ public class RankCellList : cUIScrollListBase
                 Button_SexCover.hover = Color_Girl;
             }
             Texture_UserPhoto.mainTexture = PhotoManager.instance.GetDefaultPhoto(item.gender);
-            PhotoManager.instance.GetPhoto(item.photo, Texture_UserPhoto, 0);
+            PhotoManager.instance.GetPhoto(item.photo, Texture_UserPhoto, (int)PhotoManager.TYPE.PROFILE);
         }
         else if (ListType == 9) //신규회원(쉐도우월드) HIDDEN HEART
         {
@@ -626,7 +626,7 @@ public class RankCellList : cUIScrollListBase
                 T2_Button_SexCover.hover = Color_Girl;
             }
             T2_Texture_UserPhoto.mainTexture = PhotoManager.instance.GetDefaultPhoto(item.gender);
-            PhotoManager.instance.GetPhoto(item.photo, T2_Texture_UserPhoto, 0);
+            PhotoManager.instance.GetPhoto(item.photo, T2_Texture_UserPhoto, (int)PhotoManager.TYPE.PROFILE);
         }
         else if (ListType == 10) //새 뉴 하트 히든 USER
         {
@@ -676,7 +676,7 @@ public class RankCellList : cUIScrollListBase
                 T6_Button_SexCover.hover = Color_Girl;
             }
             T6_Texture_UserPhoto.mainTexture = PhotoManager.instance.GetDefaultPhoto(item.gender);
-            PhotoManager.instance.GetPhoto(item.photo, T6_Texture_UserPhoto, 0);
+            PhotoManager.instance.GetPhoto(item.photo, T6_Texture_UserPhoto, (int)PhotoManager.TYPE.PROFILE);
         }
     }
 
