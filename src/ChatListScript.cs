@@ -48,9 +48,8 @@ public class ChatListScript : MonoBehaviour {
 				ChatListObjectScript script = item.Target.GetComponent<ChatListObjectScript>();
 				if(0<=index && index<count)
 				{
-					Raldavik.CHAT_OBJECT csl = null;
 					Debug.Log(string.Format("list count={0} index={1}",Raldavik.GAME_DATA.listChatList.Count,index));
-					csl = Raldavik.GAME_DATA.listChatList[index];
+					Raldavik.CHAT_OBJECT csl = Raldavik.GAME_DATA.listChatList[index];
 					script.SetData(csl);
 				}
 			},objPF);

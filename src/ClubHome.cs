@@ -145,7 +145,7 @@ public class ClubHome : MonoBehaviour
 
 
 
-		Raldavik.USER_PROFILE up = new Raldavik.USER_PROFILE();
+		Raldavik.USER_PROFILE up = null;
 
 		
 		// Slots whose profile is null are hidden, but their uid, name and photo keep whatever an

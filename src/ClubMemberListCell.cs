@@ -22,7 +22,7 @@ public class ClubMemberListCell : cUIScrollListBase {
 
 	public BoxCollider boxCollider;
 
-	private long User_UID= new long();
+	private long User_UID;
 
 
 	public void UpdateData( Raldavik.USER_PROFILE item)

@@ -179,8 +179,7 @@ public class ClubMemberListMaster : MonoBehaviour
 			ClubMemberListCell CC = item.Target.GetComponent<ClubMemberListCell>();
 			if(0<=index && index<count)
 			{
-				Raldavik.USER_PROFILE it = null;
-				it = Raldavik.GAME_DATA.listClubMemberList[index];
+				Raldavik.USER_PROFILE it = Raldavik.GAME_DATA.listClubMemberList[index];
 				CC.UpdateData(it);
 			}
 

@@ -53,10 +53,6 @@ public class JoinCellList : cUIScrollListBase {
 
 		label.text = string.Empty;
 		
-		// color and colorR are built but never applied in this method.
-		Color color; color = new Color(); color.a = 1; color.r = 0.145f; color.g = 0.647f; color.b =1;
-		Color colorR;colorR = new Color();colorR.a = 1; colorR.r = 1; colorR.g = 0.145f; colorR.b = 0.9411f;
-		
 		if( item.type == 0 )
 		{
 			Type[0].SetActive(true);

@@ -78,14 +78,12 @@ public class JoinCellListMaster : MonoBehaviour
 			{
 				if( ListType == 0 )
 				{
-					CLUB_PROFILE cp = null;
-					cp = Raldavik.GAME_DATA.listClubList[index];
+					CLUB_PROFILE cp = Raldavik.GAME_DATA.listClubList[index];
 					levelItem.UpdateData(cp); // JoinCellList.UpdateData();
 				}
 				if( ListType == 1 )
 				{
-					CLUB_PROFILE cp = null;
-					cp = Raldavik.GAME_DATA.listGmClubList[index];
+					CLUB_PROFILE cp = Raldavik.GAME_DATA.listGmClubList[index];
 					levelItem.UpdateData(cp); // JoinCellList.UpdateData();
 				}
 			}

@@ -57,8 +57,7 @@ public class MusicListRankingCellMaster : MonoBehaviour {
 			// count is captured here, so cells bound later stay in range even if the ranker list
 			// changes.
 			if(0 <= index && index < count ){
-				Raldavik.USER_PROFILE up = null;
-				up = Raldavik.GAME_DATA.listMusicTopRanker[index];
+				Raldavik.USER_PROFILE up = Raldavik.GAME_DATA.listMusicTopRanker[index];
 				
 				itemScript.SetDataUserProfile(up);
 			}

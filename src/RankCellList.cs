@@ -194,7 +194,7 @@ public class RankCellList : cUIScrollListBase
     /// item.rank, birth, constellation, gender and the photo fields are read for most kinds, and
     /// latitude and longitude for every kind except 2 and 11.
     /// </summary>
-    public void SetDataUserProfile(Raldavik.USER_PROFILE item, int _lt)
+    public void SetDataUserProfile(Raldavik.USER_PROFILE item, int _listType)
     {
         //ListType 0 : 팜스래빗 랭킹&RE RANK
         //ListType 1 : 인기랭킹 &RE RANK
@@ -205,7 +205,6 @@ public class RankCellList : cUIScrollListBase
         //ListType 8 : 신규회원(쉐도우월드) DASH
         //ListType 9 : 신규회원(쉐도우월드) HIDDEN HEART
 
-        int _listType = _lt;
         ListType = _listType;
         clear(); //각 타입 리스트 활성화 해제.
 

@@ -37,8 +37,7 @@ public class RankCellListMaster : MonoBehaviour
 	/// </summary>
 	private int CompareNearby(Raldavik.USER_PROFILE obj1, Raldavik.USER_PROFILE obj2)
 	{
-		int ret = 0;
-		ret = obj1.distance.CompareTo(obj2.distance);
+		int ret = obj1.distance.CompareTo(obj2.distance);
 		if (ret == 0)
 		{
 			ret = obj2.user_uid.CompareTo(obj1.user_uid);
