@@ -53,8 +53,7 @@ public class RankSubMenuTap : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.1f);
 		
-		// Page ID 0 is compared by its numeric value and stands for the friend tab.
-		if((int)RankUIManager.instance.GetCurPageID() == 0)
+		if(RankUIManager.instance.GetCurPageID() == RankUIManager.PageID.FRIEND)
 		{
 			UIButton_TapButton[0].normalSprite = "shop_sub_on";
 			UISprite_TapButton[0].color = new Color(1f,1f,1f,1f);
