@@ -131,7 +131,7 @@ public class ClubHome : MonoBehaviour
 		ClubMainNumber[ 2 ].text = string.Format("{0} 名", Raldavik.GAME_DATA.dicClubDetailList[ ThisClubId ].member_count.ToString());
 
 		INT_ClubRank = System.Convert.ToInt32( Raldavik.GAME_DATA.dicClubDetailList[ ThisClubId ].club_rank );
-		INT_ClubMedal = System.Convert.ToInt64( Raldavik.GAME_DATA.dicClubDetailList[ ThisClubId ].medal );
+		INT_ClubMedal = Raldavik.GAME_DATA.dicClubDetailList[ ThisClubId ].medal;
 		INT_RankInClub = System.Convert.ToInt32( Raldavik.GAME_DATA.dicClubDetailList[ ThisClubId ].myclub_rank );
 
 		if(Raldavik.FLAG.club_now_view_official)
@@ -489,7 +489,7 @@ public class ClubHome : MonoBehaviour
 		Debug.Log("ClubHome -> ClubMedalDonateComplete() // 기부한 메달 : " + SentDonateMedal + "개 //");
 
 		Raldavik.GAME_DATA.dicClubDetailList[ Raldavik.GAME_DATA.club_id ].medal += SentDonateMedal;
-		INT_ClubMedal = System.Convert.ToInt64( Raldavik.GAME_DATA.dicClubDetailList[ Raldavik.GAME_DATA.club_id ].medal );
+		INT_ClubMedal = Raldavik.GAME_DATA.dicClubDetailList[ Raldavik.GAME_DATA.club_id ].medal;
 		ClubMainNumber[4].text = string.Format("{0}", INT_ClubMedal);
 
 		NumberAnimation = 0;

@@ -35,7 +35,7 @@ public class ClubMemberListMaster : MonoBehaviour
 		
 		//---------------------------------------
 		
-		objPF = (GameObject)Resources.Load("Prefabs/ZR_MemberListSlot") as GameObject;
+		objPF = Resources.Load("Prefabs/ZR_MemberListSlot") as GameObject;
 	}
 
 	public int GetNowPage()

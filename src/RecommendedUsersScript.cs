@@ -217,7 +217,7 @@ public class RecommendedUsersScript : MonoBehaviour {
 		
 		// 3. image
 		UITexture tex = objRUI.transform.FindChild("Texture").GetComponent<UITexture>();
-		tex.mainTexture = PhotoManager.instance.GetDefaultPhoto((int)listRecommended[i].gender);
+		tex.mainTexture = PhotoManager.instance.GetDefaultPhoto(listRecommended[i].gender);
 		// 3-2. image change
 		PhotoManager.instance.GetPhoto(listRecommended[i].photo, tex);
 		
@@ -288,7 +288,7 @@ public class RecommendedUsersScript : MonoBehaviour {
 			
 			// 3. image
 			UITexture tex = obj.transform.FindChild("Texture").GetComponent<UITexture>();
-			tex.mainTexture = PhotoManager.instance.GetDefaultPhoto((int)listRecommended[i].gender);
+			tex.mainTexture = PhotoManager.instance.GetDefaultPhoto(listRecommended[i].gender);
 			// 3-2. image change
 			PhotoManager.instance.GetPhoto(listRecommended[i].photo, tex);
 

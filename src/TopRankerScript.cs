@@ -87,7 +87,7 @@ public class TopRankerScript : MonoBehaviour {
 			
 			// 3-1-4. image
 			UITexture tex = objTop1.transform.FindChild("Texture").GetComponent<UITexture>();
-			tex.mainTexture = PhotoManager.instance.GetDefaultPhoto((int)up.gender);
+			tex.mainTexture = PhotoManager.instance.GetDefaultPhoto(up.gender);
 			// 3-1-5. image change
 			PhotoManager.instance.GetPhoto(up.photo, tex);
 			
