@@ -112,9 +112,9 @@ public class FriendListObjectScript : cUIScrollListBase
 			}
 			else
 			{
-				Color32 bgColourBoy = new Color32(254, 37, 99, 255);
-				sprUserCover.color = bgColourBoy;
-				lblUserNickname.color = bgColourBoy;
+				Color32 bgColourGirl = new Color32(254, 37, 99, 255);
+				sprUserCover.color = bgColourGirl;
+				lblUserNickname.color = bgColourGirl;
 			}
 				  
 			lblUserLevel.text = UtilManager.instance.GetLevelFromExp(item.game_exp).ToString();

@@ -72,19 +72,19 @@ public class JoinCellListMaster : MonoBehaviour
 		view.Init(listSize,
 			(item, index) => {
 				
-			JoinCellList levelItem = item.Target.GetComponent <JoinCellList>();
+			JoinCellList cell = item.Target.GetComponent <JoinCellList>();
 			
 			if (0 <= index && index < listSize)
 			{
 				if( ListType == 0 )
 				{
 					CLUB_PROFILE cp = Raldavik.GAME_DATA.listClubList[index];
-					levelItem.UpdateData(cp); // JoinCellList.UpdateData();
+					cell.UpdateData(cp); // JoinCellList.UpdateData();
 				}
 				if( ListType == 1 )
 				{
 					CLUB_PROFILE cp = Raldavik.GAME_DATA.listGmClubList[index];
-					levelItem.UpdateData(cp); // JoinCellList.UpdateData();
+					cell.UpdateData(cp); // JoinCellList.UpdateData();
 				}
 			}
 		},objPF);
@@ -106,13 +106,13 @@ public class JoinCellListMaster : MonoBehaviour
 		view.Init(listSize,
 			(item, index) => {
 				
-			JoinCellList levelItem = item.Target.GetComponent <JoinCellList>();
+			JoinCellList cell = item.Target.GetComponent <JoinCellList>();
 			
 			if (0 <= index && index < listSize)
 			{
 				if( ListType == 0 )
 				{
-					levelItem.UpdateData(cp); // JoinCellList.UpdateData();
+					cell.UpdateData(cp); // JoinCellList.UpdateData();
 				}
 			}
 		},objPF);

@@ -166,11 +166,11 @@ public class RankCellList : cUIScrollListBase
     }
 	
     // ListType 3 : RE TOP ClubRank
-    public void SetDataClubProfile(Raldavik.CLUB_PROFILE item, int _lt)
+    public void SetDataClubProfile(Raldavik.CLUB_PROFILE item, int _listType)
     {
         // ListType has to be stored before the buttons are used, since Button_User and
         // SelectedRefresh branch on it.
-        ListType = _lt;
+        ListType = _listType;
         // Every layout is hidden first, so only the one activated below is visible when the cell
         // is reused for another list kind.
         clear(); //각 타입 리스트 활성화 해제.

@@ -439,8 +439,8 @@ public class RankCellListMaster : MonoBehaviour
 	void FirstSetting()
 	{
 		if(FirstSettingYet){
-			RankHome rankUIMan = GameObject.Find("RankHome_Absolute").transform.GetComponent<RankHome>();
-			ListType = rankUIMan.ListType;
+			RankHome home = GameObject.Find("RankHome_Absolute").transform.GetComponent<RankHome>();
+			ListType = home.ListType;
 			FirstSettingYet = false;
 		}
 	}
