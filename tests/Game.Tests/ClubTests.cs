@@ -8,57 +8,57 @@ public class ClubTests {
 	public void MadeClubIsListedFoundAndJoined() {
 		GameRun g = Players.NewPlayer("T4Joiner");
 		string joiner = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		g = T4.Veteran("T4Master", ACCOUNT_DATA.user_uid);
+		g = Phones.Veteran("T4Master", ACCOUNT_DATA.user_uid);
 		g.Run("call HomeScript.ClickCreateClub");
 		g.Run("type Club/ClubCreat/Input_ClubName T4Club");
 		g.Run("type Club/ClubCreat/Input_ClubIntro Songs at dawn");
 		g.Run("call CreatController.Button_Confirm");
 		g.Run("tap Popup/Window/OK");
-		T4.See(g, "Club/ClubHome/ClubMainNumber0: T4Club", "Club/ClubHome/ClubMainNumber1: Songs at dawn", "Club/ClubHome/ClubMainNumber2: 1 名");
+		Phones.See(g, "Club/ClubHome/ClubMainNumber0: T4Club", "Club/ClubHome/ClubMainNumber1: Songs at dawn", "Club/ClubHome/ClubMainNumber2: 1 名");
 		// the master changes the introduction
 		g.Run("call ClubHome.Button_ClubIntroEdit");
 		g.Run("type PopupMenu/objClubIntro/UIInput_IntroEdit Songs at dusk");
 		g.Run("call ClubIntroEdit.Button_ClubIntroEdit_OK");
-		T4.See(g, "Club/ClubHome/ClubMainNumber1: Songs at dusk", "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[52]);
+		Phones.See(g, "Club/ClubHome/ClubMainNumber1: Songs at dusk", "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[52]);
 		g.Run("tap Popup/Window/OK");
 		// and gives the club his one medal
 		g.Run("call ClubUIButton.ClubDonateClick");
 		g.Run("call ClubMedalDonateButton.MedalDonateConfirm");
-		T4.See(g, "Club/ClubHome/ClubMainNumber4: 1", "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[54]);
+		Phones.See(g, "Club/ClubHome/ClubMainNumber4: 1", "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[54]);
 		Assert.Equal(0, GAME_DATA.medal);
 		// a club photo uploaded ends with the notice that it is saved, not with the upload asked again
 		g.Run("tap Popup/Window/OK");
 		g.Run("call ClubHome.PhotoUpLoadCompleted T4Club.jpg");
-		T4.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[16]);
+		Phones.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[16]);
 
-		T4.Again(g, joiner);
+		Phones.Again(g, joiner);
 		g.Run("call HomeScript.ClickRegisterClub");
 		// a club searched from the official listing is shown in its row
-		T4.See(g, "objScrollView/0/T2_Label_ClubName: Official Singers");
+		Phones.See(g, "objScrollView/0/T2_Label_ClubName: Official Singers");
 		g.Run("type Club/ClubJoin/ClubSearchInput T4Club");
 		g.Run("call ClubUIManager.Button_ClubSearch");
-		T4.See(g, "objScrollView/0/T1_Label_ClubName: T4Club");
+		Phones.See(g, "objScrollView/0/T1_Label_ClubName: T4Club");
 		g.Run("call ClubSubJoinMenuTap.Click_ClubTap_JoinCommon");
-		T4.See(g, "/T1_Label_ClubName: T4Club");
+		Phones.See(g, "/T1_Label_ClubName: T4Club");
 		g.Run("type Club/ClubJoin/ClubSearchInput T4Club");
 		g.Run("call ClubUIManager.Button_ClubSearch");
-		T4.See(g, "objScrollView/0/T1_Label_ClubName: T4Club");
+		Phones.See(g, "objScrollView/0/T1_Label_ClubName: T4Club");
 		Assert.DoesNotContain("objScrollView/1/", g.Screen());
 		g.Run("call JoinCellList.Button_GuildJoin");
 		g.Run("tap Popup/Window/OK");
-		T4.See(g, "Club/ClubHome/ClubMainNumber0: T4Club", "Club/ClubHome/ClubMainNumber2: 2 名");
+		Phones.See(g, "Club/ClubHome/ClubMainNumber0: T4Club", "Club/ClubHome/ClubMainNumber2: 2 名");
 		g.Run("call ClubSubMenuTap.Click_ClubTap_Member");
-		T4.See(g, "Club/UserList/objScrollView/0/Label_UserName: [ff3480]T4Master", "Club/UserList/objScrollView/1/Label_UserName: [ff3480]T4Joiner");
+		Phones.See(g, "Club/UserList/objScrollView/0/Label_UserName: [ff3480]T4Master", "Club/UserList/objScrollView/1/Label_UserName: [ff3480]T4Joiner");
 	}
 
 	[Fact]
 	public void TakenClubNameIsRefused() {
 		Players.NewPlayer("T4Friend");
-		GameRun g = T4.Veteran("T4Namer", ACCOUNT_DATA.user_uid);
+		GameRun g = Phones.Veteran("T4Namer", ACCOUNT_DATA.user_uid);
 		g.Run("call HomeScript.ClickCreateClub");
 		g.Run("type Club/ClubCreat/Input_ClubName Night Owls");
 		g.Run("call CreatController.Button_Confirm");
-		T4.See(g, "Popup/Window/Text: That club name is already taken.");
+		Phones.See(g, "Popup/Window/Text: That club name is already taken.");
 		Assert.Equal(ClubUIManager.PageID.CREATE, ClubUIManager.instance.GetCurPageID());
 		Assert.Equal(0, GAME_DATA.club_id);
 	}
@@ -71,10 +71,10 @@ public class ClubTests {
 		g.Run("call ClubSubJoinMenuTap.Click_ClubTap_JoinCommon");
 		g.Run("type Club/ClubJoin/ClubSearchInput Night Owls");
 		g.Run("call ClubUIManager.Button_ClubSearch");
-		T4.See(g, "objScrollView/0/T1_Label_ClubName: Night Owls");
+		Phones.See(g, "objScrollView/0/T1_Label_ClubName: Night Owls");
 		g.Run("call JoinCellList.Button_GuildJoin");
 		g.Run("tap Popup/Window/OK");
-		T4.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[41]);
+		Phones.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[41]);
 		Assert.Equal(0L, GAME_DATA.club_id);
 		Assert.Equal(0L, Players.Server.Users[ACCOUNT_DATA.user_uid].club);
 	}
@@ -84,10 +84,10 @@ public class ClubTests {
 	public void LeaverOfOfficialClubWaitsToRejoin() {
 		GameRun g = Players.NewPlayer("T4Leaver");
 		g.Run("call HomeScript.ClickRegisterClub");
-		T4.See(g, "objScrollView/0/T2_Label_ClubName: Official Singers");
+		Phones.See(g, "objScrollView/0/T2_Label_ClubName: Official Singers");
 		g.Run("call JoinCellList.Button_GuildJoin");
 		g.Run("tap Popup/Window/OK");
-		T4.See(g, "Club/ClubHome/ClubMainNumber0: Official Singers");
+		Phones.See(g, "Club/ClubHome/ClubMainNumber0: Official Singers");
 		g.Run("call StatusBarScript.ClickHome");
 		g.Run("call HomeScript.ClickProfileInTab");
 		g.Run("call ProfileScript.ClickExitClub");
@@ -95,9 +95,9 @@ public class ClubTests {
 		g.Until(() => GAME_DATA.club_id == 0, "left the club");
 		g.Run("call StatusBarScript.ClickHome");
 		g.Run("call HomeScript.ClickRegisterClub");
-		T4.See(g, "objScrollView/0/T2_Label_ClubName: Official Singers");
+		Phones.See(g, "objScrollView/0/T2_Label_ClubName: Official Singers");
 		g.Run("call JoinCellList.Button_GuildJoin");
-		T4.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[60].Split('{')[0]);
+		Phones.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[60].Split('{')[0]);
 		Assert.Equal(0, GAME_DATA.club_id);
 	}
 
@@ -115,11 +115,11 @@ public class ClubTests {
 			fans.ForEach(u => { Players.Server.Users[u.uid] = u; club.members.Add(u.uid); });
 			Players.Server.W.clubs.Add(club);
 			g.Run("call HomeScript.ClickRegisterClub");
-			T4.See(g, "objScrollView/1/T2_Label_ClubName: T4 Officials");
+			Phones.See(g, "objScrollView/1/T2_Label_ClubName: T4 Officials");
 			g.Run("call Club/ClubJoin/JoinList/objScrollView/1/JoinCellList.Button_GuildJoin");
 			g.Run("tap Popup/Window/OK");
 			g.Run("call ClubSubMenuTap.Click_ClubTap_Member");
-			T4.See(g, "Club/UserList/objScrollView/0/Label_UserName: [25a5ff]T4Fan1");
+			Phones.See(g, "Club/UserList/objScrollView/0/Label_UserName: [25a5ff]T4Fan1");
 			Console.SetOut(TextWriter.Synchronized(log));
 			g.Run("call ClubMemberListButton.MemberListNextClick");
 			Console.SetOut(console);
@@ -140,7 +140,7 @@ public class ClubTests {
 }
 
 // The phones and players of the club, rank, spirit and vote tests.
-static class T4 {
+static class Phones {
 	// The game started again on the phone whose data folder is dir: its kept account logs in.
 	public static GameRun Again(GameRun g, string dir) {
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);

@@ -7,10 +7,10 @@ public class FriendTests : IDisposable {
 
 	[Fact]
 	public void NearbyUserAddedListedSlotBoughtAndDeleted() {
-		GameRun g = T3.Player("T3FrB", "10.0,10.0");
+		GameRun g = Neighbours.Player("T3FrB", "10.0,10.0");
 		long b = ACCOUNT_DATA.user_uid;
-		T3.Player("T3FrA", "10.01,10.0"); // 1.1 km north of T3FrB
-		Assert.Contains("1.1Km", T3.Visit(g, "T3FrB"));
+		Neighbours.Player("T3FrA", "10.01,10.0"); // 1.1 km north of T3FrB
+		Assert.Contains("1.1Km", Neighbours.Visit(g, "T3FrB"));
 		g.Run("call ProfileScript.ClickAddFriend");
 		g.Run("tap Popup/Window/OK");
 		Assert.True(ProfileScript.instance.objBtnDeleteFriend.activeSelf);
@@ -18,7 +18,7 @@ public class FriendTests : IDisposable {
 		me.friends.AddRange(new long[] { 1001, 1002, 1003, 1004 }); // made before: now five of five slots
 		g.Run("back");
 		g.Run("call SideMenuManager.ClickFriends");
-		T3.See(g, "0/lblUserNickname: T3FrB");
+		Neighbours.See(g, "0/lblUserNickname: T3FrB");
 		Assert.Contains("0/lblUserProfile: 1.1Km", g.Screen());
 		Assert.Equal(0, GAME_DATA.listFriendList[5].user_uid); // the locked slot
 
@@ -42,7 +42,7 @@ public class FriendTests : IDisposable {
 		GameRun g = Players.NewPlayer("T3Self");
 		g.Run("call SideMenuManager.ClickRanking");
 		g.Run("call RankUIManager.LoadPage FRIEND");
-		T3.See(g, "Label_UserName: T3Self");
+		Neighbours.See(g, "Label_UserName: T3Self");
 		g.Run("call RankCellList.Button_AddFriend");
 		g.Run("tap Popup/Window/OK");
 		Assert.Equal("You cannot add yourself as a friend.", PopupManager.instance.lblText.text); // 7001
@@ -53,13 +53,13 @@ public class FriendTests : IDisposable {
 	// know of them yet.
 	[Fact]
 	public void FullFriendListIsRefused() {
-		T3.Player("T3FullC", "30.0,30.0");
+		Neighbours.Player("T3FullC", "30.0,30.0");
 		long c = ACCOUNT_DATA.user_uid;
-		GameRun g = T3.Player("T3FullB", "30.0,30.0");
-		T3.Player("T3FullA", "30.0,30.0");
+		GameRun g = Neighbours.Player("T3FullB", "30.0,30.0");
+		Neighbours.Player("T3FullA", "30.0,30.0");
 		var me = Players.Server.Users[ACCOUNT_DATA.user_uid];
 		me.friends.AddRange(new long[] { 1001, 1002, 1003, 1004, c }); // made on another phone
-		T3.Visit(g, "T3FullB");
+		Neighbours.Visit(g, "T3FullB");
 		g.Run("call ProfileScript.ClickAddFriend");
 		g.Run("tap Popup/Window/OK");
 		Assert.EndsWith("[7002]", PopupManager.instance.lblText.text);
@@ -78,10 +78,10 @@ public class FriendTests : IDisposable {
 		me.friends.AddRange(new long[] { 1001, 1002, gone });
 		Players.Server.Users[gone].nick = null; // the user has left the game
 		g.Run("call SideMenuManager.ClickFriends");
-		T3.See(g, "2/lblDelete: " + GAME_DATA.dicIngameMessage[63]);
+		Neighbours.See(g, "2/lblDelete: " + GAME_DATA.dicIngameMessage[63]);
 		g.Run("call Message/objFriendList/objScrollView/0/FriendListObjectScript.ClickFriendDelete");
 		g.Run("tap Popup/Window/OK");
-		T3.See(g, "1/lblDelete: " + GAME_DATA.dicIngameMessage[63]);
+		Neighbours.See(g, "1/lblDelete: " + GAME_DATA.dicIngameMessage[63]);
 		g.Run("call Message/objFriendList/objScrollView/1/FriendListObjectScript.ClickFriendDelete");
 		g.Run("tap Popup/Window/OK");
 		Assert.Equal(new long[] { 1002 }, me.friends);
@@ -91,19 +91,19 @@ public class FriendTests : IDisposable {
 	// sends its own, as the server writes them.
 	[Fact]
 	public void DistancesUnderACommaLocale() {
-		T3.Player("T3CommaB", "10.5,10.5");
+		Neighbours.Player("T3CommaB", "10.5,10.5");
 		long b = ACCOUNT_DATA.user_uid;
-		GameRun g = T3.Player("T3CommaA", "10.51,10.5"); // 1.1 km north of T3CommaB
+		GameRun g = Neighbours.Player("T3CommaA", "10.51,10.5"); // 1.1 km north of T3CommaB
 		Players.Server.Users[ACCOUNT_DATA.user_uid].friends.Add(b);
 		var culture = System.Globalization.CultureInfo.CurrentCulture;
 		try {
 			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 			g.Run("call SideMenuManager.ClickFriends");
-			T3.See(g, "0/lblUserNickname: T3CommaB");
+			Neighbours.See(g, "0/lblUserNickname: T3CommaB");
 			Assert.Contains("0/lblUserProfile: 1,1Km", g.Screen());
 			g.Run("call SideMenuManager.ClickRanking");
 			g.Run("call RankHome.TabChange_NEAR_2");
-			T3.See(g, "T3CommaB");
+			Neighbours.See(g, "T3CommaB");
 			Assert.Contains("1,1Km", g.Screen());
 			Assert.Equal("10.51", Players.Server.Users[ACCOUNT_DATA.user_uid].lat);
 		} finally {
@@ -113,7 +113,7 @@ public class FriendTests : IDisposable {
 }
 
 // The steps the profile, friend and message tests share.
-static class T3 {
+static class Neighbours {
 	// A player at a place of its own (GAME_LOCATION): the players of a test are each other's nearest
 	// users whatever other tests made.
 	public static GameRun Player(string nick, string location) {

@@ -7,13 +7,13 @@ public class MessageTests : IDisposable {
 
 	[Fact]
 	public void MessageAndHeartReachTheReceiversChatAndPostbox() {
-		GameRun g = T3.Player("T3MsgB", "20.0,20.0");
+		GameRun g = Neighbours.Player("T3MsgB", "20.0,20.0");
 		string phoneB = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		T3.Player("T3MsgA", "20.0,20.0");
+		Neighbours.Player("T3MsgA", "20.0,20.0");
 		Players.Server.Users[ACCOUNT_DATA.user_uid].exp = 300; // level 3, which sending a heart needs
 		g.Run("call HomeScript.ClickProfileInTab"); // the own profile brings the level to the phone
 		g.Run("back");
-		T3.Visit(g, "T3MsgB");
+		Neighbours.Visit(g, "T3MsgB");
 		g.Run("call ProfileScript.ClickHeart");
 		g.Run("tap Popup/Window/OK");
 		g.Run("call ProfileScript.ClickMessage");
@@ -27,7 +27,7 @@ public class MessageTests : IDisposable {
 		Players.Home(g);
 		Assert.True(GAME_DATA.isNewMessage);
 		g.Run("call SideMenuManager.ClickMessage");
-		T3.See(g, "lblUserNickname: T3MsgA");
+		Neighbours.See(g, "lblUserNickname: T3MsgA");
 		g.Run("call ChatListObjectScript.ClickChatting");
 		Assert.Contains("lblYourMessage: Hello B, from T3", g.Screen());
 
@@ -56,7 +56,7 @@ public class MessageTests : IDisposable {
 		g.Run("call ChatContentsListScript.SendChatMessage Saved and sent");
 		g.Run("call SideMenuManager.ClickMessage");
 		g.Run("call ChatListObjectScript.ClickChatting");
-		T3.See(g, "lblMyMessage: Saved and sent");
+		Neighbours.See(g, "lblMyMessage: Saved and sent");
 	}
 
 	// A post is received once: asked again, the server refuses it (6001) and gives nothing more.

@@ -13,21 +13,21 @@ public class RankTests {
 		GameRun g = Players.NewPlayer("T4Ranked");
 		g.Run("call SideMenuManager.ClickRanking");
 		var best = Players.Server.Users.Values.Where(u => u.nick != null && !u.gone).OrderByDescending(u => u.Score).ThenBy(u => u.uid).First();
-		T4.See(g, "objScrollView/0/Label_UserName: " + best.nick, "objScrollView/0/Label_Score: " + best.Score);
+		Phones.See(g, "objScrollView/0/Label_UserName: " + best.nick, "objScrollView/0/Label_Score: " + best.Score);
 		var rows = Rows(g);
 		Assert.Equal(Enumerable.Range(1, rows.Length), rows.Select(r => int.Parse(r["Label_Rank"])));
 		var scores = rows.Select(r => long.Parse(r["Label_Score"])).ToList();
 		Assert.Equal(scores.OrderByDescending(s => s), scores);
 		// the player's own rank on the top bar
-		T4.See(g, "UILabel_MyRanking_Rank: " + Raldavik.GAME_DATA.gamerank);
+		Phones.See(g, "UILabel_MyRanking_Rank: " + Raldavik.GAME_DATA.gamerank);
 		Assert.True(Raldavik.GAME_DATA.gamerank > 0);
 
 		// two tab changes through the top bar: the bar stays on every rank page
 		g.Run("call RankSubMenuTap.Click_ClubTap_FriendRank");
 		g.Run("call RankSubMenuTap.Click_ClubTap_VsClub");
-		T4.See(g, "T4_Label_UserName: Official Singers");
+		Phones.See(g, "T4_Label_UserName: Official Singers");
 		g.Run("call RankHome.LeftTopTab_2Button");
-		T4.See(g, "T4_Label_UserName: Night Owls");
+		Phones.See(g, "T4_Label_UserName: Night Owls");
 		Assert.DoesNotContain("Official Singers", g.Screen());
 	}
 }

@@ -13,7 +13,7 @@ public class SpiritTests {
 	public void BoughtCardIsOpenedListedMadeMainAndTheOldOneResold() {
 		GameRun g = Players.NewPlayer("T4Cards");
 		Spirits(g);
-		T4.See(g, "objScrollView/0/Label_SpiritName");
+		Phones.See(g, "objScrollView/0/Label_SpiritName");
 		Assert.DoesNotContain("objScrollView/1/", g.Screen());
 		long first = GAME_DATA.main_card_id;
 		int points = GAME_DATA.point;
@@ -21,13 +21,13 @@ public class SpiritTests {
 		g.Run("call ShopScript.ClickShopItem Main/objShop/objCategory2/Scroll View/Grid/301001");
 		g.Run("tap Popup/Window/OK");
 		// the opening shows the new card, paid with its 5000 points
-		T4.See(g, "Main/SpiritOpenAnimation/SPR/Label_SpiritName: ");
+		Phones.See(g, "Main/SpiritOpenAnimation/SPR/Label_SpiritName: ");
 		string name = GAME_DATA.listSpiritCardInfo[(int)GAME_DATA.listMyCardIndex.Last() - 1].name;
-		T4.See(g, "Main/SpiritOpenAnimation/SPR/Label_SpiritName: " + name);
+		Phones.See(g, "Main/SpiritOpenAnimation/SPR/Label_SpiritName: " + name);
 		Assert.Equal(points - 5000, GAME_DATA.point);
 
 		Spirits(g);
-		T4.See(g, "objScrollView/1/Label_SpiritName: " + name);
+		Phones.See(g, "objScrollView/1/Label_SpiritName: " + name);
 		long bought = GAME_DATA.listMyCardIndex[1];
 		g.Run("call SpiritCellListMaster.SetSelectedIDX " + bought);
 		g.Run("call SpiritUIManager.Button_SpiritUse");
@@ -39,7 +39,7 @@ public class SpiritTests {
 		g.Run("call SpiritCellListMaster.SetSelectedIDX " + first);
 		g.Run("call SpiritUIManager.Button_SpiritDecomp");
 		g.Run("tap Popup/Window/OK");
-		T4.See(g, "objScrollView/0/Label_SpiritName: " + name, "Spirit/objBase/objPoint/Label: " + (points - 5000 + price).ToString("N0"));
+		Phones.See(g, "objScrollView/0/Label_SpiritName: " + name, "Spirit/objBase/objPoint/Label: " + (points - 5000 + price).ToString("N0"));
 		Assert.DoesNotContain("objScrollView/1/", g.Screen());
 	}
 
@@ -47,10 +47,10 @@ public class SpiritTests {
 	public void MainCardIsNotSold() {
 		GameRun g = Players.NewPlayer("T4Keeper");
 		Spirits(g);
-		T4.See(g, "objScrollView/0/Label_SpiritName");
+		Phones.See(g, "objScrollView/0/Label_SpiritName");
 		g.Run("call SpiritCellListMaster.SetSelectedIDX " + GAME_DATA.main_card_id);
 		g.Run("call SpiritUIManager.Button_SpiritDecomp");
-		T4.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[76]);
+		Phones.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[76]);
 		g.Run("tap Popup/Window/OK");
 		Assert.True(GAME_DATA.dicSpiritCardlist.ContainsKey(GAME_DATA.main_card_id));
 		Assert.Single(Players.Server.Users[ACCOUNT_DATA.user_uid].cards);

@@ -9,7 +9,7 @@ public class VoteTests {
 	static GameRun Voter(string nick) {
 		GameRun g = Players.NewPlayer(nick);
 		g.Run("call HomeScript.ClickVoteSinger");
-		T4.See(g, "PopupMenu/objSingerVote/1/Singer'sName: Zhou Ming");
+		Phones.See(g, "PopupMenu/objSingerVote/1/Singer'sName: Zhou Ming");
 		return g;
 	}
 
@@ -23,7 +23,7 @@ public class VoteTests {
 		GameRun g = Voter("T4Voter");
 		int before = int.Parse(Votes(g, 1)), diamonds = GAME_DATA.diamond;
 		Vote(g, 1);
-		T4.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[42], "PopupMenu/objSingerVote/1/Label: " + (before + 1));
+		Phones.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[42], "PopupMenu/objSingerVote/1/Label: " + (before + 1));
 		Assert.Equal(diamonds, GAME_DATA.diamond);
 	}
 
@@ -34,16 +34,16 @@ public class VoteTests {
 		g.Run("tap Popup/Window/OK");
 		int before = int.Parse(Votes(g, 0)), diamonds = GAME_DATA.diamond;
 		Vote(g, 0);
-		T4.See(g, "Popup/Window/payment/lblPrice: 20");
+		Phones.See(g, "Popup/Window/payment/lblPrice: 20");
 		g.Run("tap Popup/Window/OK");
-		T4.See(g, "PopupMenu/objSingerVote/0/Label: " + (before + 1));
+		Phones.See(g, "PopupMenu/objSingerVote/0/Label: " + (before + 1));
 		Assert.Equal(diamonds - 20, GAME_DATA.diamond);
 		g.Run("tap Popup/Window/OK");
 		// fewer than 20 diamonds are left: the vote is refused
 		Assert.True(GAME_DATA.diamond < 20);
 		Vote(g, 0);
 		g.Run("tap Popup/Window/OK");
-		T4.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[25]);
+		Phones.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[25]);
 		Assert.Equal(before + 1, int.Parse(Votes(g, 0)));
 		Assert.Equal(diamonds - 20, Players.Server.Users[ACCOUNT_DATA.user_uid].diamond);
 	}
