@@ -334,7 +334,7 @@ public class MainUIManager : MonoBehaviour {
 
 				}
 				
-				SceneManager.instance.PlayBGM(3);
+				SceneManager.instance.PlayBGM((int)SceneManager.BgmID.LOBBY);
 				break;
 
 			case PageID.MUSICLIST:
@@ -372,7 +372,7 @@ public class MainUIManager : MonoBehaviour {
 						}
 					}
 				
-				SceneManager.instance.PlayBGM(1);
+				SceneManager.instance.PlayBGM((int)SceneManager.BgmID.MUSIC_SELECT);
 				
 				//Ranking Cell Reset
 				MusicListRankingMaster.instance.Initialize();
@@ -394,7 +394,7 @@ public class MainUIManager : MonoBehaviour {
 						TopRankerScript.instance.SelectMusic(Raldavik.PLAY_DATA.song_idx);
 					}
 
-				SceneManager.instance.PlayBGM(1);
+				SceneManager.instance.PlayBGM((int)SceneManager.BgmID.MUSIC_SELECT);
 				Debug.Log ("-> PageID.MUSICINFO <-");
 				break;
 				
@@ -404,10 +404,10 @@ public class MainUIManager : MonoBehaviour {
 				
 				ResultScript.instance.SetResultInfo();
 				
-				SoundManager.instance.PlaySound(1);
+				SoundManager.instance.PlaySound((int)SoundManager.SoundID.RESULT_ONCE);
 				// The result sound plays at once and the result BGM starts 2 seconds later so the
 				// two do not overlap.
-				SceneManager.instance.PlayBGMDelayed(2, 2f);	// 결과 BGM(resultOutro)을 2.0초 딜레이 후 재생
+				SceneManager.instance.PlayBGMDelayed((int)SceneManager.BgmID.RESULT, 2f);	// 결과 BGM(resultOutro)을 2.0초 딜레이 후 재생
 				break;
 				
 			case PageID.SHOP:
@@ -420,7 +420,7 @@ public class MainUIManager : MonoBehaviour {
 				SubMenuScript.instance.SelectSubmenuTab(subPage);
 				ShopScript.instance.ShowItemList(subPage);
 				
-				SceneManager.instance.PlayBGM(4);
+				SceneManager.instance.PlayBGM((int)SceneManager.BgmID.SHOP);
 				break;
 				
 			case PageID.PROFILE:
@@ -430,7 +430,7 @@ public class MainUIManager : MonoBehaviour {
 				
 				SubMenuScript.instance.UpdateSubtitle();
 				ProfileScript.instance.MoveTop();
-				SceneManager.instance.PlayBGM(3);
+				SceneManager.instance.PlayBGM((int)SceneManager.BgmID.LOBBY);
 				break;
 		}
 		

@@ -300,7 +300,7 @@ public class ShopScript : MonoBehaviour
         // Shop rows are named by item code in CreateShopObject and UpdateShopObject, so the name
         // parses back to the code being bought.
         buyItemCode = int.Parse(obj.name);
-        SoundManager.instance.PlaySound(2);
+        SoundManager.instance.PlaySound((int)SoundManager.SoundID.POPUP_BUY);
         PopupManager.instance.OpenPopup(msg.ToString(), PopupManager.PopupType.OK_CANCEL, CallbackShopItem);
     }
     

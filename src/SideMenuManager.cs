@@ -173,7 +173,7 @@ public class SideMenuManager : MonoBehaviour
 					PopupManager.instance.OpenPopup(Raldavik.GAME_DATA.dicIngameMessage[128], PopupManager.PopupType.OK_CANCEL, new CallbackPopupObject(MusicDownloadComfirm));
 				} else {
 					SceneManager.instance.StopBGM ();
-					SoundManager.instance.PlaySound (3);
+					SoundManager.instance.PlaySound ((int)SoundManager.SoundID.BTN_START);
 					StartCoroutine (StartDelay ());		
 				}
 			} else {
@@ -218,7 +218,7 @@ public class SideMenuManager : MonoBehaviour
 		if (result == 0) {
 			Raldavik.OPTION_DATA.TutorialCompleted = true;
 			UtilManager.instance.SavePlayData ();
-			SoundManager.instance.PlaySound (3);
+			SoundManager.instance.PlaySound ((int)SoundManager.SoundID.BTN_START);
 			Raldavik.FLAG.tutorial_mode = true;
 			SceneManager.instance.LoadScene (SceneManager.SceneID.PLAY);
 		} else {
