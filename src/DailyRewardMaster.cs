@@ -355,10 +355,10 @@ public class DailyRewardMaster : MonoBehaviour {
             // Inside the main scene the shop page is loaded directly. From any other scene the
             // main scene is loaded with that page.
             if (SceneManager.instance.sceneID == SceneManager.SceneID.MAIN) {
-                MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, 0);
+                MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_DIAMOND);
             }
             else {
-                SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, 4, 0);
+                SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_DIAMOND);
             }
             ThisObject.SetActive(false);
         }

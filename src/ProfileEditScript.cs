@@ -472,19 +472,19 @@ public class ProfileEditScript : MonoBehaviour
 
 	void OnPopupGotoShop(int res) 
 	{
-		// Result 0 is the confirm button; on it the shop page is opened with argument 6, switching
+		// Result 0 is the confirm button; on it the shop opens on its voucher category, switching
 		// to the main scene first if not already there.
 		if (res == 0) // yes
 		{
 			PopupMenuScript.instance.LoadMenu(PopupMenuScript.MenuID.NONE);
 			if (SceneManager.instance.GetCurSceneID() == SceneManager.SceneID.MAIN)
 			{
-				MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, 6);
+				MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_VOUCHER);
 			}
 			else
 			{
 				SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, 
-				                                       (int)MainUIManager.PageID.SHOP, 6);
+				                                       (int)MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_VOUCHER);
 			}
 		}
 	}

@@ -454,7 +454,7 @@ public class ProfileScript : MonoBehaviour
             // the diamond shop page.
             if(SceneManager.instance.sceneID == SceneManager.SceneID.MAIN)
             {
-                MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, 0);
+                MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_DIAMOND);
             }
             else
             {

@@ -613,11 +613,11 @@ public class ResultScript : MonoBehaviour {
 			// with the given page arguments.
 			if(SceneManager.instance.sceneID == SceneManager.SceneID.MAIN)
 			{
-				MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, 0);
+				MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_DIAMOND);
 			}
 			else
 			{
-				SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, 4, 0);
+				SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_DIAMOND);
 			}
 		}
 	}

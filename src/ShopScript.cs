@@ -153,7 +153,7 @@ public class ShopScript : MonoBehaviour
 	#region CLICK #############################################
 	public void MoveCategory(int category)
 	{
-        if(category == 2) NetworkManager.instance.GetInventoryList(2);
+        if(category == (int)ShopUIManager.PageID.SHOP_CARD) NetworkManager.instance.GetInventoryList(2);
         SubMenuScript.instance.SelectSubmenuTab(category);
 		ShowItemList(category);
 	}

@@ -59,7 +59,7 @@ public class SideMenuManager : MonoBehaviour
 				MainUIManager.instance.LoadPage (MainUIManager.PageID.SHOP);
 			}
 		} else {
-			SceneManager.instance.LoadSceneAndPage (SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.SHOP, 0);
+			SceneManager.instance.LoadSceneAndPage (SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_DIAMOND);
 		}
 	}
 	
@@ -234,7 +234,7 @@ public class SideMenuManager : MonoBehaviour
 		//클릭 여부 체크
 		if (result == 0) {
 			// The second argument selects the shop tab: 1 for points here, 3 for notes below.
-			MainUIManager.instance.LoadPage (MainUIManager.PageID.SHOP, 1);
+			MainUIManager.instance.LoadPage (MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_POINT);
 		}
 	}
 	
@@ -243,7 +243,7 @@ public class SideMenuManager : MonoBehaviour
 	{
 		//클릭 여부 체크
 		if (result == 0) {
-			MainUIManager.instance.LoadPage (MainUIManager.PageID.SHOP, 3);
+			MainUIManager.instance.LoadPage (MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_NOTE);
 		}
 	}
 	

@@ -161,11 +161,11 @@ public class SingerVoteScript : MonoBehaviour
 			
 			if (SceneManager.instance.sceneID == SceneManager.SceneID.MAIN)
 			{
-				MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, 0);
+				MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_DIAMOND);
 			}
 			else
 			{
-				SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, 4, 0);
+				SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_DIAMOND);
 			}
 		}
 	}

@@ -173,7 +173,7 @@ public class SongBuyPopupMaster : MonoBehaviour {
 		
 		if(!ClosePossible) return;
 		
-		SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, 4, 6);
+		SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_VOUCHER);
 	}
 	
 	// 곡을 구매한다.
@@ -203,11 +203,11 @@ public class SongBuyPopupMaster : MonoBehaviour {
 		{
 			if(SceneManager.instance.sceneID == SceneManager.SceneID.MAIN)
 			{
-				MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, 0);
+				MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_DIAMOND);
 			}
 			else
 			{
-				SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, 4, 0);
+				SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_DIAMOND);
 			}
 			
 			ThisObject.SetActive(false);

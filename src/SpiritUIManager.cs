@@ -112,7 +112,7 @@ public class SpiritUIManager : MonoBehaviour {
 
 	public void Button_SpiritBuy()
 	{
-		// Goes to the MAIN scene with the arguments 4 and 2, which SceneManager reads.
-		SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN,4,2);
+		// Goes to the MAIN scene's shop, on its card category.
+		SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN,(int)MainUIManager.PageID.SHOP,(int)ShopUIManager.PageID.SHOP_CARD);
 	}
 }

@@ -243,17 +243,17 @@ public class StatusBarScript : MonoBehaviour
         {
             // Shop category 1 is used for points. From another scene the main scene loads straight
             // onto that shop tab.
-            SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.SHOP, 1);
+            SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_POINT);
             return;
         }
         // When the shop is already open, only the category changes and the page is not reloaded.
         if (MainUIManager.instance.GetCurPageID() != MainUIManager.PageID.SHOP)
         {
-            MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, 1);
+            MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_POINT);
         }
         else
         {
-            ShopScript.instance.MoveCategory(1);
+            ShopScript.instance.MoveCategory((int)ShopUIManager.PageID.SHOP_POINT);
         }
    }
 
@@ -263,17 +263,17 @@ public class StatusBarScript : MonoBehaviour
         if (SceneManager.instance.sceneID != SceneManager.SceneID.MAIN)
         {
             // Diamonds open shop category 0, with the same flow as points.
-            SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.SHOP, 0);
+            SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_DIAMOND);
             return;
         }
 
         if (MainUIManager.instance.GetCurPageID() != MainUIManager.PageID.SHOP)
         {
-            MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, 0);
+            MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_DIAMOND);
         }
         else
         {
-            ShopScript.instance.MoveCategory(0);
+            ShopScript.instance.MoveCategory((int)ShopUIManager.PageID.SHOP_DIAMOND);
         }
     }
 
@@ -283,17 +283,17 @@ public class StatusBarScript : MonoBehaviour
         if (SceneManager.instance.sceneID != SceneManager.SceneID.MAIN)
         {
             // Notes open shop category 3, with the same flow as points.
-            SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.SHOP, 3);
+            SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_NOTE);
             return;
         }
 
         if (MainUIManager.instance.GetCurPageID() != MainUIManager.PageID.SHOP)
         {
-            MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, 3);
+            MainUIManager.instance.LoadPage(MainUIManager.PageID.SHOP, (int)ShopUIManager.PageID.SHOP_NOTE);
         }
         else
         {
-            ShopScript.instance.MoveCategory(3);
+            ShopScript.instance.MoveCategory((int)ShopUIManager.PageID.SHOP_NOTE);
         }
     }
 }

@@ -106,7 +106,7 @@ public class SubMenuScript : MonoBehaviour {
 			// Tabs 4 and 5 ("package", "gacha") are made inert and moved under objTrunk, out of
 			// the grid, so Reposition lays out the other five; their names stay "4" and "5" but
 			// they are no longer grid children, so SelectSubmenuTab(4) or (5) finds nothing.
-			if(i==4 || i==5)
+			if(i==(int)ShopUIManager.TabID.PACKAGE || i==(int)ShopUIManager.TabID.GACHA)
 			{
 				tab.GetComponent<UIToggle>().group = 0;
 				tab.GetComponent<UIToggle>().value = false;
