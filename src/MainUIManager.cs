@@ -46,7 +46,7 @@ public class MainUIManager : MonoBehaviour {
 		// A main scene entered without a finished auth step sends the player back to scene 1; the
 		// rest of Awake is skipped.
 		if(Raldavik.GAME_DATA.isAuthProcess == false){
-			Application.LoadLevel(1);
+			Application.LoadLevel((int)SceneManager.SceneID.TITLE);
 			return;
 		}
 	    // Only the first instance becomes the singleton; a later copy keeps running but is never

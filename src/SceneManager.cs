@@ -108,7 +108,7 @@ public class SceneManager : MonoBehaviour
 		sceneID = SceneID.TITLE;
 		bgmID = BgmID.TITLE;
 
-		loadingSceneID = 1;
+		loadingSceneID = (int)SceneID.TITLE;
 		loadingPageID = 0;
 		loadingSubPageID = 0;
 		isCallPageAfterLoad = false;
@@ -516,7 +516,7 @@ public class SceneManager : MonoBehaviour
 				ClubUIManager.instance.LoadPage(ClubUIManager.instance.GetPrevPageID());
 				break;
 			default:
-				SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, 0);
+				SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.HOME);
 				break;
 			}
 		}
@@ -528,7 +528,7 @@ public class SceneManager : MonoBehaviour
 				RankUIManager.instance.LoadPage(RankUIManager.instance.GetPrevPageID());
 				break;
 			default:
-				SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, 0);
+				SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.HOME);
 				break;
 			}
 		}
@@ -543,7 +543,7 @@ public class SceneManager : MonoBehaviour
 				MessageUIManager.instance.LoadPage(MessageUIManager.instance.GetPrevPageID());
 				break;
 			default:
-				SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, 0);
+				SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.MAIN, (int)MainUIManager.PageID.HOME);
 				break;
 			}
 		}

@@ -28,7 +28,7 @@ public class SpiritUIManager : MonoBehaviour {
 		Debug.Log("SpiritUIManager -> Awake() ");
 		// With no finished auth process this loads scene 1 and sends no card list request.
 		if( !Raldavik.GAME_DATA.isAuthProcess ) {
-			Application.LoadLevel(1);
+			Application.LoadLevel((int)SceneManager.SceneID.TITLE);
 			return;
 		}
 		
