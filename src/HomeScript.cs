@@ -114,7 +114,7 @@ public class HomeScript : MonoBehaviour {
         if (GAME_DATA.club_id <= 0) return;
 
         texClubPhoto.mainTexture = PhotoManager.instance.GetDefaultClubPhoto();
-        PhotoManager.instance.GetPhoto(GAME_DATA.club_photo, texClubPhoto, 1);
+        PhotoManager.instance.GetPhoto(GAME_DATA.club_photo, texClubPhoto, (int)PhotoManager.TYPE.CLUB);
         lblClubName.text = GAME_DATA.clubname;
         lblClubRank.text = GAME_DATA.club_rank.ToString();
         lblClubMyRank.text = GAME_DATA.club_myrank.ToString();

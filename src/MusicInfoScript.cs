@@ -159,7 +159,7 @@ public class MusicInfoScript : MonoBehaviour {
 		strTmp.AppendFormat("{0}/{1}", selectedMusic.Index.ToString(), selectedMusic.Thumbnail);
 		// The default thumbnail shows until the photo request fills the texture.
 		texMusicThumbnail.mainTexture = PhotoManager.instance.GetDefaultMusicThumbnail();
-		PhotoManager.instance.GetPhoto(strTmp.ToString(), texMusicThumbnail, 2);
+		PhotoManager.instance.GetPhoto(strTmp.ToString(), texMusicThumbnail, (int)PhotoManager.TYPE.MUSIC_THUMBNAIL);
 		
 		strTmp.Remove(0, strTmp.Length);
 		

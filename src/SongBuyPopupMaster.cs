@@ -98,7 +98,7 @@ public class SongBuyPopupMaster : MonoBehaviour {
 		if(!string.IsNullOrEmpty(Raldavik.GAME_DATA.dicMusicList[SONG_IDX].Thumbnail))
 			if(Raldavik.GAME_DATA.dicMusicList[SONG_IDX].Thumbnail != "0")
 				PhotoManager.instance.GetPhoto(string.Format("{0}/{1}", Raldavik.GAME_DATA.dicMusicList[SONG_IDX].Index.ToString(),
-						Raldavik.GAME_DATA.dicMusicList[SONG_IDX].Thumbnail), Texture_Thumbnail, 2);
+						Raldavik.GAME_DATA.dicMusicList[SONG_IDX].Thumbnail), Texture_Thumbnail, (int)PhotoManager.TYPE.MUSIC_THUMBNAIL);
 						
 		if(Raldavik.GAME_DATA.dicMusicList[SONG_IDX].Normal > 0)
 		{
