@@ -44,8 +44,7 @@ public class MusicInfoScript : MonoBehaviour {
 	private int musicSpeed = 1;
 	
 	/// <summary>
-	/// Values match PLAY_DATA.song_difficulty and the case labels 1 to 3 in
-	/// SelectDifficultyCheckbox.
+	/// Values match PLAY_DATA.song_difficulty, which SelectDifficultyCheckbox switches on.
 	/// </summary>
 	public enum MusicDifficulty : int
 	{
@@ -269,7 +268,7 @@ public class MusicInfoScript : MonoBehaviour {
 		}
 		
 		switch(Raldavik.PLAY_DATA.song_difficulty){
-		case 1 : 
+		case (int) MusicDifficulty.NORMAL : 
 			objNormalCheckbox.GetComponent<UIToggle>().value = true;
 			break;
 		}
@@ -311,7 +310,7 @@ public class MusicInfoScript : MonoBehaviour {
 		
 		switch(Raldavik.PLAY_DATA.song_difficulty)
 		{
-			case 1:
+			case (int) MusicDifficulty.NORMAL:
 				objNormalCheckbox.GetComponent<UIButton>().normalSprite = "normal_on";
 				spriteButtonToBeShpped = objNormalCheckbox.transform.FindChild("Background").GetComponent<UISprite>();
 				spriteButtonToBeShpped.spriteName = "normal_on";
@@ -320,7 +319,7 @@ public class MusicInfoScript : MonoBehaviour {
 				
 				sprMusicLevel.width = selectedMusic.Normal*33;
 				break;
-			case 2:
+			case (int) MusicDifficulty.HARD:
 				objHardCheckbox.GetComponent<UIButton>().normalSprite = "hard_on";
 				spriteButtonToBeShpped = objHardCheckbox.transform.FindChild("Background").GetComponent<UISprite>();
 				spriteButtonToBeShpped.spriteName = "hard_on";
@@ -329,7 +328,7 @@ public class MusicInfoScript : MonoBehaviour {
 				
 				sprMusicLevel.width = selectedMusic.Hard*33;
 				break;
-			case 3:
+			case (int) MusicDifficulty.EXPERT:
 				objExpertCheckbox.GetComponent<UIButton>().normalSprite = "expert_on";
 				spriteButtonToBeShpped = objExpertCheckbox.transform.FindChild("Background").GetComponent<UISprite>();
 				spriteButtonToBeShpped.spriteName = "expert_on";

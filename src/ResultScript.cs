@@ -484,17 +484,17 @@ public class ResultScript : MonoBehaviour {
 
 		switch(PLAY_DATA.song_difficulty)
 		{
-		case 1:	// NORMAL
+		case (int)MusicInfoScript.MusicDifficulty.NORMAL:
 			UISprite_Difficulty.spriteName = "result_normal";
 			sprDifficulty.spriteName = "normal_on";
 			sprMusicLevel.width = selectedMusic.Normal * 33;
 			break;
-		case 2:	// HARD
+		case (int)MusicInfoScript.MusicDifficulty.HARD:
 			UISprite_Difficulty.spriteName = "result_hard";
 			sprDifficulty.spriteName = "hard_on";
 			sprMusicLevel.width = selectedMusic.Hard * 33;
 			break;
-		case 3:	// EXPERT
+		case (int)MusicInfoScript.MusicDifficulty.EXPERT:
 			UISprite_Difficulty.spriteName = "result_expert";
 			sprDifficulty.spriteName = "expert_on";
 			sprMusicLevel.width = selectedMusic.Expert * 33;
