@@ -83,17 +83,17 @@ public class MusicInfoScript : MonoBehaviour {
 	{
 		if(selectedMusic == null)
 			return;
-		if(MusicScoreAni_Baesu >= (float) 1.0f)
+		if(MusicScoreAni_Baesu >= 1.0f)
 			return;
 		
-		if(MusicScoreAni_Baesu < (float) 1.0f)
+		if(MusicScoreAni_Baesu < 1.0f)
 		{
-			MusicScoreAni_Baesu = MusicScoreAni_Baesu + (float)0.015f;
+			MusicScoreAni_Baesu = MusicScoreAni_Baesu + 0.015f;
 		}
 		
-		if(MusicScoreAni_Baesu > (float) 1.0f)
+		if(MusicScoreAni_Baesu > 1.0f)
 		{
-			MusicScoreAni_Baesu = (float)1.0f;
+			MusicScoreAni_Baesu = 1.0f;
 		}
 		
 		lblMusicScore.text = ((int) (selectedMusic.myScore * MusicScoreAni_Baesu)).ToString("0000000");
@@ -101,7 +101,7 @@ public class MusicInfoScript : MonoBehaviour {
 	
 	private void AnimationInit()
 	{
-		MusicScoreAni_Baesu = (float) 0.0f;
+		MusicScoreAni_Baesu = 0.0f;
 	}
 
 	/// <summary>
@@ -204,7 +204,7 @@ public class MusicInfoScript : MonoBehaviour {
 		// Each level step adds 33 px to the level bar: level 5 is 165 px wide.
 		sprMusicLevel.width = selectedMusic.Normal*33;
 		
-		lblMusicScore.text = ((int)0).ToString("0000000");
+		lblMusicScore.text = 0.ToString("0000000");
 	}
 	
 	public void AllItmesUnequip(){

@@ -150,7 +150,7 @@ public class ProfileScript : MonoBehaviour
         if(level > 1) maxExp = UtilManager.instance.GetMaxExpFromLevel(level - 1);
         expExp = UtilManager.instance.GetMaxExpFromLevel(level) - maxExp;
         // A zero-width level (expExp 0) would give NaN or infinity here.
-        float slideValue = (float)(userInfo.exp - maxExp) / (float)expExp;
+        float slideValue = (float)(userInfo.exp - maxExp) / expExp;
         sldExp.value = slideValue;
         lblExp.text = string.Format("{0}%", (int)(slideValue * 100.0f));
 
