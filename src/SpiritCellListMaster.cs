@@ -17,7 +17,7 @@ public class SpiritCellListMaster : MonoBehaviour {
 
 	private long RemoveRequestIDX;
 
-	private int CellGetPoint;
+	private int SellPoint;
 
 	bool FirstSettingYet = true;
 
@@ -133,9 +133,9 @@ public class SpiritCellListMaster : MonoBehaviour {
 				_TMP.GetComponent<SpiritCellList>().PutOnRefresh();
 			}
 		}
-		// Message 78 is formatted with CellGetPoint, which is the value from the last sell
+		// Message 78 is formatted with SellPoint, which is the value from the last sell
 		// request.
-		PopupManager.instance.OpenPopup(string.Format(Raldavik.GAME_DATA.dicIngameMessage[78],CellGetPoint));
+		PopupManager.instance.OpenPopup(string.Format(Raldavik.GAME_DATA.dicIngameMessage[78],SellPoint));
 	}
 
 	/// <summary>
@@ -148,7 +148,7 @@ public class SpiritCellListMaster : MonoBehaviour {
 		Raldavik.GAME_DATA.dicSpiritCardlist.Remove(RemoveRequestIDX);
 		Raldavik.GAME_DATA.listMyCardIndex.Remove(RemoveRequestIDX);
 		CallBack();
-		PopupManager.instance.OpenPopup(string.Format(Raldavik.GAME_DATA.dicIngameMessage[75],CellGetPoint));
+		PopupManager.instance.OpenPopup(string.Format(Raldavik.GAME_DATA.dicIngameMessage[75],SellPoint));
 	}
 
 	private void FirstSetting()
@@ -179,8 +179,8 @@ public class SpiritCellListMaster : MonoBehaviour {
 		}else{
 			Debug.Log("---?> NowSelectedIDX : "+NowSelectedIDX);
 			Debug.Log("---?> GAME_DATA.dicSpiritCardlist[NowSelectedIDX].card_id : " +　Raldavik.GAME_DATA.dicSpiritCardlist[NowSelectedIDX].card_id);
-			string _id = Raldavik.GAME_DATA.listSpiritCardInfo[Raldavik.GAME_DATA.dicSpiritCardlist[NowSelectedIDX].card_id-1].name;
-			PopupManager.instance.OpenPopup(string.Format(Raldavik.GAME_DATA.dicIngameMessage[77],_id)
+			string cardName = Raldavik.GAME_DATA.listSpiritCardInfo[Raldavik.GAME_DATA.dicSpiritCardlist[NowSelectedIDX].card_id-1].name;
+			PopupManager.instance.OpenPopup(string.Format(Raldavik.GAME_DATA.dicIngameMessage[77],cardName)
 			                                ,PopupManager.PopupType.OK_CANCEL, PutOnConfime);
 		}
 	}
@@ -208,8 +208,8 @@ public class SpiritCellListMaster : MonoBehaviour {
 		}else{
 			RemoveRequestIDX = NowSelectedIDX;
 			// The resale point is read from row grade-1, so a grade D card (grade 1) reads row 0.
-			CellGetPoint = Raldavik.GAME_DATA.listCardReselling[Raldavik.GAME_DATA.dicSpiritCardlist[RemoveRequestIDX].grade-1].point;
-			PopupManager.instance.OpenPopup(string.Format(Raldavik.GAME_DATA.dicIngameMessage[74],CellGetPoint)
+			SellPoint = Raldavik.GAME_DATA.listCardReselling[Raldavik.GAME_DATA.dicSpiritCardlist[RemoveRequestIDX].grade-1].point;
+			PopupManager.instance.OpenPopup(string.Format(Raldavik.GAME_DATA.dicIngameMessage[74],SellPoint)
 			                                ,PopupManager.PopupType.OK_CANCEL, RemoveRequestConfime);
 		}
 		
