@@ -143,14 +143,14 @@ public class ProfileScript : MonoBehaviour
         sprConstellation.spriteName = string.Format("star_{0}", userInfo.constellation);
         sprConstellation.MakePixelPerfect();
 
-        // Progress within the current level: maxExp is the cumulative exp at the end of the
-        // previous level (0 at level 1), expExp the width of this level. Example: ends at 100 and
-        // 250, exp 175 gives 75 / 150 = 0.5, shown as "50%".
-        long maxExp = 0, expExp = 0;
-        if(level > 1) maxExp = UtilManager.instance.GetMaxExpFromLevel(level - 1);
-        expExp = UtilManager.instance.GetMaxExpFromLevel(level) - maxExp;
-        // A zero-width level (expExp 0) would give NaN or infinity here.
-        float slideValue = (float)(userInfo.exp - maxExp) / expExp;
+        // Progress within the current level: levelStartExp is the cumulative exp at the end of
+        // the previous level (0 at level 1), levelWidthExp the width of this level. Example: ends
+        // at 100 and 250, exp 175 gives 75 / 150 = 0.5, shown as "50%".
+        long levelStartExp = 0, levelWidthExp = 0;
+        if(level > 1) levelStartExp = UtilManager.instance.GetMaxExpFromLevel(level - 1);
+        levelWidthExp = UtilManager.instance.GetMaxExpFromLevel(level) - levelStartExp;
+        // A zero-width level (levelWidthExp 0) would give NaN or infinity here.
+        float slideValue = (float)(userInfo.exp - levelStartExp) / levelWidthExp;
         sldExp.value = slideValue;
         lblExp.text = string.Format("{0}%", (int)(slideValue * 100.0f));
 
