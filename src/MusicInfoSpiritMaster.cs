@@ -40,10 +40,8 @@ public class MusicInfoSpiritMaster : MonoBehaviour
 	{
 		Debug.Log ("--> MusicInfoSpiritMaster -> Start() -> GAME_DATA.main_card_id : "+ Raldavik.GAME_DATA.main_card_id);
 	
-		Raldavik.SPIRIT_CARD obj = null;
-		
 		// main_card_id must be a key of dicSpiritCardlist, or this lookup throws.
-		obj = Raldavik.GAME_DATA.dicSpiritCardlist[Raldavik.GAME_DATA.main_card_id];
+		Raldavik.SPIRIT_CARD obj = Raldavik.GAME_DATA.dicSpiritCardlist[Raldavik.GAME_DATA.main_card_id];
 		
 		Debug.Log ("--> MusicInfoSpiritMaster -> Start() -> obj.card_id : "+ obj.card_id);
 		Debug.Log ("--> MusicInfoSpiritMaster -> Start() -> obj.card_idx : "+ obj.card_idx);

@@ -78,11 +78,9 @@ public class SpiritCellListMaster : MonoBehaviour {
 			// Rows outside the card count are left unfilled.
 			if (0 <= index && index < _count2)
 			{
-				Raldavik.SPIRIT_CARD _t = null ;
+				Raldavik.SPIRIT_CARD card = Raldavik.GAME_DATA.dicSpiritCardlist[Raldavik.GAME_DATA.listMyCardIndex[index]];
 
-				_t = Raldavik.GAME_DATA.dicSpiritCardlist[Raldavik.GAME_DATA.listMyCardIndex[index]];
-
-				com.SetData(_t);
+				com.SetData(card);
 				return;
 			}
 		} ,objPF );

@@ -169,9 +169,6 @@ public class StatusBarScript : MonoBehaviour
             // Zero or a negative count hides all five. The row needs at least five children.
             for (int i=0; i<5; i++)
             {
-                StringBuilder str = new StringBuilder();
-                str.AppendFormat("Icon{0}", i);
-
                 if (num > 0)
                 {
                     icons.transform.GetChild(i).gameObject.SetActive(true);
