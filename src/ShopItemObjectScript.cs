@@ -139,7 +139,7 @@ public class ShopItemObjectScript : MonoBehaviour
 	void SetPrice(int price, int price_type)
 	{
 		// 1=cash, 2=gold, 3=point
-		if (price_type == 1) {
+		if (price_type == (int)ShopUIManager.MoneyTypeID.CASH) {
 			NGUITools.SetActive(objPriceType, false);
 			
 			objPrice.GetComponent<UILabel>().text = string.Format("{0} 元", price);
@@ -148,7 +148,7 @@ public class ShopItemObjectScript : MonoBehaviour
 			// its current position and never reset this.
 			objPrice.transform.localPosition = new Vector3(0, -288, 0);
 		}
-		else if (price_type == 2) {
+		else if (price_type == (int)ShopUIManager.MoneyTypeID.DIAMOND) {
 			NGUITools.SetActive(objPriceType, true);
 			
 			var priceLabel = objPrice.GetComponent<UILabel>();
@@ -172,7 +172,7 @@ public class ShopItemObjectScript : MonoBehaviour
 			objPriceType.transform.localPosition = new Vector3(- (width_0/2.0f + width_1/2.0f + 4) + center_x_1, 
 					local_pos_0.y, local_pos_0.z);
 		}
-		else if (price_type == 3) {
+		else if (price_type == (int)ShopUIManager.MoneyTypeID.POINT) {
 			NGUITools.SetActive(objPriceType, true);
 			
 			var priceLabel = objPrice.GetComponent<UILabel>();

@@ -101,14 +101,14 @@ public class ShopItemObjectScript2 : MonoBehaviour
 	void SetPrice(int price, int price_type)
 	{
 		// 1=cash, 2=gold, 3=point
-		if (price_type == 1) {
+		if (price_type == (int)ShopUIManager.MoneyTypeID.CASH) {
 			NGUITools.SetActive(objPriceType, false);
 			
 			objPrice.GetComponent<UILabel>().text = string.Format("{0} 元", price);
 			
 			objPrice.transform.localPosition = new Vector3(0, -275, 0);
 		}
-		else if (price_type == 2) {
+		else if (price_type == (int)ShopUIManager.MoneyTypeID.DIAMOND) {
 			NGUITools.SetActive(objPriceType, true);
 			
 			var priceLabel = objPrice.GetComponent<UILabel>();
@@ -130,7 +130,7 @@ public class ShopItemObjectScript2 : MonoBehaviour
 			objPriceType.transform.localPosition = new Vector3(- (width_0/2.0f + width_1/2.0f + 4) + center_x_1, 
 					local_pos_0.y, local_pos_0.z);
 		}
-		else if (price_type == 3) {
+		else if (price_type == (int)ShopUIManager.MoneyTypeID.POINT) {
 			NGUITools.SetActive(objPriceType, true);
 			
 			var priceLabel = objPrice.GetComponent<UILabel>();
