@@ -169,8 +169,7 @@ public class NetworkManager : MonoBehaviour
 		string jsonStr = (Resources.Load ("Jsons/network_message") as TextAsset).text;
 		Raldavik.NET_MSG[] arrData = JsonReader.Deserialize<Raldavik.NET_MSG[]> (jsonStr);
 		for (int i = 0, imax = arrData.Length; i < imax; i ++) {
-			Raldavik.NET_MSG data = new Raldavik.NET_MSG();
-			data = arrData[i];
+			Raldavik.NET_MSG data = arrData[i];
 			if(!dicNetworkMessage.ContainsKey(data.error_code)) {
 				dicNetworkMessage.Add(data.error_code, data.message);
 			}
@@ -584,8 +583,7 @@ public class NetworkManager : MonoBehaviour
 				Raldavik.GAME_DATA.listPopupNotice.Clear ();
 				for (int i = 0; i < noticeCount; i ++) {
 					if (!string.IsNullOrEmpty (rcv3.NoticeListData [i])) {
-						Raldavik.POPUP_NOTICE data = new Raldavik.POPUP_NOTICE ();
-						data = JsonReader.Deserialize<Raldavik.POPUP_NOTICE> (rcv3.NoticeListData [i]);
+						Raldavik.POPUP_NOTICE data = JsonReader.Deserialize<Raldavik.POPUP_NOTICE> (rcv3.NoticeListData [i]);
 						if (!string.IsNullOrEmpty (data.content)) {
 							Raldavik.GAME_DATA.listPopupNotice.Add (data);
 						}
@@ -618,8 +616,7 @@ public class NetworkManager : MonoBehaviour
 					Debug.Log (string.Format("for i={0} count={1}", i, eventCount));
 					if (!string.IsNullOrEmpty (rcv4.EventListData [i])) {
 						Debug.Log (string.Format("insert i={0} count={1}", i, eventCount));
-						Raldavik.POPUP_EVENT data = new Raldavik.POPUP_EVENT ();
-						data = JsonReader.Deserialize<Raldavik.POPUP_EVENT> (rcv4.EventListData [i]);
+						Raldavik.POPUP_EVENT data = JsonReader.Deserialize<Raldavik.POPUP_EVENT> (rcv4.EventListData [i]);
 						PhotoManager.instance.GetPhoto (data.image, null, 4);
 						Raldavik.GAME_DATA.listPopupEvent.Add (data);
 					}
@@ -649,8 +646,7 @@ public class NetworkManager : MonoBehaviour
 			Raldavik.GAME_DATA.listFreeSong.Clear ();
 			for (int i = 0; i < freeSongCount; i ++) {
 				if (rcv5.FreeSongListData [i] != null) {
-					Raldavik.FREE_SONG obj = new Raldavik.FREE_SONG ();
-					obj = JsonReader.Deserialize<Raldavik.FREE_SONG> (rcv5.FreeSongListData [i]);
+					Raldavik.FREE_SONG obj = JsonReader.Deserialize<Raldavik.FREE_SONG> (rcv5.FreeSongListData [i]);
 					Raldavik.GAME_DATA.listFreeSong.Add (obj.song_idx);
 				}
 			}
@@ -691,8 +687,7 @@ public class NetworkManager : MonoBehaviour
 
 				int cardCount = rcv.CardData.Length;
 				if (cardCount > 0 && rcv.CardData [0] != null) {
-					Raldavik.SPIRIT_CARD card = new Raldavik.SPIRIT_CARD ();
-					card = JsonReader.Deserialize<Raldavik.SPIRIT_CARD> (rcv.CardData [0]);
+					Raldavik.SPIRIT_CARD card = JsonReader.Deserialize<Raldavik.SPIRIT_CARD> (rcv.CardData [0]);
 					Raldavik.GAME_DATA.main_card_id = card.card_idx;
 					card.exp = rcv.CardDataExp;
 					if (Raldavik.GAME_DATA.dicSpiritCardlist.ContainsKey (card.card_idx)) {
@@ -816,8 +811,7 @@ public class NetworkManager : MonoBehaviour
 				}
 				for (int i = 0; i < userMax; i ++) {
 					if (rcv.UserListData [i] != null) {
-						Raldavik.USER_PROFILE data = new Raldavik.USER_PROFILE ();
-						data = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
+						Raldavik.USER_PROFILE data = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
 						Raldavik.GAME_DATA.listRecommendedUsers.Add (data);
 					}
 				}
@@ -839,7 +833,7 @@ public class NetworkManager : MonoBehaviour
 					Raldavik.GAME_DATA.listMusicTop1Ref.Remove (rcv.song_idx);
 				}
 				if (rcv.result_cnt > 0) {
-					Raldavik.USER_PROFILE data = new Raldavik.USER_PROFILE ();
+					Raldavik.USER_PROFILE data;
 					if (rcv.UserListData[0] != null) {
 						data = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData[0]);
 						Raldavik.GAME_DATA.dicMusicTop1List.Add (rcv.song_idx , data);
@@ -870,8 +864,7 @@ public class NetworkManager : MonoBehaviour
 					int count = rcv.UserListData.Length;
 					for (int i = 0; i < count; i ++) {
 						if (rcv.UserListData [i] != null) {
-							Raldavik.USER_PROFILE data = new Raldavik.USER_PROFILE ();
-							data = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
+							Raldavik.USER_PROFILE data = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
 							Raldavik.GAME_DATA.listMusicTopRanker.Add (data);
 						}
 					}
@@ -1068,8 +1061,7 @@ public class NetworkManager : MonoBehaviour
 				Raldavik.GAME_DATA.dicShopItemList [category].Clear ();
 				for (int i = 0; i < count; i ++) {
 					if (rcv.ItemListData [i] != null) {
-						Raldavik.SHOP_ITEM item = new Raldavik.SHOP_ITEM ();
-						item = JsonReader.Deserialize<Raldavik.SHOP_ITEM> (rcv.ItemListData [i]);
+						Raldavik.SHOP_ITEM item = JsonReader.Deserialize<Raldavik.SHOP_ITEM> (rcv.ItemListData [i]);
 						Raldavik.GAME_DATA.listShopItemList [category].Add (item);
 						Raldavik.GAME_DATA.dicShopItemList [category].Add (item.item_code, item);
 					}
@@ -1090,8 +1082,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.ItemListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.ItemListData [i] != null) {
-						Raldavik.VOUCHER_OBJECT data = new Raldavik.VOUCHER_OBJECT ();
-						data = JsonReader.Deserialize<Raldavik.VOUCHER_OBJECT> (rcv.ItemListData [i]);
+						Raldavik.VOUCHER_OBJECT data = JsonReader.Deserialize<Raldavik.VOUCHER_OBJECT> (rcv.ItemListData [i]);
 						Raldavik.GAME_DATA.dicVoucherList.Add (data.item_code, data.item_count);
 						switch (data.item_code) {
 						case 701001:
@@ -1134,8 +1125,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.CardListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.CardListData [i] != null) {
-						Raldavik.SPIRIT_CARD spirit = new Raldavik.SPIRIT_CARD ();
-						spirit = JsonReader.Deserialize<Raldavik.SPIRIT_CARD> (rcv.CardListData [i]);
+						Raldavik.SPIRIT_CARD spirit = JsonReader.Deserialize<Raldavik.SPIRIT_CARD> (rcv.CardListData [i]);
 						Raldavik.GAME_DATA.dicSpiritCardlist.Add (spirit.card_idx, spirit);
 						if (spirit.main_card == 1) {
 							Raldavik.GAME_DATA.main_card_id = spirit.card_idx;
@@ -1164,8 +1154,7 @@ public class NetworkManager : MonoBehaviour
 				StoC_CardMain rcv = (StoC_CardMain)rcvData;
 				
 				if (rcv.CardData != null && !string.IsNullOrEmpty (rcv.CardData [0])) {
-					Raldavik.SPIRIT_CARD spirit = new Raldavik.SPIRIT_CARD ();
-					spirit = JsonReader.Deserialize<Raldavik.SPIRIT_CARD> (rcv.CardData [0]);
+					Raldavik.SPIRIT_CARD spirit = JsonReader.Deserialize<Raldavik.SPIRIT_CARD> (rcv.CardData [0]);
 					Raldavik.GAME_DATA.main_card_id = spirit.card_idx;
 					spirit.exp = rcv.CardDataExp;
 					if (Raldavik.GAME_DATA.dicSpiritCardlist.ContainsKey (spirit.card_idx)) {
@@ -1186,8 +1175,7 @@ public class NetworkManager : MonoBehaviour
 				Raldavik.GAME_DATA.listBuySong.Clear ();
 				for (int i = 0; i < songCount; i ++) {
 					if (rcv.BuySongListData [i] != null) {
-						Raldavik.BUY_SONG obj = new Raldavik.BUY_SONG ();
-						obj = JsonReader.Deserialize<Raldavik.BUY_SONG> (rcv.BuySongListData [i]);
+						Raldavik.BUY_SONG obj = JsonReader.Deserialize<Raldavik.BUY_SONG> (rcv.BuySongListData [i]);
 						Raldavik.GAME_DATA.listBuySong.Add (obj);
 						if (Raldavik.GAME_DATA.dicMusicList.ContainsKey (obj.song_idx)) {
 							Raldavik.GAME_DATA.dicMusicList [obj.song_idx].buyID = obj.song_buyid;
@@ -1237,8 +1225,7 @@ public class NetworkManager : MonoBehaviour
 				Raldavik.PLAY_DATA.ComboGuardCount = rcv.ComboGuard;
 				Raldavik.PLAY_DATA.FeverGage = rcv.FeverGage;
 				if (!string.IsNullOrEmpty (rcv.CardData)) {
-					Raldavik.SPIRIT_CARD card = new Raldavik.SPIRIT_CARD ();
-					card = JsonReader.Deserialize<Raldavik.SPIRIT_CARD> (rcv.CardData);
+					Raldavik.SPIRIT_CARD card = JsonReader.Deserialize<Raldavik.SPIRIT_CARD> (rcv.CardData);
 					card.main_card = 1;
 					card.exp = rcv.CardDataExp;
 					if (Raldavik.GAME_DATA.dicSpiritCardlist.ContainsKey (card.card_idx)) {
@@ -1310,8 +1297,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.RankListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.RankListData [i] != null) {
-						Raldavik.PLAYRANK_DATA item = new Raldavik.PLAYRANK_DATA ();
-						item = JsonReader.Deserialize<Raldavik.PLAYRANK_DATA> (rcv.RankListData [i]);
+						Raldavik.PLAYRANK_DATA item = JsonReader.Deserialize<Raldavik.PLAYRANK_DATA> (rcv.RankListData [i]);
 						if (Raldavik.GAME_DATA.dicMusicList.ContainsKey (item.song_idx)) {
 							Raldavik.GAME_DATA.dicMusicList [item.song_idx].myPlayRank = item.song_rank;
 							Raldavik.GAME_DATA.dicMusicList [item.song_idx].myScore = item.song_score;
@@ -1750,8 +1736,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.UserListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.UserListData [i] != null) {
-						Raldavik.USER_PROFILE data = new Raldavik.USER_PROFILE ();
-						data = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
+						Raldavik.USER_PROFILE data = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
 						if (!dicUsers.ContainsKey(data.user_uid)) {
 							dicUsers.Add(data.user_uid, data);
 						}
@@ -1806,8 +1791,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.ClubListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.ClubListData [i] != null) {
-						Raldavik.CLUB_PROFILE temp = new Raldavik.CLUB_PROFILE ();
-						temp = JsonReader.Deserialize<Raldavik.CLUB_PROFILE> (rcv.ClubListData [i]);
+						Raldavik.CLUB_PROFILE temp = JsonReader.Deserialize<Raldavik.CLUB_PROFILE> (rcv.ClubListData [i]);
 						Raldavik.GAME_DATA.listGmClubList.Add (temp);
 					}
 				}
@@ -1824,8 +1808,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.ClubListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.ClubListData [i] != null) {
-						Raldavik.CLUB_PROFILE temp = new Raldavik.CLUB_PROFILE ();
-						temp = JsonReader.Deserialize<Raldavik.CLUB_PROFILE> (rcv.ClubListData [i]);
+						Raldavik.CLUB_PROFILE temp = JsonReader.Deserialize<Raldavik.CLUB_PROFILE> (rcv.ClubListData [i]);
 						Raldavik.GAME_DATA.listClubList.Add (temp);
 					}
 				}
@@ -1910,8 +1893,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.UserListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.UserListData [i] != null) {
-						Raldavik.USER_PROFILE temp = new Raldavik.USER_PROFILE ();
-						temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
+						Raldavik.USER_PROFILE temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
 						Raldavik.GAME_DATA.listClubMemberList.Add (temp);
 					}
 				}
@@ -1927,8 +1909,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.UserListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.UserListData [i] != null) {
-						Raldavik.USER_PROFILE temp = new Raldavik.USER_PROFILE ();
-						temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
+						Raldavik.USER_PROFILE temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
 						Raldavik.GAME_DATA.listClubMemberList.Add (temp);
 					}
 				}
@@ -1941,8 +1922,7 @@ public class NetworkManager : MonoBehaviour
 				StoC_ClubMemberSearch rcv = (StoC_ClubMemberSearch)rcvData;
 				int count = rcv.UserListData.Length;
 				if (count> 0 && rcv.UserListData [0] != null) {
-					Raldavik.USER_PROFILE lData = new Raldavik.USER_PROFILE ();
-					lData = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [0]);
+					Raldavik.USER_PROFILE lData = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [0]);
 
 					Debug.Log (string.Format ("club member : uid={0} nick={1} ...", lData.user_uid, lData.nickname));
 					ClubMemberListMaster lstCont = GameObject.Find ("UserList").transform.GetComponent<ClubMemberListMaster> ();
@@ -1976,8 +1956,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.UserListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.UserListData [i] != null) {
-						Raldavik.USER_PROFILE temp = new Raldavik.USER_PROFILE ();
-						temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
+						Raldavik.USER_PROFILE temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
 						if (Raldavik.GAME_DATA.weekno != temp.game_weekno) {
 							temp.top_game_score = 0;
 						}
@@ -2005,8 +1984,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.ClubListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.ClubListData [i] != null) {
-						Raldavik.CLUB_PROFILE temp = new Raldavik.CLUB_PROFILE ();
-						temp = JsonReader.Deserialize<Raldavik.CLUB_PROFILE> (rcv.ClubListData [i]);
+						Raldavik.CLUB_PROFILE temp = JsonReader.Deserialize<Raldavik.CLUB_PROFILE> (rcv.ClubListData [i]);
 						Raldavik.GAME_DATA.listClubRanking.Add (temp);
 					}
 				}
@@ -2024,8 +2002,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.ClubListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.ClubListData [i] != null) {
-						Raldavik.CLUB_PROFILE temp = new Raldavik.CLUB_PROFILE ();
-						temp = JsonReader.Deserialize<Raldavik.CLUB_PROFILE> (rcv.ClubListData [i]);
+						Raldavik.CLUB_PROFILE temp = JsonReader.Deserialize<Raldavik.CLUB_PROFILE> (rcv.ClubListData [i]);
 						Raldavik.GAME_DATA.listGmClubRanking.Add (temp);
 					}
 				}
@@ -2042,8 +2019,7 @@ public class NetworkManager : MonoBehaviour
 				Raldavik.GAME_DATA.popularity = 0;
 				if (rcv.myRankDataInfo.Length > 0) {
 					if (rcv.myRankDataInfo[0] != null) {
-						Raldavik.USER_PROFILE temp = new Raldavik.USER_PROFILE ();
-						temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.myRankDataInfo[0]);
+						Raldavik.USER_PROFILE temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.myRankDataInfo[0]);
 						Raldavik.GAME_DATA.club_id 			= temp.club_id;
 						Raldavik.GAME_DATA.exp				= temp.game_exp;
 						Raldavik.GAME_DATA.popularityrank	= temp.rank;
@@ -2059,8 +2035,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.UserListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.UserListData [i] != null) {
-						Raldavik.USER_PROFILE temp = new Raldavik.USER_PROFILE ();
-						temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
+						Raldavik.USER_PROFILE temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
 						temp.popularity = temp.allPopularity;
 						Raldavik.GAME_DATA.listAllPopularityRanking.Add (temp);
 					}
@@ -2079,8 +2054,7 @@ public class NetworkManager : MonoBehaviour
 				Raldavik.GAME_DATA.gamescore = 0;
 				if (rcv.myRankDataInfo.Length > 0) {
 					if (rcv.myRankDataInfo[0] != null) {
-						Raldavik.USER_PROFILE temp = new Raldavik.USER_PROFILE ();
-						temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.myRankDataInfo[0]);
+						Raldavik.USER_PROFILE temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.myRankDataInfo[0]);
 						Raldavik.GAME_DATA.club_id 		 = temp.club_id;
 						Raldavik.GAME_DATA.exp			 = temp.game_exp;
 						Raldavik.GAME_DATA.gamerank		 = temp.rank;
@@ -2095,8 +2069,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.UserListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.UserListData [i] != null) {
-						Raldavik.USER_PROFILE temp = new Raldavik.USER_PROFILE ();
-						temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
+						Raldavik.USER_PROFILE temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
 						temp.top_game_score = temp.gamescore;
 						Raldavik.GAME_DATA.listAllGameScoreRanking.Add (temp);
 					}
@@ -2113,8 +2086,7 @@ public class NetworkManager : MonoBehaviour
 				Raldavik.GAME_DATA.popularityrank_inclub = 0;
 				Raldavik.GAME_DATA.popularity = 0;
 				if (rcv.myRankDataInfo.Length > 0 && rcv.myRankDataInfo [0] != null) {
-					Raldavik.USER_PROFILE temp = new Raldavik.USER_PROFILE ();
-					temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.myRankDataInfo [0]);
+					Raldavik.USER_PROFILE temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.myRankDataInfo [0]);
 					Raldavik.GAME_DATA.club_id 						= temp.club_id;
 					Raldavik.GAME_DATA.exp							= temp.game_exp;
 					Raldavik.GAME_DATA.popularityrank_inclub	= temp.rank;
@@ -2126,8 +2098,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.UserListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.UserListData [i] != null) {
-						Raldavik.USER_PROFILE temp = new Raldavik.USER_PROFILE ();
-						temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
+						Raldavik.USER_PROFILE temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
 						temp.popularity = temp.myPopularity;
 						Raldavik.GAME_DATA.listInClubPopularityRanking.Add (temp);
 					}
@@ -2144,8 +2115,7 @@ public class NetworkManager : MonoBehaviour
 				Raldavik.GAME_DATA.medalrank_inclub	 = 0;
 				Raldavik.GAME_DATA.medaldonation 	= 0;
 				if (rcv.myRankDataInfo.Length > 0 && rcv.myRankDataInfo[0] != null) {
-					Raldavik.USER_PROFILE temp = new Raldavik.USER_PROFILE ();
-					temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.myRankDataInfo[0]);
+					Raldavik.USER_PROFILE temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.myRankDataInfo[0]);
 					Raldavik.GAME_DATA.club_id 		= temp.club_id;
 					Raldavik.GAME_DATA.exp			= temp.game_exp;
 					Raldavik.GAME_DATA.medalrank_inclub	= temp.rank;
@@ -2157,8 +2127,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.UserListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.UserListData [i] != null) {
-						Raldavik.USER_PROFILE temp = new Raldavik.USER_PROFILE ();
-						temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
+						Raldavik.USER_PROFILE temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
 						Raldavik.GAME_DATA.listInClubMedalRanking.Add (temp);
 					}
 				}
@@ -2173,8 +2142,7 @@ public class NetworkManager : MonoBehaviour
 				Raldavik.GAME_DATA.gamerank_inclub	 = 0;
 				Raldavik.GAME_DATA.gamescore 		= 0;
 				if (rcv.myRankDataInfo.Length > 0 && rcv.myRankDataInfo[0] != null) {
-					Raldavik.USER_PROFILE temp = new Raldavik.USER_PROFILE ();
-					temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.myRankDataInfo[0]);
+					Raldavik.USER_PROFILE temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.myRankDataInfo[0]);
 					Raldavik.GAME_DATA.club_id 		= temp.club_id;
 					Raldavik.GAME_DATA.exp			= temp.game_exp;
 					Raldavik.GAME_DATA.gamerank_inclub	= temp.rank;
@@ -2186,8 +2154,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.UserListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.UserListData [i] != null) {
-						Raldavik.USER_PROFILE temp = new Raldavik.USER_PROFILE ();
-						temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
+						Raldavik.USER_PROFILE temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
 						Raldavik.GAME_DATA.listInClubGameRanking.Add (temp);
 					}
 				}
@@ -2206,8 +2173,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.UserListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.UserListData [i] != null) {
-						Raldavik.USER_PROFILE temp = new Raldavik.USER_PROFILE ();
-						temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
+						Raldavik.USER_PROFILE temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
 						Raldavik.GAME_DATA.listCashRanking.Add (temp);
 					}
 				}
@@ -2226,8 +2192,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.UserListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.UserListData [i] != null) {
-						Raldavik.USER_PROFILE temp = new Raldavik.USER_PROFILE ();
-						temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
+						Raldavik.USER_PROFILE temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
 						Raldavik.GAME_DATA.listFriendNearbyOtherGender.Add (temp);
 					}
 				}
@@ -2254,8 +2219,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.UserListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.UserListData [i] != null) {
-						Raldavik.USER_PROFILE temp = new Raldavik.USER_PROFILE ();
-						temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
+						Raldavik.USER_PROFILE temp = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.UserListData [i]);
 						Raldavik.GAME_DATA.listFriendNearbyEqualGender.Add (temp);
 					}
 				}
@@ -2282,8 +2246,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.UserListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.UserListData [i] != null) {
-						Raldavik.FRIEND_OBJECT temp = new Raldavik.FRIEND_OBJECT ();
-						temp = JsonReader.Deserialize<Raldavik.FRIEND_OBJECT> (rcv.UserListData [i]);
+						Raldavik.FRIEND_OBJECT temp = JsonReader.Deserialize<Raldavik.FRIEND_OBJECT> (rcv.UserListData [i]);
 						Raldavik.GAME_DATA.listFriendList.Add (temp);
 					}
 				}
@@ -2404,8 +2367,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.PostBoxListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.PostBoxListData [i] != null) {
-						Raldavik.POSTBOX_OBJECT temp = new Raldavik.POSTBOX_OBJECT ();
-						temp = JsonReader.Deserialize<Raldavik.POSTBOX_OBJECT> (rcv.PostBoxListData [i]);
+						Raldavik.POSTBOX_OBJECT temp = JsonReader.Deserialize<Raldavik.POSTBOX_OBJECT> (rcv.PostBoxListData [i]);
 						Raldavik.GAME_DATA.listPostboxList.Add (temp);
 					}
 				}
@@ -2507,8 +2469,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.ChatBoxListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.ChatBoxListData [i] != null) {
-						Raldavik.CHAT_OBJECT temp = new Raldavik.CHAT_OBJECT ();
-						temp = JsonReader.Deserialize<Raldavik.CHAT_OBJECT> (rcv.ChatBoxListData [i]);
+						Raldavik.CHAT_OBJECT temp = JsonReader.Deserialize<Raldavik.CHAT_OBJECT> (rcv.ChatBoxListData [i]);
 						temp.isNew = true;
 						temp.add_utc = UtilManager.instance.GetClientTimeUTC ();
 						if (ChatListScript.instance != null) {
@@ -2524,7 +2485,7 @@ public class NetworkManager : MonoBehaviour
 				}
 			} else if (rcvData is StoC_ChatContentsList) {
 				StoC_ChatContentsList rcv = (StoC_ChatContentsList)rcvData;
-				Raldavik.USER_PROFILE uData = new Raldavik.USER_PROFILE ();
+				Raldavik.USER_PROFILE uData;
 				if (rcv.ChatBoxUserInfo.Length > 0 && !string.IsNullOrEmpty (rcv.ChatBoxUserInfo [0])) {
 					uData = JsonReader.Deserialize<Raldavik.USER_PROFILE> (rcv.ChatBoxUserInfo [0]);
 					if (ChatContentsListScript.instance != null) {
@@ -2535,8 +2496,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.ChatBoxContentsListData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.ChatBoxContentsListData [i] != null) {
-						Raldavik.CHAT_CONTENTS_OBJECT temp = new Raldavik.CHAT_CONTENTS_OBJECT ();
-						temp = JsonReader.Deserialize<Raldavik.CHAT_CONTENTS_OBJECT> (rcv.ChatBoxContentsListData [i]);
+						Raldavik.CHAT_CONTENTS_OBJECT temp = JsonReader.Deserialize<Raldavik.CHAT_CONTENTS_OBJECT> (rcv.ChatBoxContentsListData [i]);
 						Raldavik.CHATTING_OBJECT obj = new Raldavik.CHATTING_OBJECT ();
 						obj.sender_type = Raldavik.CHATTING_TYPE.USER;
 						obj.date_send_utc = temp.date_send_utc;
@@ -2575,8 +2535,7 @@ public class NetworkManager : MonoBehaviour
 					int count = rcv.arrSingerVoteData.Length;
 					for (int i = 0; i < count; i ++) {
 						if (rcv.arrSingerVoteData [i] != null) {
-							Raldavik.VOTE_OBJECT obj = new Raldavik.VOTE_OBJECT ();
-							obj = JsonReader.Deserialize<Raldavik.VOTE_OBJECT> (rcv.arrSingerVoteData [i]);
+							Raldavik.VOTE_OBJECT obj = JsonReader.Deserialize<Raldavik.VOTE_OBJECT> (rcv.arrSingerVoteData [i]);
 							Raldavik.GAME_DATA.listVoteList.Add (obj);
 						}
 					}
@@ -2604,8 +2563,7 @@ public class NetworkManager : MonoBehaviour
 				int count = rcv.singerInfoData.Length;
 				for (int i = 0; i < count; i ++) {
 					if (rcv.singerInfoData [i] != null) {
-						Raldavik.VOTE_SINGER_INFO obj = new Raldavik.VOTE_SINGER_INFO ();
-						obj = JsonReader.Deserialize<Raldavik.VOTE_SINGER_INFO> (rcv.singerInfoData [i]);
+						Raldavik.VOTE_SINGER_INFO obj = JsonReader.Deserialize<Raldavik.VOTE_SINGER_INFO> (rcv.singerInfoData [i]);
 						Raldavik.GAME_DATA.dicVoteSingerList.Add (obj.singer_idx, obj);
 					}
 				}

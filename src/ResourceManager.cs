@@ -69,7 +69,6 @@ public class ResourceManager : MonoBehaviour
 
     void Start()
     {
-        System.Text.StringBuilder aa = new System.Text.StringBuilder();
     }
 	
 	void Update()
@@ -227,8 +226,7 @@ public class ResourceManager : MonoBehaviour
 		int iCount = items.Length;
 		for(int i=0; i<iCount; i++)
 		{
-			ITEM_OBJECT item = new ITEM_OBJECT();
-			item = items[i];
+			ITEM_OBJECT item = items[i];
 			GAME_DATA.dicGameItemList.Add (item.Index, item);
 		}
 	}
@@ -240,8 +238,7 @@ public class ResourceManager : MonoBehaviour
         int iCount = items.Length;
         for (int i = 0; i < iCount; i++)
         {
-			INGAME_MSG item = new INGAME_MSG();
-			item = items[i];
+			INGAME_MSG item = items[i];
 
             // Duplicate msg_id entries keep the first message; later ones are dropped rather than
             // throwing.
@@ -260,8 +257,7 @@ public class ResourceManager : MonoBehaviour
         int iCount = items.Length;
         for (int i = 0; i < iCount; i++)
         {
-            SPIRIT_CARD_RESELLING item = new SPIRIT_CARD_RESELLING();
-            item = items[i];
+            SPIRIT_CARD_RESELLING item = items[i];
             Raldavik.GAME_DATA.listCardReselling.Add(item);
         }
     }
@@ -273,8 +269,7 @@ public class ResourceManager : MonoBehaviour
         int iCount = items.Length;
         for (int i = 0; i < iCount; i++)
         {
-            ONE_LINE_TIP item = new ONE_LINE_TIP();
-            item = items[i];
+            ONE_LINE_TIP item = items[i];
             Raldavik.GAME_DATA.listOneLineTip.Add(item);
         }
     }

@@ -351,8 +351,7 @@ public class TitleManager : MonoBehaviour
 		int count = music.Length;
 		for (int i=0; i<count; i++)
 		{
-			MUSIC_OBJECT mo = new MUSIC_OBJECT();
-			mo = music[i];
+			MUSIC_OBJECT mo = music[i];
 			// Every loaded track is flagged as downloaded and its purchase and daily fields reset,
 			// whatever the file holds for them.
 			mo.isDownloaded = true;
@@ -416,8 +415,7 @@ public class TitleManager : MonoBehaviour
 		count = item.Length;
 		for (int i=0; i<count; i++)
 		{
-			SPIRIT_CARD_INFO data = new SPIRIT_CARD_INFO();
-			data = item[i];
+			SPIRIT_CARD_INFO data = item[i];
 			
 			
 			// Contains here uses the element type's equality, so only entries that compare equal
@@ -477,8 +475,7 @@ public class TitleManager : MonoBehaviour
 		count = skill.Length;
 		for (int i=0; i<count; i++)
 		{
-			SPIRIT_SKILL_INDEX data = new SPIRIT_SKILL_INDEX();
-			data = skill[i];
+			SPIRIT_SKILL_INDEX data = skill[i];
 
 			if (GAME_DATA.listSpiritSkillIndex.Contains(data) == false)
 			{
@@ -540,8 +537,7 @@ public class TitleManager : MonoBehaviour
 		count = StarGrade.Length;
 		for (int i = 0; i < count; i++)
 		{
-			Raldavik.SPIRIT_STAR_GRADE data = new Raldavik.SPIRIT_STAR_GRADE();
-			data = StarGrade[i];
+			Raldavik.SPIRIT_STAR_GRADE data = StarGrade[i];
 			if (GAME_DATA.listStarGrade.Contains(data) == false)
 			{
 				Raldavik.GAME_DATA.listStarGrade.Add(data);
