@@ -38,6 +38,6 @@ public class CIScript : MonoBehaviour
 
     public void NextScene()
     {
-        Application.LoadLevel(1);
+        Application.LoadLevel((int)SceneManager.SceneID.TITLE);
     }
 }

@@ -37,7 +37,7 @@ public class LoginManager : MonoBehaviour
         if (!Raldavik.GAME_DATA.isAuthProcess)
         {
             UnityEngine.Debug.Log("Debug : Login to Title");
-            UnityEngine.Application.LoadLevel( 1 );
+            UnityEngine.Application.LoadLevel( (int)SceneManager.SceneID.TITLE );
         }
 
         if( instance == null )

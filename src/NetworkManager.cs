@@ -617,7 +617,7 @@ public class NetworkManager : MonoBehaviour
 					if (!string.IsNullOrEmpty (rcv4.EventListData [i])) {
 						Debug.Log (string.Format("insert i={0} count={1}", i, eventCount));
 						Raldavik.POPUP_EVENT data = JsonReader.Deserialize<Raldavik.POPUP_EVENT> (rcv4.EventListData [i]);
-						PhotoManager.instance.GetPhoto (data.image, null, 4);
+						PhotoManager.instance.GetPhoto (data.image, null, (int)PhotoManager.TYPE.IMAGE);
 						Raldavik.GAME_DATA.listPopupEvent.Add (data);
 					}
 				}
@@ -1113,8 +1113,8 @@ public class NetworkManager : MonoBehaviour
 				}
 				if (SceneManager.instance.GetCurSceneID () == SceneManager.SceneID.MAIN &&
 					MainUIManager.instance.GetCurPageID () == MainUIManager.PageID.SHOP &&
-					ShopScript.instance.GetCurCategory () == 2 && Raldavik.GAME_DATA.listShopItemList [2] != null) {
-					ShopScript.instance.SetItemList (2);
+					ShopScript.instance.GetCurCategory () == (int)ShopUIManager.PageID.SHOP_CARD && Raldavik.GAME_DATA.listShopItemList [(int)ShopUIManager.PageID.SHOP_CARD] != null) {
+					ShopScript.instance.SetItemList ((int)ShopUIManager.PageID.SHOP_CARD);
 				}
 			}
 			else if (rcvData is StoC_CardList) {

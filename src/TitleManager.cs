@@ -686,7 +686,7 @@ public class TitleManager : MonoBehaviour
 			if	(string.IsNullOrEmpty(ACCOUNT_DATA.GetSnsId()) == false)
 				NetworkManager.instance.GetAuthInfo();
 			else
-				SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.LOGIN, 0);
+				SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.LOGIN, (int)LoginManager.PageID.LOGINMENU);
 		}
 		else if (SYSTEM_CONFIG.guest_login == 1)
 		{
@@ -705,12 +705,12 @@ public class TitleManager : MonoBehaviour
 				{
 					BackToTheTitleCancel();
 					ClearSaveData();
-					SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.LOGIN, 0);
+					SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.LOGIN, (int)LoginManager.PageID.LOGINMENU);
 				}
 			}
 			else
 			{
-				SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.LOGIN, 0);
+				SceneManager.instance.LoadSceneAndPage(SceneManager.SceneID.LOGIN, (int)LoginManager.PageID.LOGINMENU);
 			}
 		}
 		else if (SYSTEM_CONFIG.guest_login == 2) // OneSDK Login
