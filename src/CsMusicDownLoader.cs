@@ -14,7 +14,7 @@ public class CsMusicDownLoader : MonoBehaviour
     private bool DownLoadCompleted = false;
     private bool ThreadBreakRequest = false;
     private bool ConfirmPopUp = false;
-    private bool WeideUse_EYE = false;
+    private bool NoEyeCatch = false;
     private string MusicIndex;
     private string MrName;
     private string EyeCatch;
@@ -104,7 +104,7 @@ public class CsMusicDownLoader : MonoBehaviour
 
     private void Init()
     {
-        WeideUse_EYE = false;
+        NoEyeCatch = false;
         MusicIndex = string.Empty;
         MrName = string.Empty;
         EyeCatch = string.Empty;
@@ -186,11 +186,11 @@ public class CsMusicDownLoader : MonoBehaviour
         // alone.
         if (EyeCatch.Equals("0"))
         {
-            WeideUse_EYE = true;
+            NoEyeCatch = true;
         }
 
 
-        if (!(System.IO.File.Exists(string.Format("{0}{1}", targetPath, EyeCatch))) && (!WeideUse_EYE))
+        if (!(System.IO.File.Exists(string.Format("{0}{1}", targetPath, EyeCatch))) && (!NoEyeCatch))
         {
             WWW www = new WWW(CDNPath + MusicIndex + EyeCatch);
             int forTick = 0;
@@ -531,7 +531,7 @@ public class CsMusicDownLoader : MonoBehaviour
 
     }
 
-    private void SaveFile(string Path, string FileName, byte[] photo)
+    private void SaveFile(string Path, string FileName, byte[] bytes)
     {
         string SaveTotalPath = string.Format("{0}{1}", Path, FileName);
         Debug.Log(string.Format("{0}{1}", "SaveFile -> Path     : ", Path));
@@ -544,7 +544,7 @@ public class CsMusicDownLoader : MonoBehaviour
         }
 
         // Overwrites any file that already has this name.
-        System.IO.File.WriteAllBytes(SaveTotalPath, photo);
+        System.IO.File.WriteAllBytes(SaveTotalPath, bytes);
     }
 
     /// <summary>
@@ -555,8 +555,8 @@ public class CsMusicDownLoader : MonoBehaviour
     {
         Raldavik.FLAG.NowDownloadMusic = false;
 
-        // The WeideUse_EYE test skips the delete when the song has no cover file.
-        if (System.IO.File.Exists(string.Format("{0}{1}", targetPath, EyeCatch)) && WeideUse_EYE == false)
+        // The NoEyeCatch test skips the delete when the song has no cover file.
+        if (System.IO.File.Exists(string.Format("{0}{1}", targetPath, EyeCatch)) && NoEyeCatch == false)
         {
             System.IO.File.Delete(string.Format("{0}{1}", targetPath, EyeCatch));
         }

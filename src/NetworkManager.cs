@@ -1263,8 +1263,8 @@ public class NetworkManager : MonoBehaviour
 				
 				Debug.Log (" 실제로 플레이를 시작하랍니다.! ");
 				
-				CsLoadingMusicData v2Coutroll = GameObject.Find ("Main Camera").GetComponent<CsLoadingMusicData> ();
-				v2Coutroll.GameStartConfirm ();
+				CsLoadingMusicData loadingMusicData = GameObject.Find ("Main Camera").GetComponent<CsLoadingMusicData> ();
+				loadingMusicData.GameStartConfirm ();
 			}
 			//연주끝 - 결과값
 			else if (rcvData is StoC_GameResult) {
@@ -1285,8 +1285,8 @@ public class NetworkManager : MonoBehaviour
 				// Log : Send Information at play end
 				SetLogGamePlayEnd ();
 				
-				CsLoadingMusicData v2Coutroll = GameObject.Find ("Main Camera").GetComponent<CsLoadingMusicData> ();
-				v2Coutroll.GoToResultConfirm ();
+				CsLoadingMusicData loadingMusicData = GameObject.Find ("Main Camera").GetComponent<CsLoadingMusicData> ();
+				loadingMusicData.GoToResultConfirm ();
 				
 				
 			}

@@ -596,8 +596,8 @@ public class TitleManager : MonoBehaviour
 	/// </summary>
 	/// <param name="Path">Path.</param>
 	/// <param name="FileName">File name.</param>
-	/// <param name="photo">Photo.</param>
-	void SaveFile(string Path, string FileName, byte[] photo)
+	/// <param name="bytes">File contents.</param>
+	void SaveFile(string Path, string FileName, byte[] bytes)
 	{
 		// Path must end with a separator, since the name is joined by plain concatenation.
 		string targetFile = string.Format("{0}{1}", Path, FileName);
@@ -608,7 +608,7 @@ public class TitleManager : MonoBehaviour
 		if( Directory.Exists(Path) == false)
 			Directory.CreateDirectory(Path);
 		
-		File.WriteAllBytes(targetFile, photo);
+		File.WriteAllBytes(targetFile, bytes);
 	}
 
 
