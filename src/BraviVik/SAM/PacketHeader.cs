@@ -41,7 +41,7 @@ public class PacketHeader {
 	public byte[] GetByteHeader() {
 		
 		// The header is always 32 bytes: 8 single bytes, two 4-byte values and the 16-byte IV.
-		byte[]	headerblock = new byte[32];
+		byte[]	headerblock = new byte[(int)HeaderInfo.base_header_size];
 		int position = 0;
 		
 		headerblock[position++] = prefix0;
