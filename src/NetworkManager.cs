@@ -1175,7 +1175,8 @@ public class NetworkManager : MonoBehaviour
 				Raldavik.GAME_DATA.listBuySong.Clear ();
 				for (int i = 0; i < songCount; i ++) {
 					if (rcv.BuySongListData [i] != null) {
-						Raldavik.BUY_SONG obj = JsonReader.Deserialize<Raldavik.BUY_SONG> (rcv.BuySongListData [i]);
+						Raldavik.BUY_SONG obj = new Raldavik.BUY_SONG ();
+						obj = JsonReader.Deserialize<Raldavik.BUY_SONG> (rcv.BuySongListData [i]);
 						Raldavik.GAME_DATA.listBuySong.Add (obj);
 						if (Raldavik.GAME_DATA.dicMusicList.ContainsKey (obj.song_idx)) {
 							Raldavik.GAME_DATA.dicMusicList [obj.song_idx].buyID = obj.song_buyid;
