@@ -23,7 +23,7 @@ public class ClubUIManager : MonoBehaviour
 
         if (!Raldavik.GAME_DATA.isAuthProcess)
         {
-            UnityEngine.Application.LoadLevel(1);
+            UnityEngine.Application.LoadLevel((int)SceneManager.SceneID.TITLE);
             return;
         }
 

@@ -32,7 +32,7 @@ public class MessageUIManager : MonoBehaviour
 
 		// Without a completed auth process the scene is left for level 1, and nothing more is loaded.
 		if( !Raldavik.GAME_DATA.isAuthProcess ) {
-			Application.LoadLevel( 1 );
+			Application.LoadLevel( (int)SceneManager.SceneID.TITLE );
 			return;
 		}
 		

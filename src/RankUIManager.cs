@@ -43,7 +43,7 @@ public class RankUIManager : MonoBehaviour {
 		// Without a finished auth process the scene hands off to scene 1, and the rest of Awake
 		// is skipped.
 		if( !Raldavik.GAME_DATA.isAuthProcess ) {
-			Application.LoadLevel(1);
+			Application.LoadLevel((int)SceneManager.SceneID.TITLE);
 			return;
 		}
 
