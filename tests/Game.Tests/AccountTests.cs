@@ -31,9 +31,9 @@ public class AccountTests {
 		GameServer.Server s = Players.Server;
 		try {
 			s.CheckStatus = 1;
-			s.CheckMessage = "T1 notice";
+			s.CheckMessage = "Server notice";
 			GameRun g = new GameRun();
-			g.Until(() => Popup(g) == "T1 notice", "notice");
+			g.Until(() => Popup(g) == "Server notice", "notice");
 			g.Run("tap Popup/Window/OK");
 			Players.Restart(g);
 			g.Run("tap Popup/Window/OK");
@@ -41,10 +41,10 @@ public class AccountTests {
 			Assert.Equal(SceneManager.SceneID.LOGIN, SceneManager.instance.GetCurSceneID());
 
 			s.CheckStatus = 2;
-			s.CheckMessage = "T1 closed";
+			s.CheckMessage = "Server closed";
 			g = new GameRun();
 			g.Until(() => TitleManager.instance != null && TitleManager.instance.objTouchScreen.activeInHierarchy, "touch to start", 9000);
-			Assert.Equal("T1 closed", Popup(g));
+			Assert.Equal("Server closed", Popup(g));
 			g.Run("tap Title/objTouchScreen");
 			Assert.Equal(SceneManager.SceneID.TITLE, SceneManager.instance.GetCurSceneID());
 			g.Run("tap Popup/Window/OK");
@@ -79,15 +79,15 @@ public class AccountTests {
 
 	[Fact]
 	public void GuestProfileIsCreatedAndKeptForTheNextStart() {
-		GameRun g = Players.NewPlayer("T1Mina");
-		Assert.Contains("Main/objHome/lblNick: T1Mina", g.Screen());
+		GameRun g = Players.NewPlayer("AcMina");
+		Assert.Contains("Main/objHome/lblNick: AcMina", g.Screen());
 		// The form's values, as the server keeps them.
 		Assert.Equal((19950704, 2, 1, "B", 6), (GAME_DATA.birth, GAME_DATA.gender, GAME_DATA.areano, GAME_DATA.blood_type, GAME_DATA.constellation));
 		long uid = ACCOUNT_DATA.user_uid;
 		Players.Restart(g);
 		g.Run("tap Title/objTouchScreen");
 		Players.Home(g);
-		Assert.Contains("Main/objHome/lblNick: T1Mina", g.Screen());
+		Assert.Contains("Main/objHome/lblNick: AcMina", g.Screen());
 		Assert.Equal(uid, ACCOUNT_DATA.user_uid);
 	}
 
@@ -100,10 +100,10 @@ public class AccountTests {
 		g.Run("call NewProfileScript.ClickNicknameCheck");
 		Assert.Equal(GAME_DATA.dicIngameMessage[3], Popup(g));
 		g.Run("tap Popup/Window/OK");
-		Assert.False(Players.Profile(g, "T1shit"));
+		Assert.False(Players.Profile(g, "Acshit"));
 		Assert.Equal("The nickname contains a word that cannot be used.", Popup(g));
 		g.Run("tap Popup/Window/OK");
-		Assert.True(Players.Profile(g, "T1Free"));
+		Assert.True(Players.Profile(g, "AcFree"));
 		Assert.False(Players.Profile(g, "Dawei"));
 		Assert.Equal("That nickname is already taken. [2320]", Popup(g));
 		g.Run("tap Popup/Window/OK");
@@ -116,7 +116,7 @@ public class AccountTests {
 	// and the effects volume never above the music's.
 	[Fact]
 	public void OptionsAreKeptForTheNextStart() {
-		GameRun g = Players.NewPlayer("T1Opt");
+		GameRun g = Players.NewPlayer("AcOpt");
 		g.Run("call StatusBarScript.ClickSetting");
 		Press(g, "Button_SyncMinus", 6);
 		Press(g, "Button_SyncPlus", 2);
@@ -145,7 +145,7 @@ public class AccountTests {
 	// The notice and the event asked again from the options close back into the options.
 	[Fact]
 	public void NoticeAndEventFromOptionsReturnToThem() {
-		GameRun g = Players.NewPlayer("T1Again");
+		GameRun g = Players.NewPlayer("AcAgain");
 		g.Run("call StatusBarScript.ClickSetting");
 		g.Run("call GameOptionMaster.Button_GameOptionTap_3");
 		g.Run("call GameOptionMaster.Button_Info_1");
@@ -162,19 +162,19 @@ public class AccountTests {
 	// gives none): the server account moves to that id and the phone keeps it.
 	[Fact]
 	public void GuestAccountIsConverted() {
-		GameRun g = Players.NewPlayer("T1Conv");
+		GameRun g = Players.NewPlayer("AcConv");
 		long uid = ACCOUNT_DATA.user_uid;
-		ACCOUNT_DATA.sns_id = "T1weibo" + uid;
+		ACCOUNT_DATA.sns_id = "Acweibo" + uid;
 		g.Run("call NetworkManager.GetConvertAuthLogin");
 		g.Until(() => Popup(g) == GAME_DATA.dicIngameMessage[121], "linked");
-		Assert.Equal(uid, Players.Server.Accounts["T1weibo" + uid].uid);
-		Assert.Equal(("T1weibo" + uid, 2), (PlayerPrefs.GetString("sns_id"), PlayerPrefs.GetInt("guest_type")));
+		Assert.Equal(uid, Players.Server.Accounts["Acweibo" + uid].uid);
+		Assert.Equal(("Acweibo" + uid, 2), (PlayerPrefs.GetString("sns_id"), PlayerPrefs.GetInt("guest_type")));
 	}
 
 	// A withdrawn account is offered its cancel at the next start; OK cancels and logs in.
 	[Fact]
 	public void WithdrawalQuitsAndIsCancelledAtTheNextStart() {
-		GameRun g = Players.NewPlayer("T1Gone");
+		GameRun g = Players.NewPlayer("AcGone");
 		g.Run("call NetworkManager.GetAuthWithdrawal");
 		g.Run("tap Popup/Window/OK");
 		Assert.True(Engine.quit);
@@ -183,13 +183,13 @@ public class AccountTests {
 		g.Until(() => Popup(g) == "This account has been withdrawn.", "withdrawn");
 		g.Run("tap Popup/Window/OK");
 		Players.Home(g);
-		Assert.Contains("Main/objHome/lblNick: T1Gone", g.Screen());
+		Assert.Contains("Main/objHome/lblNick: AcGone", g.Screen());
 	}
 
 	// The back key at home asks before quitting: cancel stays, OK quits.
 	[Fact]
 	public void BackKeyAtHomeAsksBeforeQuitting() {
-		GameRun g = Players.NewPlayer("T1Back");
+		GameRun g = Players.NewPlayer("AcBack");
 		g.Run("back");
 		Assert.Equal(GAME_DATA.dicIngameMessage[1], Popup(g));
 		g.Run("tap Popup/Window/Cancel");

@@ -6,15 +6,15 @@ using Xunit;
 public class ClubTests {
 	[Fact]
 	public void MadeClubIsListedFoundAndJoined() {
-		GameRun g = Players.NewPlayer("T4Joiner");
+		GameRun g = Players.NewPlayer("ClJoiner");
 		string joiner = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		g = Phones.Veteran("T4Master", ACCOUNT_DATA.user_uid);
+		g = Phones.Veteran("ClMaster", ACCOUNT_DATA.user_uid);
 		g.Run("call HomeScript.ClickCreateClub");
-		g.Run("type Club/ClubCreat/Input_ClubName T4Club");
+		g.Run("type Club/ClubCreat/Input_ClubName ClClub");
 		g.Run("type Club/ClubCreat/Input_ClubIntro Songs at dawn");
 		g.Run("call CreatController.Button_Confirm");
 		g.Run("tap Popup/Window/OK");
-		Phones.See(g, "Club/ClubHome/ClubMainNumber0: T4Club", "Club/ClubHome/ClubMainNumber1: Songs at dawn", "Club/ClubHome/ClubMainNumber2: 1 名");
+		Phones.See(g, "Club/ClubHome/ClubMainNumber0: ClClub", "Club/ClubHome/ClubMainNumber1: Songs at dawn", "Club/ClubHome/ClubMainNumber2: 1 名");
 		// the master changes the introduction
 		g.Run("call ClubHome.Button_ClubIntroEdit");
 		g.Run("type PopupMenu/objClubIntro/UIInput_IntroEdit Songs at dusk");
@@ -28,33 +28,33 @@ public class ClubTests {
 		Assert.Equal(0, GAME_DATA.medal);
 		// a club photo uploaded ends with the notice that it is saved, not with the upload asked again
 		g.Run("tap Popup/Window/OK");
-		g.Run("call ClubHome.PhotoUpLoadCompleted T4Club.jpg");
+		g.Run("call ClubHome.PhotoUpLoadCompleted ClClub.jpg");
 		Phones.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[16]);
 
 		Phones.Again(g, joiner);
 		g.Run("call HomeScript.ClickRegisterClub");
 		// a club searched from the official listing is shown in its row
 		Phones.See(g, "objScrollView/0/T2_Label_ClubName: Official Singers");
-		g.Run("type Club/ClubJoin/ClubSearchInput T4Club");
+		g.Run("type Club/ClubJoin/ClubSearchInput ClClub");
 		g.Run("call ClubUIManager.Button_ClubSearch");
-		Phones.See(g, "objScrollView/0/T1_Label_ClubName: T4Club");
+		Phones.See(g, "objScrollView/0/T1_Label_ClubName: ClClub");
 		g.Run("call ClubSubJoinMenuTap.Click_ClubTap_JoinCommon");
-		Phones.See(g, "/T1_Label_ClubName: T4Club");
-		g.Run("type Club/ClubJoin/ClubSearchInput T4Club");
+		Phones.See(g, "/T1_Label_ClubName: ClClub");
+		g.Run("type Club/ClubJoin/ClubSearchInput ClClub");
 		g.Run("call ClubUIManager.Button_ClubSearch");
-		Phones.See(g, "objScrollView/0/T1_Label_ClubName: T4Club");
+		Phones.See(g, "objScrollView/0/T1_Label_ClubName: ClClub");
 		Assert.DoesNotContain("objScrollView/1/", g.Screen());
 		g.Run("call JoinCellList.Button_GuildJoin");
 		g.Run("tap Popup/Window/OK");
-		Phones.See(g, "Club/ClubHome/ClubMainNumber0: T4Club", "Club/ClubHome/ClubMainNumber2: 2 名");
+		Phones.See(g, "Club/ClubHome/ClubMainNumber0: ClClub", "Club/ClubHome/ClubMainNumber2: 2 名");
 		g.Run("call ClubSubMenuTap.Click_ClubTap_Member");
-		Phones.See(g, "Club/UserList/objScrollView/0/Label_UserName: [ff3480]T4Master", "Club/UserList/objScrollView/1/Label_UserName: [ff3480]T4Joiner");
+		Phones.See(g, "Club/UserList/objScrollView/0/Label_UserName: [ff3480]ClMaster", "Club/UserList/objScrollView/1/Label_UserName: [ff3480]ClJoiner");
 	}
 
 	[Fact]
 	public void TakenClubNameIsRefused() {
-		Players.NewPlayer("T4Friend");
-		GameRun g = Phones.Veteran("T4Namer", ACCOUNT_DATA.user_uid);
+		Players.NewPlayer("ClFriend");
+		GameRun g = Phones.Veteran("ClNamer", ACCOUNT_DATA.user_uid);
 		g.Run("call HomeScript.ClickCreateClub");
 		g.Run("type Club/ClubCreat/Input_ClubName Night Owls");
 		g.Run("call CreatController.Button_Confirm");
@@ -66,7 +66,7 @@ public class ClubTests {
 	// A club that asks its master's approval: the request waits, and the player is no member yet.
 	[Fact]
 	public void JoinOfApprovalClubWaits() {
-		GameRun g = Players.NewPlayer("T4Asker");
+		GameRun g = Players.NewPlayer("ClAsker");
 		g.Run("call HomeScript.ClickRegisterClub");
 		g.Run("call ClubSubJoinMenuTap.Click_ClubTap_JoinCommon");
 		g.Run("type Club/ClubJoin/ClubSearchInput Night Owls");
@@ -82,7 +82,7 @@ public class ClubTests {
 	// The official club lets anyone in; who leaves a club cannot join one again the same day.
 	[Fact]
 	public void LeaverOfOfficialClubWaitsToRejoin() {
-		GameRun g = Players.NewPlayer("T4Leaver");
+		GameRun g = Players.NewPlayer("ClLeaver");
 		g.Run("call HomeScript.ClickRegisterClub");
 		Phones.See(g, "objScrollView/0/T2_Label_ClubName: Official Singers");
 		g.Run("call JoinCellList.Button_GuildJoin");
@@ -105,9 +105,9 @@ public class ClubTests {
 	// scrolled from the previous-page cell to a member takes touches again.
 	[Fact]
 	public void OfficialClubMemberListPages() {
-		GameRun g = Players.NewPlayer("T4Paged");
-		var club = new GameServer.Club { id = 17000000, name = "T4 Officials", gm = 1, join_type = 1 };
-		var fans = Enumerable.Range(1, 21).Select(i => new GameServer.User { uid = 17000000 + i, nick = "T4Fan" + i, gender = 1, birth = 19900101,
+		GameRun g = Players.NewPlayer("ClPaged");
+		var club = new GameServer.Club { id = 17000000, name = "Fan Officials", gm = 1, join_type = 1 };
+		var fans = Enumerable.Range(1, 21).Select(i => new GameServer.User { uid = 17000000 + i, nick = "ClFan" + i, gender = 1, birth = 19900101,
 			areano = 1, cons = 1, blood = "A", club = club.id }).ToList();
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter();
@@ -115,11 +115,11 @@ public class ClubTests {
 			fans.ForEach(u => { Players.Server.Users[u.uid] = u; club.members.Add(u.uid); });
 			Players.Server.W.clubs.Add(club);
 			g.Run("call HomeScript.ClickRegisterClub");
-			Phones.See(g, "objScrollView/1/T2_Label_ClubName: T4 Officials");
+			Phones.See(g, "objScrollView/1/T2_Label_ClubName: Fan Officials");
 			g.Run("call Club/ClubJoin/JoinList/objScrollView/1/JoinCellList.Button_GuildJoin");
 			g.Run("tap Popup/Window/OK");
 			g.Run("call ClubSubMenuTap.Click_ClubTap_Member");
-			Phones.See(g, "Club/UserList/objScrollView/0/Label_UserName: [25a5ff]T4Fan1");
+			Phones.See(g, "Club/UserList/objScrollView/0/Label_UserName: [25a5ff]ClFan1");
 			Console.SetOut(TextWriter.Synchronized(log));
 			g.Run("call ClubMemberListButton.MemberListNextClick");
 			Console.SetOut(console);

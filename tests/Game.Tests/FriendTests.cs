@@ -7,10 +7,10 @@ public class FriendTests : IDisposable {
 
 	[Fact]
 	public void NearbyUserAddedListedSlotBoughtAndDeleted() {
-		GameRun g = Neighbours.Player("T3FrB", "10.0,10.0");
+		GameRun g = Neighbours.Player("FrB", "10.0,10.0");
 		long b = ACCOUNT_DATA.user_uid;
-		Neighbours.Player("T3FrA", "10.01,10.0"); // 1.1 km north of T3FrB
-		Assert.Contains("1.1Km", Neighbours.Visit(g, "T3FrB"));
+		Neighbours.Player("FrA", "10.01,10.0"); // 1.1 km north of FrB
+		Assert.Contains("1.1Km", Neighbours.Visit(g, "FrB"));
 		g.Run("call ProfileScript.ClickAddFriend");
 		g.Run("tap Popup/Window/OK");
 		Assert.True(ProfileScript.instance.objBtnDeleteFriend.activeSelf);
@@ -18,7 +18,7 @@ public class FriendTests : IDisposable {
 		me.friends.AddRange(new long[] { 1001, 1002, 1003, 1004 }); // made before: now five of five slots
 		g.Run("back");
 		g.Run("call SideMenuManager.ClickFriends");
-		Neighbours.See(g, "0/lblUserNickname: T3FrB");
+		Neighbours.See(g, "0/lblUserNickname: FrB");
 		Assert.Contains("0/lblUserProfile: 1.1Km", g.Screen());
 		Assert.Equal(0, GAME_DATA.listFriendList[5].user_uid); // the locked slot
 
@@ -29,9 +29,9 @@ public class FriendTests : IDisposable {
 		Assert.Equal(5, GAME_DATA.listFriendList.Count);
 		g.Run("tap Popup/Window/OK");
 
-		g.Run("call FriendListObjectScript.ClickFriendDelete"); // the first row, T3FrB
+		g.Run("call FriendListObjectScript.ClickFriendDelete"); // the first row, FrB
 		g.Run("tap Popup/Window/OK");
-		Assert.DoesNotContain("T3FrB", g.Screen());
+		Assert.DoesNotContain("FrB", g.Screen());
 		Assert.DoesNotContain(b, me.friends);
 	}
 
@@ -39,10 +39,10 @@ public class FriendTests : IDisposable {
 	// refused (7001).
 	[Fact]
 	public void AddingYourselfIsRefused() {
-		GameRun g = Players.NewPlayer("T3Self");
+		GameRun g = Players.NewPlayer("FrSelf");
 		g.Run("call SideMenuManager.ClickRanking");
 		g.Run("call RankUIManager.LoadPage FRIEND");
-		Neighbours.See(g, "Label_UserName: T3Self");
+		Neighbours.See(g, "Label_UserName: FrSelf");
 		g.Run("call RankCellList.Button_AddFriend");
 		g.Run("tap Popup/Window/OK");
 		Assert.Equal("You cannot add yourself as a friend.", PopupManager.instance.lblText.text); // 7001
@@ -53,13 +53,13 @@ public class FriendTests : IDisposable {
 	// know of them yet.
 	[Fact]
 	public void FullFriendListIsRefused() {
-		Neighbours.Player("T3FullC", "30.0,30.0");
+		Neighbours.Player("FrFullC", "30.0,30.0");
 		long c = ACCOUNT_DATA.user_uid;
-		GameRun g = Neighbours.Player("T3FullB", "30.0,30.0");
-		Neighbours.Player("T3FullA", "30.0,30.0");
+		GameRun g = Neighbours.Player("FrFullB", "30.0,30.0");
+		Neighbours.Player("FrFullA", "30.0,30.0");
 		var me = Players.Server.Users[ACCOUNT_DATA.user_uid];
 		me.friends.AddRange(new long[] { 1001, 1002, 1003, 1004, c }); // made on another phone
-		Neighbours.Visit(g, "T3FullB");
+		Neighbours.Visit(g, "FrFullB");
 		g.Run("call ProfileScript.ClickAddFriend");
 		g.Run("tap Popup/Window/OK");
 		Assert.EndsWith("[7002]", PopupManager.instance.lblText.text);
@@ -71,9 +71,9 @@ public class FriendTests : IDisposable {
 	// deleted user.
 	[Fact]
 	public void DeletedUsersRowDeletesThatUser() {
-		Players.NewPlayer("T3Gone");
+		Players.NewPlayer("FrGone");
 		long gone = ACCOUNT_DATA.user_uid;
-		GameRun g = Players.NewPlayer("T3Keeper");
+		GameRun g = Players.NewPlayer("FrKeeper");
 		var me = Players.Server.Users[ACCOUNT_DATA.user_uid];
 		me.friends.AddRange(new long[] { 1001, 1002, gone });
 		Players.Server.Users[gone].nick = null; // the user has left the game
@@ -91,19 +91,19 @@ public class FriendTests : IDisposable {
 	// sends its own, as the server writes them.
 	[Fact]
 	public void DistancesUnderACommaLocale() {
-		Neighbours.Player("T3CommaB", "10.5,10.5");
+		Neighbours.Player("FrCommaB", "10.5,10.5");
 		long b = ACCOUNT_DATA.user_uid;
-		GameRun g = Neighbours.Player("T3CommaA", "10.51,10.5"); // 1.1 km north of T3CommaB
+		GameRun g = Neighbours.Player("FrCommaA", "10.51,10.5"); // 1.1 km north of FrCommaB
 		Players.Server.Users[ACCOUNT_DATA.user_uid].friends.Add(b);
 		var culture = System.Globalization.CultureInfo.CurrentCulture;
 		try {
 			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 			g.Run("call SideMenuManager.ClickFriends");
-			Neighbours.See(g, "0/lblUserNickname: T3CommaB");
+			Neighbours.See(g, "0/lblUserNickname: FrCommaB");
 			Assert.Contains("0/lblUserProfile: 1,1Km", g.Screen());
 			g.Run("call SideMenuManager.ClickRanking");
 			g.Run("call RankHome.TabChange_NEAR_2");
-			Neighbours.See(g, "T3CommaB");
+			Neighbours.See(g, "FrCommaB");
 			Assert.Contains("1,1Km", g.Screen());
 			Assert.Equal("10.51", Players.Server.Users[ACCOUNT_DATA.user_uid].lat);
 		} finally {

@@ -5,11 +5,11 @@ using Xunit;
 public class HomeTests {
 	[Fact]
 	public void HomeShowsLobbyThenNoticeEventAndDailyReward() {
-		GameRun g = Players.NewPlayer("T1Home");
+		GameRun g = Players.NewPlayer("HoFirst");
 		GameServer.Server s = Players.Server;
 		GameServer.User me = s.Accounts[ACCOUNT_DATA.GetSnsId()];
 		string screen = g.Screen();
-		Assert.Contains("Main/objHome/lblNick: T1Home", screen);
+		Assert.Contains("Main/objHome/lblNick: HoFirst", screen);
 		Assert.Contains("Main/objHome/lblLocal: Beijing", screen);
 		Assert.Contains("Main/objBase/objPoint/Label: " + me.point.ToString("N0"), screen);
 		Assert.Contains("Main/objBase/objDiamond/Label: " + me.diamond, screen);

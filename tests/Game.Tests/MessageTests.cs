@@ -7,19 +7,19 @@ public class MessageTests : IDisposable {
 
 	[Fact]
 	public void MessageAndHeartReachTheReceiversChatAndPostbox() {
-		GameRun g = Neighbours.Player("T3MsgB", "20.0,20.0");
+		GameRun g = Neighbours.Player("MeMsgB", "20.0,20.0");
 		string phoneB = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		Neighbours.Player("T3MsgA", "20.0,20.0");
+		Neighbours.Player("MeMsgA", "20.0,20.0");
 		Players.Server.Users[ACCOUNT_DATA.user_uid].exp = 300; // level 3, which sending a heart needs
 		g.Run("call HomeScript.ClickProfileInTab"); // the own profile brings the level to the phone
 		g.Run("back");
-		Neighbours.Visit(g, "T3MsgB");
+		Neighbours.Visit(g, "MeMsgB");
 		g.Run("call ProfileScript.ClickHeart");
 		g.Run("tap Popup/Window/OK");
 		g.Run("call ProfileScript.ClickMessage");
-		g.Until(() => ChatContentsListScript.instance?.GetProfile() != null, "conversation with T3MsgB");
-		g.Run("call ChatContentsListScript.SendChatMessage Hello B, from T3");
-		Assert.Contains("lblMyMessage: Hello B, from T3", g.Screen());
+		g.Until(() => ChatContentsListScript.instance?.GetProfile() != null, "conversation with MeMsgB");
+		g.Run("call ChatContentsListScript.SendChatMessage Hello B, from A");
+		Assert.Contains("lblMyMessage: Hello B, from A", g.Screen());
 
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", phoneB);
 		Players.Restart(g);
@@ -27,12 +27,12 @@ public class MessageTests : IDisposable {
 		Players.Home(g);
 		Assert.True(GAME_DATA.isNewMessage);
 		g.Run("call SideMenuManager.ClickMessage");
-		Neighbours.See(g, "lblUserNickname: T3MsgA");
+		Neighbours.See(g, "lblUserNickname: MeMsgA");
 		g.Run("call ChatListObjectScript.ClickChatting");
-		Assert.Contains("lblYourMessage: Hello B, from T3", g.Screen());
+		Assert.Contains("lblYourMessage: Hello B, from A", g.Screen());
 
 		g.Run("call MessageUIManager.LoadPage POSTBOX");
-		Assert.Contains("T3MsgA[-][000000] sent you a gift", g.Screen());
+		Assert.Contains("MeMsgA[-][000000] sent you a gift", g.Screen());
 		int notes = GAME_DATA.notesymbols;
 		g.Run("call PostboxListObjectScript.ClickUse");
 		Assert.Equal(notes + 5, GAME_DATA.notesymbols);
@@ -42,13 +42,13 @@ public class MessageTests : IDisposable {
 		g.Run("call MessageUIManager.LoadPage CHATLIST");
 		g.Run("call ChatListObjectScript.ClickDeleteChatBox");
 		g.Run("call MessageUIManager.LoadPage CHATLIST");
-		Assert.DoesNotContain("T3MsgA", g.Screen());
+		Assert.DoesNotContain("MeMsgA", g.Screen());
 	}
 
 	// A conversation saved while empty takes a new message and opens again.
 	[Fact]
 	public void EmptySavedConversationTakesAMessage() {
-		GameRun g = Players.NewPlayer("T3Saver");
+		GameRun g = Players.NewPlayer("MeSaver");
 		g.Run("call RecommendedUsersScript.ClickRUI");
 		g.Run("call ProfileScript.ClickMessage");
 		g.Until(() => ChatContentsListScript.instance?.GetProfile() != null, "conversation");
@@ -62,7 +62,7 @@ public class MessageTests : IDisposable {
 	// A post is received once: asked again, the server refuses it (6001) and gives nothing more.
 	[Fact]
 	public void APostIsReceivedOnce() {
-		GameRun g = Players.NewPlayer("T3Post");
+		GameRun g = Players.NewPlayer("MePost");
 		g.Run("call StatusBarScript.ClickSetting");
 		g.Run("call GameOptionMaster.Button_Info_3");
 		g.Run("type PopupMenu/objGameOption/Coupon_Input SPRING2014");

@@ -6,7 +6,7 @@ using Xunit;
 public class ProfileTests {
 	[Fact]
 	public void OwnProfileEditedSlotBoughtPhotoSetAndHeartSent() {
-		GameRun g = Players.NewPlayer("T3Prof");
+		GameRun g = Players.NewPlayer("PrProf");
 		var me = Players.Server.Users[ACCOUNT_DATA.user_uid];
 		// Bought before: one change voucher each; played before: level 3, which sending a heart needs.
 		me.inv[701001] = me.inv[702001] = me.inv[703001] = 1;
@@ -14,7 +14,7 @@ public class ProfileTests {
 		g.Run("call HomeScript.ClickProfileInTab");
 		g.Run("call ProfileScript.ClickEditProfile");
 		g.Run("call ProfileEditScript.ClickEditNickname");
-		g.Run("type PopupMenu/objProfileEdit/objEditNickname/inputNickname T3Renamed");
+		g.Run("type PopupMenu/objProfileEdit/objEditNickname/inputNickname PrRenamed");
 		g.Run("call ProfileEditScript.ClickNicknameOK");
 		g.Run("tap Popup/Window/OK");
 		g.Run("call ProfileEditScript.ClickEditBirthday");
@@ -22,12 +22,12 @@ public class ProfileTests {
 		g.Run("call ProfileEditScript.ClickBirthOK");
 		g.Run("tap Popup/Window/OK");
 		g.Run("call ProfileEditScript.ClickEditInroduce");
-		g.Run("type PopupMenu/objProfileEdit/objEditIntroduce/uiInput Hello from T3");
+		g.Run("type PopupMenu/objProfileEdit/objEditIntroduce/uiInput Hello from me");
 		g.Run("call ProfileEditScript.ClickIntroduceOK");
 		g.Run("tap Popup/Window/OK");
 		g.Run("call ProfileEditScript.ClickMenuClose");
-		Assert.Equal("T3Renamed", ProfileScript.instance.lblNick.text);
-		Assert.Equal("Hello from T3", ProfileScript.instance.lblIntro.text);
+		Assert.Equal("PrRenamed", ProfileScript.instance.lblNick.text);
+		Assert.Equal("Hello from me", ProfileScript.instance.lblIntro.text);
 		Assert.Equal((19901225, "AB", 12), (GAME_DATA.birth, GAME_DATA.blood_type, GAME_DATA.constellation));
 
 		int diamond = GAME_DATA.diamond;
@@ -67,7 +67,7 @@ public class ProfileTests {
 	// An upload answered with an empty body: the failure popup, and the screen is free again.
 	[Fact]
 	public void FailedPhotoUploadIsShownAndFreesTheScreen() {
-		GameRun g = Players.NewPlayer("T3Upload");
+		GameRun g = Players.NewPlayer("PrUpload");
 		GameServer.Server s = Players.Server;
 		string picked = Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR"), "picked.jpg");
 		File.WriteAllBytes(picked, new byte[] { 0xFF, 0xD8, 0xFF, 0xC0, 0, 17, 8, 0, 16, 0, 16, 3 });
@@ -90,7 +90,7 @@ public class ProfileTests {
 	// needs level 3.
 	[Fact]
 	public void EditNeedsAVoucherAndHeartNeedsLevel3() {
-		GameRun g = Players.NewPlayer("T3Rules");
+		GameRun g = Players.NewPlayer("PrRules");
 		g.Run("call HomeScript.ClickProfileInTab");
 		g.Run("call ProfileScript.ClickEditProfile");
 		g.Run("call ProfileEditScript.ClickEditNickname");

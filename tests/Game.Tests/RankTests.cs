@@ -10,7 +10,7 @@ public class RankTests {
 
 	[Fact]
 	public void TotalTabRanksAllPlayersByScoreAndClubTabsRankClubs() {
-		GameRun g = Players.NewPlayer("T4Ranked");
+		GameRun g = Players.NewPlayer("RaRanked");
 		g.Run("call SideMenuManager.ClickRanking");
 		var best = Players.Server.Users.Values.Where(u => u.nick != null && !u.gone).OrderByDescending(u => u.Score).ThenBy(u => u.uid).First();
 		Phones.See(g, "objScrollView/0/Label_UserName: " + best.nick, "objScrollView/0/Label_Score: " + best.Score);

@@ -18,7 +18,7 @@ public class ShopTests {
 
 	[Fact]
 	public void ItemsListedAndBoughtWithPointsAndDiamondsButDiamondsStayUnpaid() {
-		GameRun g = Players.NewPlayer("T2Shopper");
+		GameRun g = Players.NewPlayer("ShShopper");
 		g.Run("call SideMenuManager.ClickShop");
 		Assert.Equal("Diamond 60", SongTests.Label(g, string.Format(Grid, 0, 101001) + "ItemName"));
 		int points = Points(g), diamonds = Diamonds(g), notes = GAME_DATA.notesymbols;
@@ -51,7 +51,7 @@ public class ShopTests {
 
 	[Fact]
 	public void TooLittleMoneyRefusesThePurchaseAndTakesNothing() {
-		GameRun g = Players.NewPlayer("T2Poor");
+		GameRun g = Players.NewPlayer("ShPoor");
 		g.Run("call SideMenuManager.ClickShop");
 		int points = Points(g), diamonds = Diamonds(g);
 		Assert.True(diamonds < 50);
@@ -60,13 +60,13 @@ public class ShopTests {
 		Assert.Equal(GAME_DATA.dicIngameMessage[25], SongTests.Label(g, "Popup/Window/Text"));
 		g.Run("tap Popup/Window/Cancel");
 		Assert.Equal(new[] { points, diamonds }, new[] { Points(g), Diamonds(g) });
-		Assert.Equal(diamonds, Players.Server.Users.Values.First(u => u.nick == "T2Poor").diamond);
+		Assert.Equal(diamonds, Players.Server.Users.Values.First(u => u.nick == "ShPoor").diamond);
 	}
 
 	// A category refreshed after the server added eight items to it shows them all.
 	[Fact]
 	public void RefreshedCategoryShowsEightNewItems() {
-		GameRun g = Players.NewPlayer("T2Grown");
+		GameRun g = Players.NewPlayer("ShGrown");
 		g.Run("call SideMenuManager.ClickShop");
 		g.Run("call ShopScript.MoveCategory 1");
 		SHOP_ITEM[] seeded = Players.Server.Shop[1];
@@ -83,7 +83,7 @@ public class ShopTests {
 	// A wrong number and an expired coupon are refused; a good one is taken once.
 	[Fact]
 	public void CouponIsCheckedByTheServer() {
-		GameRun g = Players.NewPlayer("T2Coupon");
+		GameRun g = Players.NewPlayer("ShCoupon");
 		g.Run("call StatusBarScript.ClickSetting");
 		string Enter(string code) {
 			g.Run("call GameOptionMaster.Button_Info_3");

@@ -68,7 +68,7 @@ public class SongTests {
 
 	[Fact]
 	public void SongListedBoughtAtItsPriceDownloadedAndDetailed() {
-		GameRun g = List("T2Buyer");
+		GameRun g = List("SoBuyer");
 		Assert.Equal(GAME_DATA.dicMusicList.Count, g.Screen().Split('\n').Count(l => l.Contains("/lblMusicName: ")));
 		g.Run("call MusicListScript.SetSorting Free");
 		Assert.Equal(new[] { "Morning Road" }, g.Screen().Split('\n').Where(l => l.Contains("/lblMusicName: ")).Select(l => l.Split(": ")[1]));
@@ -94,7 +94,7 @@ public class SongTests {
 	// The details page opened with no song chosen still refreshes the rest of the page (the items).
 	[Fact]
 	public void DetailsWithNoSongChosenStillShowTheItems() {
-		GameRun g = List("T2NoSong");
+		GameRun g = List("SoNoSong");
 		Assert.Equal(0, PLAY_DATA.song_idx);
 		Assert.Equal("called MainUIManager.LoadPage", g.Run("call MainUIManager.LoadPage MUSICINFO"));
 		Assert.Equal("P800", Label(g, "Main/objMusicInfo/4/Price"));
@@ -103,7 +103,7 @@ public class SongTests {
 	// The music queued after a once-played clip stays off once the start button stops the music.
 	[Fact]
 	public void StartStopsTheMusicQueuedAfterAOnceClip() {
-		GameRun g = List("T2Quiet");
+		GameRun g = List("SoQuiet");
 		Choose(g, 1);
 		Download(g, 1);
 		SceneManager.instance.PlayBGMOnceAndLoop((int)SceneManager.BgmID.RESULT, (int)SceneManager.BgmID.MUSIC_SELECT);
@@ -115,7 +115,7 @@ public class SongTests {
 	// completes the download.
 	[Fact]
 	public void CutDownloadShowsFailureAndRetryCompletes() {
-		GameRun g = List("T2Cut");
+		GameRun g = List("SoCut");
 		GameServer.Server s = Players.Server;
 		try {
 			Choose(g, 1);
@@ -139,7 +139,7 @@ public class SongTests {
 	// the song's best score in the list and its top ranker.
 	[Fact]
 	public void PlayResultShowsItsGainsAndExp50AddsHalf() {
-		GameRun g = List("T2Player");
+		GameRun g = List("SoPlayer");
 		long exp = GAME_DATA.exp;
 		int points = Number(g, "Main/objBase/objPoint/Label"), medals = Number(g, "Main/objBase/objMedal/Label");
 		int n = Play(g).Length;
@@ -164,7 +164,7 @@ public class SongTests {
 		g.Run("tap Main/objMusicList/objScrollView/" + MusicListScript.instance.listMusicObject.FindIndex(m => m.Index == 1));
 		Assert.Equal(n * 1000, Number(g, Row(g, "Main/objMusicList/objScrollView/", "lblMusicName: Morning Road") + "lblScore"));
 		g.Run("call MusicListRankingMaster.Button_Slide_Open");
-		Assert.Equal(score, Number(g, Row(g, "Main/objMusicList/Ranking/List/objScrollView/", "Label_UserName: T2Player") + "Label_Score"));
+		Assert.Equal(score, Number(g, Row(g, "Main/objMusicList/Ranking/List/objScrollView/", "Label_UserName: SoPlayer") + "Label_Score"));
 	}
 
 	// The path of the list row under rows that shows text.
@@ -177,7 +177,7 @@ public class SongTests {
 	// the third by 110 ms (good): 0.85 of the best score is rank B, cleared.
 	[Fact]
 	public void JudgedNotesGiveCountsAndRank() {
-		GameRun g = List("T2Judged");
+		GameRun g = List("SoJudged");
 		int[][] notes = Play(g);
 		Touch(g, notes, i => new[] { 0, 60, 110, 0 }[i % 4]);
 		Result(g);
@@ -193,7 +193,7 @@ public class SongTests {
 
 	[Fact]
 	public void UntouchedPlayMissesEveryNoteAndFails() {
-		GameRun g = List("T2Idle");
+		GameRun g = List("SoIdle");
 		int n = Play(g).Length;
 		Result(g);
 		Assert.Equal(n, Number(g, "Main/objResult/lblMiss"));
@@ -204,7 +204,7 @@ public class SongTests {
 	// Every note but the last touched perfectly, then the play given up: failed, F.
 	[Fact]
 	public void GivenUpPlayFailsWhateverItsNotes() {
-		GameRun g = List("T2Quitter");
+		GameRun g = List("SoQuitter");
 		int[][] notes = Play(g);
 		Touch(g, notes.SkipLast(1).ToArray(), i => 0);
 		Phone.Run("call CsLoadingMusicData.GameOveringButton 1");

@@ -11,7 +11,7 @@ public class SpiritTests {
 
 	[Fact]
 	public void BoughtCardIsOpenedListedMadeMainAndTheOldOneResold() {
-		GameRun g = Players.NewPlayer("T4Cards");
+		GameRun g = Players.NewPlayer("SpCards");
 		Spirits(g);
 		Phones.See(g, "objScrollView/0/Label_SpiritName");
 		Assert.DoesNotContain("objScrollView/1/", g.Screen());
@@ -45,7 +45,7 @@ public class SpiritTests {
 
 	[Fact]
 	public void MainCardIsNotSold() {
-		GameRun g = Players.NewPlayer("T4Keeper");
+		GameRun g = Players.NewPlayer("SpKeeper");
 		Spirits(g);
 		Phones.See(g, "objScrollView/0/Label_SpiritName");
 		g.Run("call SpiritCellListMaster.SetSelectedIDX " + GAME_DATA.main_card_id);

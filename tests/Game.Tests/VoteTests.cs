@@ -20,7 +20,7 @@ public class VoteTests {
 
 	[Fact]
 	public void FirstVoteCountsForTheSingerAndIsFree() {
-		GameRun g = Voter("T4Voter");
+		GameRun g = Voter("VoVoter");
 		int before = int.Parse(Votes(g, 1)), diamonds = GAME_DATA.diamond;
 		Vote(g, 1);
 		Phones.See(g, "Popup/Window/Text: " + GAME_DATA.dicIngameMessage[42], "PopupMenu/objSingerVote/1/Label: " + (before + 1));
@@ -29,7 +29,7 @@ public class VoteTests {
 
 	[Fact]
 	public void FurtherVotePaysTwentyDiamondsAndIsRefusedWithoutThem() {
-		GameRun g = Voter("T4Voter2");
+		GameRun g = Voter("VoVoter2");
 		Vote(g, 0);
 		g.Run("tap Popup/Window/OK");
 		int before = int.Parse(Votes(g, 0)), diamonds = GAME_DATA.diamond;
